@@ -1,0 +1,9 @@
+namespace TormeRo.Core.Model.Security
+{
+    /// <summary>
+    /// placeholder
+    /// </summary>
+    public class SecurityProvenance : IdentifiedData
+    {
+    }
+}
