@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using TormeRo.Core.Model.Entities;
 using TormeRo.Core.Model.Serialization;
 using TormeRo.Core.ViewModel;
-using TormeRo.Core.ViewModel.Attributes;
 using TormeRo.Core.ViewModel.Json;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using TormeRo.Core.Model.Roles;
 using TormeRo.Core.Model.Serialization;
 using TormeRo.Core.ViewModel;
 using TormeRo.Core.ViewModel.Json;
-using TormeRo.Core.ViewModel.Xml;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

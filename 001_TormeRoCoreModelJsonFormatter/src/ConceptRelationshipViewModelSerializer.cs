@@ -3,7 +3,6 @@ namespace TormeRo.Core.Model.Json.Formatter
     using System.Diagnostics.CodeAnalysis;
     using System;
     using TormeRo.Core.Model.Serialization;
-    using TormeRo.Core.Exceptions;
     using System.Collections.Generic;
     using Newtonsoft.Json;
     using System.Linq;

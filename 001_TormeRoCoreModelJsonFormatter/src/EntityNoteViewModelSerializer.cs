@@ -1,12 +1,10 @@
 using Newtonsoft.Json;
-using TormeRo.Core.Exceptions;
 using TormeRo.Core.Model.Acts;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Entities;
 using TormeRo.Core.Model.Roles;
 using TormeRo.Core.Model.Serialization;
 using TormeRo.Core.ViewModel.Json;
-using TormeRo.Core.ViewModel.Json.Attributes;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Dynamic;

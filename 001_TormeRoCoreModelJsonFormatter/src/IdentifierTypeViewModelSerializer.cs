@@ -3,9 +3,8 @@ using System;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
-using TormeRo.Core.Applets.ViewModel.Json;
-using TormeRo.Core.Applets.ViewModel;
 using TormeRo.Core.Diagnostics;
+using TormeRo.Core.ViewModel.Json;
 using TormeRo.Core.Model;
 using TormeRo.Core.Model.Attributes;
 using TormeRo.Core.Model.DataTypes;
@@ -41,7 +40,7 @@ namespace TormeRo.Core.Model.Json.Formatter
           /// <summary>
         /// Serialize the specified data
         /// </summary>
-        public void Serialize(JsonWriter w, IdentifiedData o, JsonSerializationContext context)
+        public void Serialize(JsonWriter w, object o, JsonSerializationContext context)
         {
             // A null record is rejected before the cast, so a null never reaches the catch below.
             if (o == null)
@@ -434,7 +433,7 @@ case "scopeConcept":
                             if (type != typeof(IdentifierType)) {
                                 var formatter = context.JsonContext.GetFormatter(type);
                                 var rea    = (IdentifierType)formatter.Deserialize(r, type, context);
-                                TormeRo.ExtensionMethods.CopyObjectData(rea, instance);
+                                TormeRo.Core.ExtensionMethods.CopyObjectData(rea, instance);
                                 return rea;
                             }
                             break;

@@ -5,7 +5,6 @@ using TormeRo.Core.Model.Serialization;
 using TormeRo.Core.Model.Json.Formatter;
 using TormeRo.Core.ViewModel;
 using TormeRo.Core.ViewModel.Json;
-using TormeRo.Core.ViewModel.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

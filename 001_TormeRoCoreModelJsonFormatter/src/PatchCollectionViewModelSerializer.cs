@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TormeRo.Core.Model.Constants;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Patch;
 using TormeRo.Core.Model.Serialization;
@@ -11,6 +10,8 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace TormeRo.Core.Model.Json.Formatter
 {
+    using Patch = TormeRo.Core.Model.Patch.Patch;
+
 	/// <summary>
 	/// Represents a Json Type Formatter that can serialize and deserialize PatchCollection instances
 	/// </summary>

@@ -7,7 +7,6 @@ using TormeRo.Core.Model.Collection;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Entities;
 using TormeRo.Core.Model.Interfaces;
-using TormeRo.Core.Model.Query;
 using TormeRo.Core.Model.Serialization;
 using TormeRo.Core.ViewModel.Json;
 using System;

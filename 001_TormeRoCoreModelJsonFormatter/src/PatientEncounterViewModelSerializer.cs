@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using TormeRo.Core.Model.Acts;
 using TormeRo.Core.Model.Collection;
-using TormeRo.Core.Model.Constants;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Entities;
 using TormeRo.Core.Model.Interfaces;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using TormeRo.Core.Exceptions;
 using TormeRo.Core.Model.Attributes;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Entities;

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TormeRo.Core.Model.Acts;
 using TormeRo.Core.Model.Attributes;
-using TormeRo.Core.Model.Constants;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Entities;
 using TormeRo.Core.Model.Roles;

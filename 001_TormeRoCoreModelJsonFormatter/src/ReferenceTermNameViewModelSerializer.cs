@@ -6,7 +6,6 @@ using TormeRo.Core.Model.Security;
 using TormeRo.Core.Model.Serialization;
 using TormeRo.Core.ViewModel;
 using TormeRo.Core.ViewModel.Json;
-using TormeRo.Core.ViewModel.Json.Formatter;
 using System;
 using System.Diagnostics.CodeAnalysis;
 

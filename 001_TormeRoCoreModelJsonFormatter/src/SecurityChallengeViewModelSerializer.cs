@@ -15,7 +15,6 @@ using TormeRo.Core.Model.Entities;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Acts;
 using TormeRo.Core.Model.Collection;
-using TormeRo.Core.Model.Parameters;
 
 namespace TormeRo.Core.Model.Json.Formatter
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using TormeRo.Core.Model;
 using TormeRo.Core.Model.Serialization;
 using TormeRo.Core.Model.Security;
-using TormeRo.Core.Model.Constants;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.ViewModel;
 using TormeRo.Core.ViewModel.Json;

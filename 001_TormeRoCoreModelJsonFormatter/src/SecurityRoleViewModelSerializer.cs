@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Json.Formatter;
-using TormeRo.Core.Model.Query;
 using TormeRo.Core.Model.Security;
 using TormeRo.Core.Model.Serialization;
 using TormeRo.Core.Model.Entities;

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using TormeRo.Core.Model.Security;
 
 namespace TormeRo.Core.Model
@@ -72,16 +71,6 @@ namespace TormeRo.Core.Model
         /// Gets the latest of the creation and obsoletion times
         /// </summary>
         public override DateTimeOffset ModifiedOn => Latest(CreationTime, ObsoletionTime);
-
-        /// <summary>
-        /// The ISO 8601 form of a time
-        /// </summary>
-        protected static string ToXml(DateTimeOffset? time) => time?.ToString("o", CultureInfo.InvariantCulture);
-
-        /// <summary>
-        /// The time an ISO 8601 text gives
-        /// </summary>
-        protected static DateTimeOffset? FromXml(string text) => text == null ? (DateTimeOffset?)null : DateTimeOffset.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
 
         /// <summary>
         /// The latest of the times given

@@ -5,7 +5,8 @@ namespace TormeRo.Core.Model
     /// <summary>
     /// An object that is kept in versions
     /// </summary>
-    public abstract class VersionedEntityData : BaseEntityData
+    /// <typeparam name="THistoryModelType">The type whose versions these are</typeparam>
+    public abstract class VersionedEntityData<THistoryModelType> : BaseEntityData where THistoryModelType : VersionedEntityData<THistoryModelType>
     {
         /// <summary>
         /// Gets or sets the key of this version

@@ -1,0 +1,20 @@
+using System;
+
+namespace TormeRo.Core.Model.DataTypes
+{
+    /// <summary>
+    /// Concept relationship type
+    /// </summary>
+    public class ConceptRelationshipType : NonVersionedEntityData
+    {
+        /// <summary>
+        /// Gets or sets the name
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Gets or sets the mnemonic
+        /// </summary>
+        public string Mnemonic { get; set; }
+    }
+}
