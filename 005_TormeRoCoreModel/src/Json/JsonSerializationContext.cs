@@ -17,7 +17,7 @@ namespace TormeRo.Core.ViewModel.Json
         /// <summary>
         /// Creates a context for the object written or read as the named property, within the parent context
         /// </summary>
-        public JsonSerializationContext(string propertyName, JsonViewModelSerializer context, object instance, JsonSerializationContext parent)
+        public JsonSerializationContext(string propertyName, JsonViewModelSerializer context, object instance, SerializationContext parent)
             : base(propertyName, instance, parent)
         {
             JsonContext = context;

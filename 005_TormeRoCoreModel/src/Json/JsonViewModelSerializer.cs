@@ -72,14 +72,14 @@ namespace TormeRo.Core.ViewModel.Json
 
         /// <summary>
         /// Writes the property with its value, unless the value is null. A model object is written in a context of its
-        /// own, within the given context, unless <paramref name="reuseProperty"/> says to write it in the given context.
+        /// own, within the given context, unless <paramref name="noSubContext"/> says to write it in the given context.
         /// </summary>
-        public void WritePropertyUtil(JsonWriter w, string propertyName, object value, JsonSerializationContext context, bool reuseProperty = false)
+        public void WritePropertyUtil(JsonWriter w, string propertyName, object value, SerializationContext context, bool noSubContext = false)
         {
             if (value == null)
                 return;
             w.WritePropertyName(propertyName);
-            WriteValue(w, propertyName, value, context, reuseProperty);
+            WriteValue(w, propertyName, value, context, noSubContext);
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace TormeRo.Core.ViewModel.Json
         /// Writes one value: a model object as {"$type": class name, ...} through its formatter, a list as an array,
         /// a simple value as text or a JSON value, anything else through Json.NET's own serializer
         /// </summary>
-        private void WriteValue(JsonWriter w, string propertyName, object value, JsonSerializationContext context, bool reuseProperty)
+        private void WriteValue(JsonWriter w, string propertyName, object value, SerializationContext context, bool noSubContext)
         {
             switch (value)
             {
@@ -209,7 +209,8 @@ namespace TormeRo.Core.ViewModel.Json
                 w.WriteStartObject();
                 w.WritePropertyName(TypeProperty);
                 w.WriteValue(value.GetType().Name);
-                formatter.Serialize(w, value, reuseProperty ? context : new JsonSerializationContext(propertyName, this, value, context));
+                var objectContext = noSubContext ? context as JsonSerializationContext : null;
+                formatter.Serialize(w, value, objectContext ?? new JsonSerializationContext(propertyName, this, value, context));
                 w.WriteEndObject();
             }
             else if (value is IEnumerable items && !(value is IDictionary))
