@@ -1,8 +1,14 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Xml.Serialization;
+using TormeRo.Core.Model;
+using TormeRo.Core.Model.Collection;
+using TormeRo.Core.Model.EntityLoader;
+using TormeRo.Core.ViewModel.Json;
 using TormeRo.DisconnectedClient.i18n;
+using TormeRo.Stubs;
 
 namespace TormeRo.Example
 {
@@ -12,7 +18,7 @@ namespace TormeRo.Example
     public static class Program
     {
         /// <summary>
-        /// Runs one mode: string KEY [CULTURE], xml TYPE
+        /// Runs one mode: string KEY [CULTURE], xml TYPE, json
         /// </summary>
         public static int Main(string[] args)
         {
@@ -41,10 +47,33 @@ namespace TormeRo.Example
                     serializer.Serialize(Console.Out, document);
                     Console.WriteLine();
                     return 0;
+                case "json":
+                    Console.WriteLine(RewriteJson(Console.In.ReadToEnd()));
+                    return 0;
                 default:
-                    Console.Error.WriteLine("usage: string KEY [CULTURE] | xml TYPE");
+                    Console.Error.WriteLine("usage: string KEY [CULTURE] | xml TYPE | json");
                     return 2;
             }
+        }
+
+        /// <summary>
+        /// Reads view-model JSON and writes it back through the serializer. A bundle's resources are held by the
+        /// stand-in persistence and the bundle is written with force load, so references by key come back loaded.
+        /// </summary>
+        private static string RewriteJson(string json)
+        {
+            var serializer = new JsonViewModelSerializer();
+            serializer.LoadSerializerAssembly(Assembly.Load("TormeRo.Core.Model.Json.Formatter"));
+            var data = serializer.DeSerialize<IdentifiedData>(json);
+            if (data is Bundle bundle)
+            {
+                var provider = new InMemoryEntitySourceProvider();
+                foreach (var item in bundle.Item ?? new System.Collections.Generic.List<IdentifiedData>())
+                    provider.Add(item);
+                EntitySource.Current.Provider = provider;
+                serializer.ForceLoad = true;
+            }
+            return serializer.Serialize(data);
         }
 
         /// <summary>
