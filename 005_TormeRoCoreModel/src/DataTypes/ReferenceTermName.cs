@@ -1,11 +1,12 @@
 using System;
+using TormeRo.Core.Model.Interfaces;
 
 namespace TormeRo.Core.Model.DataTypes
 {
     /// <summary>
     /// Reference term name
     /// </summary>
-    public class ReferenceTermName : BaseEntityData
+    public class ReferenceTermName : BaseEntityData, ISimpleAssociation
     {
         /// <summary>
         /// Gets or sets the language
