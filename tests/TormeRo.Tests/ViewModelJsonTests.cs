@@ -15,6 +15,7 @@ using Xunit;
 
 namespace TormeRo.Tests
 {
+    [Collection("EntitySource")]
     public class ViewModelJsonTests
     {
         private static readonly Guid ConceptKey = Guid.Parse("6c4a2a1e-7d63-4c55-9e4b-2f0a8d1c3b01");
