@@ -16,7 +16,7 @@ using Xunit;
 
 namespace TormeRo.Tests
 {
-    [Collection("EntitySource")] // EntitySource.Current is shared: not in parallel with ViewModelJsonTests
+    [Collection("EntitySource")]
     public class SecurityAuditJsonTests
     {
         private static readonly Guid UserKey = Guid.Parse("3f1c9a2b-5d7e-4a61-8b2c-9e0d1f2a3b04");
