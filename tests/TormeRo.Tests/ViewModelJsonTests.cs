@@ -7,6 +7,7 @@ using TormeRo.Core.Model;
 using TormeRo.Core.Model.Acts;
 using TormeRo.Core.Model.Collection;
 using TormeRo.Core.Model.DataTypes;
+using TormeRo.Core.Model.Entities;
 using TormeRo.Core.Model.EntityLoader;
 using TormeRo.Core.Model.Json.Formatter;
 using TormeRo.Core.ViewModel.Json;
@@ -149,6 +150,33 @@ namespace TormeRo.Tests
 
             Assert.Equal(ConceptKey, back.StatusConcept.Key);
             Assert.Null(back.StatusConcept.StatusConcept);
+        }
+
+        [Fact]
+        public void IdentifierTypeBindsItsTypeUnderTheOlderModelVersion()
+        {
+            var back = NewSerializer().DeSerialize<IdentifierType>($"{{\"$type\":\"IdentifierType\",\"typeConcept\":\"{ConceptKey}\"}}");
+
+            Assert.Equal(ConceptKey, back.TypeConceptKey);
+        }
+
+        [Fact]
+        public void PrivacyFilterHidesALoadedObject()
+        {
+            var provider = new InMemoryEntitySourceProvider();
+            provider.Add(new Entity { Key = ClassKey });
+            EntitySource.Current.Provider = provider;
+            var note = new ActNote { Key = ConceptKey, AuthorKey = ClassKey, Text = "seen" };
+            TormeRo.Core.ExtensionMethods.PrivacyFilter = o => o is Entity ? null : o;
+            try
+            {
+                Assert.DoesNotContain("authorModel", NewSerializer(forceLoad: true).Serialize(note));
+            }
+            finally
+            {
+                TormeRo.Core.ExtensionMethods.PrivacyFilter = null;
+            }
+            Assert.Contains("authorModel", NewSerializer(forceLoad: true).Serialize(new ActNote { Key = ConceptKey, AuthorKey = ClassKey }));
         }
 
         /// <summary>

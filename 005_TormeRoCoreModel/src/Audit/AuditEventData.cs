@@ -62,5 +62,10 @@ namespace TormeRo.Core.Model.Audit
         /// Gets or sets the metadata
         /// </summary>
         public List<AuditMetadata> Metadata { get; set; }
+
+        /// <summary>
+        /// Gets the time of the event, the one time it records
+        /// </summary>
+        public override DateTimeOffset ModifiedOn => Timestamp;
     }
 }

@@ -81,5 +81,10 @@ namespace TormeRo.Core.Model.Security
             get => m_application;
             set { m_application = value; ApplicationKey = value?.Key ?? ApplicationKey; }
         }
+
+        /// <summary>
+        /// Gets the creation time, the one time it records
+        /// </summary>
+        public override DateTimeOffset ModifiedOn => CreationTime;
     }
 }
