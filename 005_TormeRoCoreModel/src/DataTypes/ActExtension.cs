@@ -1,4 +1,3 @@
-using System;
 using TormeRo.Core.Model.Acts;
 
 namespace TormeRo.Core.Model.DataTypes
@@ -6,37 +5,7 @@ namespace TormeRo.Core.Model.DataTypes
     /// <summary>
     /// Act extension
     /// </summary>
-    public class ActExtension : Association<Act>
+    public class ActExtension : Extension<Act>
     {
-        private ExtensionType m_extensionType;
-
-        /// <summary>
-        /// Gets or sets the extension value data
-        /// </summary>
-        public byte[] ExtensionValueData { get; set; }
-
-        /// <summary>
-        /// Gets or sets the external key
-        /// </summary>
-        public string ExternalKey { get; set; }
-
-        /// <summary>
-        /// Gets or sets the extension value string
-        /// </summary>
-        public string ExtensionValueString { get; set; }
-
-        /// <summary>
-        /// Gets or sets the extension type
-        /// </summary>
-        public ExtensionType ExtensionType
-        {
-            get => m_extensionType;
-            set { m_extensionType = value; ExtensionTypeKey = value?.Key ?? ExtensionTypeKey; }
-        }
-
-        /// <summary>
-        /// Gets or sets the extension type key
-        /// </summary>
-        public Guid? ExtensionTypeKey { get; set; }
     }
 }

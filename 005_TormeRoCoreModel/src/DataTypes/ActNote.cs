@@ -1,33 +1,11 @@
-using System;
 using TormeRo.Core.Model.Acts;
-using TormeRo.Core.Model.Entities;
 
 namespace TormeRo.Core.Model.DataTypes
 {
     /// <summary>
     /// Act note
     /// </summary>
-    public class ActNote : Association<Act>
+    public class ActNote : Note<Act>
     {
-        private Entity m_author;
-
-        /// <summary>
-        /// Gets or sets the text
-        /// </summary>
-        public string Text { get; set; }
-
-        /// <summary>
-        /// Gets or sets the author key
-        /// </summary>
-        public Guid? AuthorKey { get; set; }
-
-        /// <summary>
-        /// Gets or sets the author
-        /// </summary>
-        public Entity Author
-        {
-            get => m_author;
-            set { m_author = value; AuthorKey = value?.Key ?? AuthorKey; }
-        }
     }
 }

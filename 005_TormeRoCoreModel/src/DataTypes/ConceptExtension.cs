@@ -1,41 +1,9 @@
-using System;
-
 namespace TormeRo.Core.Model.DataTypes
 {
     /// <summary>
     /// Concept extension
     /// </summary>
-    public class ConceptExtension : Association<Concept>
+    public class ConceptExtension : Extension<Concept>
     {
-        private ExtensionType m_extensionType;
-
-        /// <summary>
-        /// Gets or sets the extension value data
-        /// </summary>
-        public byte[] ExtensionValueData { get; set; }
-
-        /// <summary>
-        /// Gets or sets the external key
-        /// </summary>
-        public string ExternalKey { get; set; }
-
-        /// <summary>
-        /// Gets or sets the extension value string
-        /// </summary>
-        public string ExtensionValueString { get; set; }
-
-        /// <summary>
-        /// Gets or sets the extension type
-        /// </summary>
-        public ExtensionType ExtensionType
-        {
-            get => m_extensionType;
-            set { m_extensionType = value; ExtensionTypeKey = value?.Key ?? ExtensionTypeKey; }
-        }
-
-        /// <summary>
-        /// Gets or sets the extension type key
-        /// </summary>
-        public Guid? ExtensionTypeKey { get; set; }
     }
 }

@@ -1,38 +1,11 @@
-using System;
 using TormeRo.Core.Model.Entities;
-using TormeRo.Core.Model.Interfaces;
 
 namespace TormeRo.Core.Model.DataTypes
 {
     /// <summary>
     /// Concept tag
     /// </summary>
-    public class ConceptTag : BaseEntityData, ISimpleAssociation
+    public class ConceptTag : Tag<Entity>
     {
-        private Entity m_sourceEntity;
-
-        /// <summary>
-        /// Gets or sets the tag key
-        /// </summary>
-        public string TagKey { get; set; }
-
-        /// <summary>
-        /// Gets or sets the value
-        /// </summary>
-        public string Value { get; set; }
-
-        /// <summary>
-        /// Gets or sets the source entity key
-        /// </summary>
-        public Guid? SourceEntityKey { get; set; }
-
-        /// <summary>
-        /// Gets or sets the source entity
-        /// </summary>
-        public Entity SourceEntity
-        {
-            get => m_sourceEntity;
-            set { m_sourceEntity = value; SourceEntityKey = value?.Key ?? SourceEntityKey; }
-        }
     }
 }

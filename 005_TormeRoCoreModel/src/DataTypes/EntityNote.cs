@@ -1,4 +1,3 @@
-using System;
 using TormeRo.Core.Model.Entities;
 
 namespace TormeRo.Core.Model.DataTypes
@@ -6,27 +5,7 @@ namespace TormeRo.Core.Model.DataTypes
     /// <summary>
     /// Entity note
     /// </summary>
-    public class EntityNote : Association<Entity>
+    public class EntityNote : Note<Entity>
     {
-        private Entity m_author;
-
-        /// <summary>
-        /// Gets or sets the text
-        /// </summary>
-        public string Text { get; set; }
-
-        /// <summary>
-        /// Gets or sets the author key
-        /// </summary>
-        public Guid? AuthorKey { get; set; }
-
-        /// <summary>
-        /// Gets or sets the author
-        /// </summary>
-        public Entity Author
-        {
-            get => m_author;
-            set { m_author = value; AuthorKey = value?.Key ?? AuthorKey; }
-        }
     }
 }
