@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Xml.Serialization;
+using Newtonsoft.Json;
 using TormeRo.Core.Model;
 using TormeRo.Core.Model.Collection;
 using TormeRo.Core.Model.EntityLoader;
@@ -18,9 +19,25 @@ namespace TormeRo.Example
     public static class Program
     {
         /// <summary>
-        /// Runs one mode: string KEY [CULTURE], xml TYPE, json
+        /// Runs one mode: string KEY [CULTURE], xml TYPE, json. Bad input prints what is wrong and returns 1.
         /// </summary>
         public static int Main(string[] args)
+        {
+            try
+            {
+                return Run(args);
+            }
+            catch (Exception e) when (e is JsonException || e is FormatException || e is ArgumentException || e is OverflowException || e is InvalidOperationException)
+            {
+                Console.Error.WriteLine(e.InnerException == null ? e.Message : $"{e.Message} {e.InnerException.Message}");
+                return 1;
+            }
+        }
+
+        /// <summary>
+        /// Runs one mode
+        /// </summary>
+        private static int Run(string[] args)
         {
             switch (args.Length > 0 ? args[0] : null)
             {

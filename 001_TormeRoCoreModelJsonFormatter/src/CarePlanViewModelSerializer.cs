@@ -56,14 +56,14 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if(context.ShouldSerialize("title") && obj.Title != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "title", obj.Title, context, false);
+					context.JsonContext.WritePropertyUtil(w, "title", obj.Title, context, reuseProperty: false);
 				}
 			// A key and its linked model are separate properties, and both may be written for the
 			// same link.
 			if(context.ShouldSerialize("pathway") && obj.CarePathwayKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "pathway", obj.CarePathwayKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "pathway", obj.CarePathwayKey, context, reuseProperty: false);
 				}
 			// A linked object already held in memory is always written. Otherwise a load is tried
 			// only when the key is set and the context allows a forced load for this plan. A load
@@ -73,7 +73,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.CarePathway != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "pathwayModel", obj.CarePathway, context, false);
+						context.JsonContext.WritePropertyUtil(w, "pathwayModel", obj.CarePathway, context, reuseProperty: false);
 					}		
 					else {
 						// Without a key there is nothing to load, so no load is tried and no miss
@@ -88,7 +88,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 								// The loaded value is kept on the plan, so a later pass over the
 								// same instance writes it without loading again.
 								obj.CarePathway = res;
-								context.JsonContext.WritePropertyUtil(w, "pathwayModel", obj.CarePathway, context, false);
+								context.JsonContext.WritePropertyUtil(w, "pathwayModel", obj.CarePathway, context, reuseProperty: false);
 							}
 							else {
 								// GetValueOrDefault lets a plan without a key still record the
@@ -103,18 +103,18 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if(context.ShouldSerialize("isNegated"))
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "isNegated", obj.IsNegated, context, false);
+					context.JsonContext.WritePropertyUtil(w, "isNegated", obj.IsNegated, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("template") && obj.TemplateKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "template", obj.TemplateKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "template", obj.TemplateKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("templateModel"))
 				{
 					if(obj.Template != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, context, false);
+						context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.TemplateKey != null && context.ShouldForceLoad("templateModel", obj.Key)) {
@@ -123,7 +123,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.Template = res;
-								context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, context, false);
+								context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("templateModel", obj.Key.GetValueOrDefault());
@@ -137,53 +137,53 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if(context.ShouldSerialize("actTime") && obj.ActTimeXml != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "actTime", obj.ActTimeXml, context, false);
+					context.JsonContext.WritePropertyUtil(w, "actTime", obj.ActTimeXml, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("startTime") && obj.StartTimeXml != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "startTime", obj.StartTimeXml, context, false);
+					context.JsonContext.WritePropertyUtil(w, "startTime", obj.StartTimeXml, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("stopTime") && obj.StopTimeXml != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "stopTime", obj.StopTimeXml, context, false);
+					context.JsonContext.WritePropertyUtil(w, "stopTime", obj.StopTimeXml, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("classConcept") && obj.ClassConceptKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "classConcept", obj.ClassConceptKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "classConcept", obj.ClassConceptKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("moodConcept") && obj.MoodConceptKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "moodConcept", obj.MoodConceptKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "moodConcept", obj.MoodConceptKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("reasonConcept") && obj.ReasonConceptKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "reasonConcept", obj.ReasonConceptKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "reasonConcept", obj.ReasonConceptKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("obsoletionReason") && obj.ObsoletionReasonKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "obsoletionReason", obj.ObsoletionReasonKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "obsoletionReason", obj.ObsoletionReasonKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("statusConcept") && obj.StatusConceptKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "statusConcept", obj.StatusConceptKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "statusConcept", obj.StatusConceptKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("typeConcept") && obj.TypeConceptKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "typeConcept", obj.TypeConceptKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "typeConcept", obj.TypeConceptKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("classConceptModel"))
 				{
 					if(obj.ClassConcept != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, context, false);
+						context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.ClassConceptKey != null && context.ShouldForceLoad("classConceptModel", obj.Key)) {
@@ -192,7 +192,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.ClassConcept = res;
-								context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, context, false);
+								context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("classConceptModel", obj.Key.GetValueOrDefault());
@@ -205,7 +205,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.MoodConcept != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "moodConceptModel", obj.MoodConcept, context, false);
+						context.JsonContext.WritePropertyUtil(w, "moodConceptModel", obj.MoodConcept, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.MoodConceptKey != null && context.ShouldForceLoad("moodConceptModel", obj.Key)) {
@@ -214,7 +214,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.MoodConcept = res;
-								context.JsonContext.WritePropertyUtil(w, "moodConceptModel", obj.MoodConcept, context, false);
+								context.JsonContext.WritePropertyUtil(w, "moodConceptModel", obj.MoodConcept, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("moodConceptModel", obj.Key.GetValueOrDefault());
@@ -227,7 +227,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.ReasonConcept != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", obj.ReasonConcept, context, false);
+						context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", obj.ReasonConcept, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.ReasonConceptKey != null && context.ShouldForceLoad("reasonConceptModel", obj.Key)) {
@@ -236,7 +236,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.ReasonConcept = res;
-								context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", obj.ReasonConcept, context, false);
+								context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", obj.ReasonConcept, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("reasonConceptModel", obj.Key.GetValueOrDefault());
@@ -249,7 +249,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.ObsoletionReasonConcept != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", obj.ObsoletionReasonConcept, context, false);
+						context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", obj.ObsoletionReasonConcept, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.ObsoletionReasonKey != null && context.ShouldForceLoad("obsoletionReasonModel", obj.Key)) {
@@ -258,7 +258,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.ObsoletionReasonConcept = res;
-								context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", obj.ObsoletionReasonConcept, context, false);
+								context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", obj.ObsoletionReasonConcept, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("obsoletionReasonModel", obj.Key.GetValueOrDefault());
@@ -271,7 +271,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.StatusConcept != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, context, false);
+						context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.StatusConceptKey != null && context.ShouldForceLoad("statusConceptModel", obj.Key)) {
@@ -280,7 +280,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.StatusConcept = res;
-								context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, context, false);
+								context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("statusConceptModel", obj.Key.GetValueOrDefault());
@@ -293,7 +293,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.TypeConcept != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, context, false);
+						context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.TypeConceptKey != null && context.ShouldForceLoad("typeConceptModel", obj.Key)) {
@@ -302,7 +302,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.TypeConcept = res;
-								context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, context, false);
+								context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("typeConceptModel", obj.Key.GetValueOrDefault());
@@ -319,7 +319,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.Identifiers != null && obj.Identifiers.Count > 0)
 					{
-						context.JsonContext.WritePropertyUtil(w, "identifier", obj.Identifiers, context, false);
+						context.JsonContext.WritePropertyUtil(w, "identifier", obj.Identifiers, context, reuseProperty: false);
 					}		
 					else {
 						// Key.Value is read only after HasValue holds, so a plan without a key
@@ -334,7 +334,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 								// The loaded list replaces the empty or null one, so later passes
 								// write it without another load.
 								obj.Identifiers = res;
-								context.JsonContext.WritePropertyUtil(w, "identifier", obj.Identifiers, context, false);
+								context.JsonContext.WritePropertyUtil(w, "identifier", obj.Identifiers, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("identifier", obj.Key.GetValueOrDefault());
@@ -347,7 +347,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.Relationships != null && obj.Relationships.Count > 0)
 					{
-						context.JsonContext.WritePropertyUtil(w, "relationship", obj.Relationships, context, false);
+						context.JsonContext.WritePropertyUtil(w, "relationship", obj.Relationships, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.Key.HasValue && context.ShouldForceLoad("relationship", obj.Key.Value)) {
@@ -356,7 +356,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res.Count > 0)
 							{
 								obj.Relationships = res;
-								context.JsonContext.WritePropertyUtil(w, "relationship", obj.Relationships, context, false);
+								context.JsonContext.WritePropertyUtil(w, "relationship", obj.Relationships, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("relationship", obj.Key.GetValueOrDefault());
@@ -369,7 +369,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.Policies != null && obj.Policies.Count > 0)
 					{
-						context.JsonContext.WritePropertyUtil(w, "policy", obj.Policies, context, false);
+						context.JsonContext.WritePropertyUtil(w, "policy", obj.Policies, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.Key.HasValue && context.ShouldForceLoad("policy", obj.Key.Value)) {
@@ -378,7 +378,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res.Count > 0)
 							{
 								obj.Policies = res;
-								context.JsonContext.WritePropertyUtil(w, "policy", obj.Policies, context, false);
+								context.JsonContext.WritePropertyUtil(w, "policy", obj.Policies, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("policy", obj.Key.GetValueOrDefault());
@@ -391,7 +391,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.Extensions != null && obj.Extensions.Count > 0)
 					{
-						context.JsonContext.WritePropertyUtil(w, "extension", obj.Extensions, context, false);
+						context.JsonContext.WritePropertyUtil(w, "extension", obj.Extensions, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.Key.HasValue && context.ShouldForceLoad("extension", obj.Key.Value)) {
@@ -400,7 +400,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res.Count > 0)
 							{
 								obj.Extensions = res;
-								context.JsonContext.WritePropertyUtil(w, "extension", obj.Extensions, context, false);
+								context.JsonContext.WritePropertyUtil(w, "extension", obj.Extensions, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("extension", obj.Key.GetValueOrDefault());
@@ -413,7 +413,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.Notes != null && obj.Notes.Count > 0)
 					{
-						context.JsonContext.WritePropertyUtil(w, "note", obj.Notes, context, false);
+						context.JsonContext.WritePropertyUtil(w, "note", obj.Notes, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.Key.HasValue && context.ShouldForceLoad("note", obj.Key.Value)) {
@@ -422,7 +422,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res.Count > 0)
 							{
 								obj.Notes = res;
-								context.JsonContext.WritePropertyUtil(w, "note", obj.Notes, context, false);
+								context.JsonContext.WritePropertyUtil(w, "note", obj.Notes, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("note", obj.Key.GetValueOrDefault());
@@ -435,7 +435,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.Tags != null && obj.Tags.Count > 0)
 					{
-						context.JsonContext.WritePropertyUtil(w, "tag", obj.Tags, context, false);
+						context.JsonContext.WritePropertyUtil(w, "tag", obj.Tags, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.Key.HasValue && context.ShouldForceLoad("tag", obj.Key.Value)) {
@@ -444,7 +444,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res.Count > 0)
 							{
 								obj.Tags = res;
-								context.JsonContext.WritePropertyUtil(w, "tag", obj.Tags, context, false);
+								context.JsonContext.WritePropertyUtil(w, "tag", obj.Tags, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("tag", obj.Key.GetValueOrDefault());
@@ -457,7 +457,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.Protocols != null && obj.Protocols.Count > 0)
 					{
-						context.JsonContext.WritePropertyUtil(w, "protocol", obj.Protocols, context, false);
+						context.JsonContext.WritePropertyUtil(w, "protocol", obj.Protocols, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.Key.HasValue && context.ShouldForceLoad("protocol", obj.Key.Value)) {
@@ -466,7 +466,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res.Count > 0)
 							{
 								obj.Protocols = res;
-								context.JsonContext.WritePropertyUtil(w, "protocol", obj.Protocols, context, false);
+								context.JsonContext.WritePropertyUtil(w, "protocol", obj.Protocols, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("protocol", obj.Key.GetValueOrDefault());
@@ -479,7 +479,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.Participations != null && obj.Participations.Count > 0)
 					{
-						context.JsonContext.WritePropertyUtil(w, "participation", obj.Participations, context, false);
+						context.JsonContext.WritePropertyUtil(w, "participation", obj.Participations, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.Key.HasValue && context.ShouldForceLoad("participation", obj.Key.Value)) {
@@ -488,7 +488,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res.Count > 0)
 							{
 								obj.Participations = res;
-								context.JsonContext.WritePropertyUtil(w, "participation", obj.Participations, context, false);
+								context.JsonContext.WritePropertyUtil(w, "participation", obj.Participations, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("participation", obj.Key.GetValueOrDefault());
@@ -500,22 +500,22 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if(context.ShouldSerialize("geo") && obj.GeoTag != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "geo", obj.GeoTag, context, false);
+					context.JsonContext.WritePropertyUtil(w, "geo", obj.GeoTag, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("previousVersion") && obj.PreviousVersionKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "previousVersion", obj.PreviousVersionKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "previousVersion", obj.PreviousVersionKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("version") && obj.VersionKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "version", obj.VersionKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "version", obj.VersionKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("sequence") && obj.VersionSequence != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "sequence", obj.VersionSequence, context, false);
+					context.JsonContext.WritePropertyUtil(w, "sequence", obj.VersionSequence, context, reuseProperty: false);
 				}
 			// The model form of creation time is a non-nullable DateTimeOffset and is written
 			// whenever requested. The string form below is written only when set, so both may
@@ -523,24 +523,24 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if(context.ShouldSerialize("creationTimeModel"))
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "creationTimeModel", obj.CreationTime, context, false);
+					context.JsonContext.WritePropertyUtil(w, "creationTimeModel", obj.CreationTime, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("creationTime") && obj.CreationTimeXml != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "creationTime", obj.CreationTimeXml, context, false);
+					context.JsonContext.WritePropertyUtil(w, "creationTime", obj.CreationTimeXml, context, reuseProperty: false);
 				}
 			// Unlike creation time, the obsoletion time model is nullable and is left out when
 			// empty.
 			if(context.ShouldSerialize("obsoletionTimeModel") && obj.ObsoletionTime != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", obj.ObsoletionTime, context, false);
+					context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", obj.ObsoletionTime, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("obsoletionTime") && obj.ObsoletionTimeXml != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "obsoletionTime", obj.ObsoletionTimeXml, context, false);
+					context.JsonContext.WritePropertyUtil(w, "obsoletionTime", obj.ObsoletionTimeXml, context, reuseProperty: false);
 				}
 			// Provenance links use the same load-on-demand rule as the concept links, keyed on
 			// CreatedByKey and ObsoletedByKey.
@@ -548,7 +548,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.CreatedBy != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, false);
+						context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.CreatedByKey != null && context.ShouldForceLoad("createdByModel", obj.Key)) {
@@ -557,7 +557,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.CreatedBy = res;
-								context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, false);
+								context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("createdByModel", obj.Key.GetValueOrDefault());
@@ -570,7 +570,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(obj.ObsoletedBy != null)
 					{
-						context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, false);
+						context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, reuseProperty: false);
 					}		
 					else {
 						if (obj.ObsoletedByKey != null && context.ShouldForceLoad("obsoletedByModel", obj.Key)) {
@@ -579,7 +579,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							if (res != null)
 							{
 								obj.ObsoletedBy = res;
-								context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, false);
+								context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, reuseProperty: false);
 							}
 							else {
 								context.RegisterMissTarget("obsoletedByModel", obj.Key.GetValueOrDefault());
@@ -591,23 +591,23 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if(context.ShouldSerialize("createdBy") && obj.CreatedByKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "createdBy", obj.CreatedByKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "createdBy", obj.CreatedByKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("obsoletedBy") && obj.ObsoletedByKey != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "obsoletedBy", obj.ObsoletedByKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "obsoletedBy", obj.ObsoletedByKey, context, reuseProperty: false);
 				}
 			if(context.ShouldSerialize("id") && obj.Key != null)
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "id", obj.Key, context, false);
+					context.JsonContext.WritePropertyUtil(w, "id", obj.Key, context, reuseProperty: false);
 				}
 			// BatchOperation is written whenever requested, even when it holds its default value.
 			if(context.ShouldSerialize("operation"))
 				{
 					
-					context.JsonContext.WritePropertyUtil(w, "operation", obj.BatchOperation, context, false);
+					context.JsonContext.WritePropertyUtil(w, "operation", obj.BatchOperation, context, reuseProperty: false);
 				}
 		}
 		

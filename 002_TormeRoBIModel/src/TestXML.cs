@@ -6,7 +6,6 @@ namespace TormeRo.BI.Model
     /// Test XML class
     /// </summary>
     [XmlType(nameof(TestXML), Namespace = "http://analytics.example/bi")]
-    [XmlRoot(nameof(TestXML), Namespace = "http://analytics.example/bi")]
     public class TestXML
     {
     }

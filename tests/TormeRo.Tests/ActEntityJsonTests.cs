@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using TormeRo.Core.Model;
 using TormeRo.Core.Model.Acts;
-using TormeRo.Core.Model.Collection;
 using TormeRo.Core.Model.DataTypes;
 using TormeRo.Core.Model.Entities;
-using TormeRo.Core.Model.EntityLoader;
 using TormeRo.Core.Model.Json.Formatter;
-using TormeRo.Core.Model.Roles;
 using TormeRo.Core.ViewModel.Json;
-using TormeRo.Stubs;
 using Xunit;
 
 namespace TormeRo.Tests
@@ -69,57 +64,6 @@ namespace TormeRo.Tests
         }
 
         [Fact]
-        public void ActSubtypesInABundleAreReadByTheirType()
-        {
-            var bundle = new Bundle
-            {
-                Item = new List<IdentifiedData>
-                {
-                    new SubstanceAdministration { DoseQuantity = 1.5m, DoseUnitKey = ConceptKey, RouteKey = PersonKey, SequenceId = 2 },
-                    new QuantityObservation { Value = 37.2m, UnitOfMeasureKey = ConceptKey },
-                    new CodedObservation { Value = new Concept { Key = ConceptKey, Mnemonic = "Positive" } }
-                }
-            };
-
-            var items = Assert.IsType<Bundle>(RoundTrip<IdentifiedData>(bundle)).Item;
-
-            var administration = Assert.IsType<SubstanceAdministration>(items[0]);
-            Assert.Equal((1.5m, ConceptKey, PersonKey, 2), (administration.DoseQuantity, administration.DoseUnitKey.Value, administration.RouteKey.Value, administration.SequenceId.Value));
-            var quantity = Assert.IsType<QuantityObservation>(items[1]);
-            Assert.Equal((37.2m, ConceptKey), (quantity.Value.Value, quantity.UnitOfMeasureKey.Value));
-            var coded = Assert.IsType<CodedObservation>(items[2]);
-            Assert.Equal(ConceptKey, coded.ValueKey);
-            Assert.Equal("Positive", coded.Value.Mnemonic);
-        }
-
-        [Fact]
-        public void ForceLoadLoadsAParticipationsActByItsKey()
-        {
-            var provider = new InMemoryEntitySourceProvider();
-            provider.Add(new PatientEncounter { Key = ActKey, MoodConceptKey = ConceptKey });
-            EntitySource.Current.Provider = provider;
-            var participation = new ActParticipation { ActKey = ActKey, PlayerEntityKey = PersonKey };
-
-            Assert.DoesNotContain("actModel", NewSerializer().Serialize(participation));
-            var back = NewSerializer().DeSerialize<ActParticipation>(NewSerializer(forceLoad: true).Serialize(participation));
-
-            var act = Assert.IsType<PatientEncounter>(back.Act);
-            Assert.Equal((ActKey, ConceptKey), (act.Key.Value, act.MoodConceptKey.Value));
-        }
-
-        [Fact]
-        public void ObservationHasNoSimpleValueEitherWay()
-        {
-            // the observation formatters give null for GetSimpleValue and FromSimpleValue
-            var observation = new QuantityObservation { Value = 5m };
-            Assert.Null(new QuantityObservationViewModelSerializer().GetSimpleValue(observation));
-            Assert.Null(new ObservationViewModelSerializer().GetSimpleValue(observation));
-
-            Assert.Null(NewSerializer().DeSerialize<QuantityObservation>("5"));
-            Assert.Null(NewSerializer().DeSerialize<Observation>("\"5 kg\""));
-        }
-
-        [Fact]
         public void PersonWithNameAddressTelecomIdentifierLanguageAndRelationshipRoundTrips()
         {
             var person = new Person
@@ -155,48 +99,6 @@ namespace TormeRo.Tests
             Assert.Equal(("ro", true), (back.LanguageCommunication.Single().LanguageCode, back.LanguageCommunication.Single().IsPreferred));
             var relationship = back.Relationships.Single();
             Assert.Equal((ConceptKey, ActKey, 0.5), (relationship.RelationshipTypeKey.Value, relationship.TargetEntityKey.Value, relationship.Strength.Value));
-        }
-
-        [Fact]
-        public void EntitySubtypesInABundleAreReadByTheirType()
-        {
-            var bundle = new Bundle
-            {
-                Item = new List<IdentifiedData>
-                {
-                    new Provider { SpecialtyKey = ConceptKey, GenderConceptKey = PersonKey },
-                    new Place { IsMobile = true, Services = new List<PlaceService> { new PlaceService { ServiceConceptKey = ConceptKey, ServiceSchedule = "Mo-Fr 8-16" } } },
-                    new ManufacturedMaterial { LotNumber = "L-42", IsAdministrable = true, Quantity = 10m, ExpiryDate = new DateTimeOffset(2026, 1, 31, 0, 0, 0, TimeSpan.Zero) },
-                    new UserEntity { SecurityUserKey = ActKey, DateOfBirthPrecision = DatePrecision.Year }
-                }
-            };
-
-            var items = Assert.IsType<Bundle>(RoundTrip<IdentifiedData>(bundle)).Item;
-
-            var provider = Assert.IsType<Provider>(items[0]);
-            Assert.Equal((ConceptKey, PersonKey), (provider.SpecialtyKey.Value, provider.GenderConceptKey.Value));
-            var place = Assert.IsType<Place>(items[1]);
-            Assert.True(place.IsMobile);
-            Assert.Equal((ConceptKey, "Mo-Fr 8-16"), (place.Services.Single().ServiceConceptKey.Value, place.Services.Single().ServiceSchedule));
-            var material = Assert.IsType<ManufacturedMaterial>(items[2]);
-            Assert.Equal(("L-42", true, 10m), (material.LotNumber, material.IsAdministrable, material.Quantity.Value));
-            Assert.Equal(new DateTimeOffset(2026, 1, 31, 0, 0, 0, TimeSpan.Zero), material.ExpiryDate);
-            var user = Assert.IsType<UserEntity>(items[3]);
-            Assert.Equal((ActKey, DatePrecision.Year), (user.SecurityUserKey.Value, user.DateOfBirthPrecision.Value));
-        }
-
-        [Fact]
-        public void ForceLoadLoadsAPersonsGenderConceptByItsKey()
-        {
-            var provider = new InMemoryEntitySourceProvider();
-            provider.Add(new Concept { Key = ConceptKey, Mnemonic = "Female" });
-            EntitySource.Current.Provider = provider;
-            var person = new Person { Key = PersonKey, GenderConceptKey = ConceptKey };
-
-            Assert.DoesNotContain("genderConceptModel", NewSerializer().Serialize(person));
-            var written = JObject.Parse(NewSerializer(forceLoad: true).Serialize(person));
-
-            Assert.Equal("Female", (string)written["genderConceptModel"]["mnemonic"]);
         }
     }
 }

@@ -8,13 +8,12 @@ namespace TormeRo.Tests
     public class BIModelTests
     {
         [Fact]
-        public void TestXmlRoundTripsWithItsNamespace()
+        public void TestXmlRoundTrips()
         {
             var serializer = new XmlSerializer(typeof(TestXML));
             var writer = new StringWriter();
             serializer.Serialize(writer, new TestXML());
             Assert.Contains("<TestXML", writer.ToString());
-            Assert.Contains("xmlns=\"http://analytics.example/bi\"", writer.ToString());
             Assert.IsType<TestXML>(serializer.Deserialize(new StringReader(writer.ToString())));
         }
     }

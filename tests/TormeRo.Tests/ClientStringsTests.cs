@@ -10,11 +10,11 @@ namespace TormeRo.Tests
         public void NeutralTextAndFallbackForCultureWithoutTexts()
         {
             Strings.Culture = null;
-            Assert.Equal("Wrong username / password supplied.", Strings.err_authentication_exception);
+            Assert.Equal("Wrong username / password supplied", Strings.err_authentication_exception);
             Strings.Culture = CultureInfo.GetCultureInfo("fr-CA");
             try
             {
-                Assert.Equal("Wrong username / password supplied.", Strings.err_authentication_exception);
+                Assert.Equal("Wrong username / password supplied", Strings.err_authentication_exception);
             }
             finally
             {

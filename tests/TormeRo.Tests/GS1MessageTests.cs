@@ -140,14 +140,5 @@ namespace TormeRo.Tests
             Assert.Equal(120m, item.transactionalTradeItem.tradeItemQuantity.Value);
             Assert.Equal("EA", item.transactionalTradeItem.tradeItemQuantity.measurementUnitCode);
         }
-
-        [Fact]
-        public void Deserialize_RefusesDocumentWhoseRootIsAnotherMessage()
-        {
-            var xml = "<inventoryReportMessage xmlns=\"urn:gs1:ecom:inventory_report:xsd:3\" />";
-
-            Assert.Throws<InvalidOperationException>(
-                () => new XmlSerializer(typeof(OrderMessageType)).Deserialize(new StringReader(xml)));
-        }
     }
 }

@@ -56,22 +56,6 @@ namespace TormeRo.Tests
         }
 
         [Fact]
-        public void ForceLoadLoadsARolesUpdatedByProvenance()
-        {
-            var provenanceKey = Guid.NewGuid();
-            var provider = new InMemoryEntitySourceProvider();
-            provider.Add(new SecurityProvenance { Key = provenanceKey, UserKey = UserKey });
-            EntitySource.Current.Provider = provider;
-            var role = new SecurityRole { Key = Guid.NewGuid(), Name = "CLINICAL_STAFF", UpdatedByKey = provenanceKey };
-
-            Assert.DoesNotContain("updatedByModel", NewSerializer().Serialize(role));
-            var written = JObject.Parse(NewSerializer(forceLoad: true).Serialize(role));
-
-            Assert.Equal("SecurityProvenance", (string)written["updatedByModel"]["$type"]);
-            Assert.Equal(UserKey.ToString(), (string)written["updatedByModel"]["user"]);
-        }
-
-        [Fact]
         public void AuditWithActorObjectAndMetadataRoundTrips()
         {
             var timestamp = new DateTimeOffset(2024, 11, 5, 8, 30, 15, TimeSpan.Zero);

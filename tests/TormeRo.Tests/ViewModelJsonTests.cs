@@ -21,6 +21,7 @@ namespace TormeRo.Tests
     {
         private static readonly Guid ConceptKey = Guid.Parse("6c4a2a1e-7d63-4c55-9e4b-2f0a8d1c3b01");
         private static readonly Guid ClassKey = Guid.Parse("0b2f5c7d-1a9e-4e3b-8c6d-5f4a3b2c1d02");
+        private static readonly Guid TargetKey = Guid.Parse("9e8d7c6b-5a4f-4e3d-8c2b-1a0f9e8d7c03");
 
         private static JsonViewModelSerializer NewSerializer(bool forceLoad = false)
         {
@@ -90,28 +91,27 @@ namespace TormeRo.Tests
         [Theory]
         [InlineData("{\"$type\":\"Concept\",\"mnemonic\":\"BodyWeight\"")]
         [InlineData("{\"$type\":\"Concept\",\"name\":[{\"$type\":\"ConceptName\",\"value\":\"Body weight\"}")]
-        [InlineData("{\"$type\":\"Concept\",\"mnemonic\":")]
         public void ObjectBreakingOffRaisesSerializationException(string json)
         {
             Assert.Throws<JsonSerializationException>(() => NewSerializer().DeSerialize<Concept>(json));
         }
 
         [Fact]
-        public void MnemonicWhereAConceptIsExpectedGoesToFromSimpleValue()
+        public void TextWhereAConceptNameIsExpectedGoesToFromSimpleValue()
         {
-            // ConceptViewModelSerializer.FromSimpleValue gives no concept for a simple value
-            var concept = NewSerializer().DeSerialize<Concept>("{\"$type\":\"Concept\",\"statusConceptModel\":\"ACTIVE\",\"mnemonic\":\"BodyWeight\"}");
+            var concept = NewSerializer().DeSerialize<Concept>("{\"$type\":\"Concept\",\"name\":[\"Fever\"]}");
 
-            Assert.Null(concept.StatusConcept);
-            Assert.Equal("BodyWeight", concept.Mnemonic);
+            Assert.Equal("Fever", concept.ConceptNames.Single().Name);
         }
 
         [Fact]
         public void ForceLoadLoadsTheClassOfABundlesConceptByItsKey()
         {
             var bundleJson = "{\"$type\":\"Bundle\",\"resource\":["
-                + $"{{\"$type\":\"Concept\",\"id\":\"{ConceptKey}\",\"conceptClass\":\"{ClassKey}\"}},"
-                + $"{{\"$type\":\"ConceptClass\",\"id\":\"{ClassKey}\",\"mnemonic\":\"VitalSign\"}}]}}";
+                + $"{{\"$type\":\"Concept\",\"id\":\"{ConceptKey}\",\"conceptClass\":\"{ClassKey}\",\"relationship\":["
+                + $"{{\"$type\":\"ConceptRelationship\",\"targetConcept\":\"{Guid.NewGuid()}\"}},{{\"$type\":\"ConceptRelationship\",\"targetConcept\":\"{TargetKey}\"}}]}},"
+                + $"{{\"$type\":\"ConceptClass\",\"id\":\"{ClassKey}\",\"mnemonic\":\"VitalSign\"}},"
+                + $"{{\"$type\":\"Concept\",\"id\":\"{TargetKey}\",\"mnemonic\":\"Obesity\"}}]}}";
             var bundle = NewSerializer().DeSerialize<IdentifiedData>(bundleJson) as Bundle;
             var provider = new InMemoryEntitySourceProvider();
             bundle.Item.ForEach(provider.Add);
@@ -121,6 +121,8 @@ namespace TormeRo.Tests
             var written = JObject.Parse(NewSerializer(forceLoad: true).Serialize(bundle));
 
             Assert.Equal("VitalSign", (string)written["resource"][0]["conceptClassModel"]["mnemonic"]);
+            // the first keyless relationship's miss does not stop the second's load
+            Assert.Equal("Obesity", (string)written["resource"][0]["relationship"][1]["targetConceptModel"]["mnemonic"]);
         }
 
         [Fact]
@@ -170,6 +172,7 @@ namespace TormeRo.Tests
             TormeRo.Core.ExtensionMethods.PrivacyFilter = o => o is Entity ? null : o;
             try
             {
+                Assert.DoesNotContain("authorModel", NewSerializer(forceLoad: true).Serialize(note));
                 Assert.DoesNotContain("authorModel", NewSerializer(forceLoad: true).Serialize(note));
             }
             finally

@@ -21,7 +21,8 @@ namespace TormeRo.Core
         public static Func<IdentifiedData, IdentifiedData> PrivacyFilter { get; set; }
 
         /// <summary>
-        /// Returns the named property if it is set, else loads it by its key from the entity source, sets it and returns it
+        /// Returns the named property if it is set, else loads it by its key from the entity source and returns it; setting
+        /// it on the object is left to the caller, which may hand it to the privacy filter first
         /// </summary>
         public static TReturn LoadProperty<TReturn>(this IAnnotatedResource me, string propertyName, bool loadFast = false, IEnumerable<IdentifiedData> ignoreList = null) where TReturn : IdentifiedData
         {
@@ -31,12 +32,7 @@ namespace TormeRo.Core
             var keyProperty = me.GetType().GetRuntimeProperty(propertyName + "Key")
                 ?? me.GetType().GetRuntimeProperty(Regex.Replace(propertyName, "Concept$", "Key"));
             var loaded = EntitySource.Current.Get<TReturn>((Guid?)keyProperty?.GetValue(me));
-            if (loaded != null && ignoreList?.Any(o => o.Key == loaded.Key) != true)
-            {
-                property.SetValue(me, loaded);
-                return loaded;
-            }
-            return null;
+            return loaded != null && ignoreList?.Any(o => o.Key == loaded.Key) != true ? loaded : null;
         }
 
         /// <summary>

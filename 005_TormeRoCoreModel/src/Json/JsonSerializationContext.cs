@@ -50,11 +50,11 @@ namespace TormeRo.Core.ViewModel.Json
         /// <summary>
         /// Gets whether the named property of the object with the given key is to be loaded: only when the serializer
         /// says force load, no miss was recorded for that property and key in this run, and the object is not already
-        /// being written further up the context chain
+        /// being written further up the context chain. A miss under no key is not looked up: it would stand for every keyless object
         /// </summary>
         public override bool ShouldForceLoad(string propertyName, Guid? key)
         {
-            if (!JsonContext.ForceLoad || Root.m_missTargets.Contains(MissTarget(propertyName, key.GetValueOrDefault())))
+            if (!JsonContext.ForceLoad || (key.GetValueOrDefault() != Guid.Empty && Root.m_missTargets.Contains(MissTarget(propertyName, key.Value))))
                 return false;
             for (var parent = Parent; parent != null; parent = parent.Parent)
                 if (IsSameObject(parent.Instance, Instance))
@@ -63,11 +63,13 @@ namespace TormeRo.Core.ViewModel.Json
         }
 
         /// <summary>
-        /// Records on the root context that the named property of the object with the given key could not be loaded
+        /// Records on the root context that the named property of the object with the given key could not be loaded; a miss
+        /// under an empty key (an object with no key) is not recorded
         /// </summary>
         public override void RegisterMissTarget(string propertyName, Guid key)
         {
-            Root.m_missTargets.Add(MissTarget(propertyName, key));
+            if (key != Guid.Empty)
+                Root.m_missTargets.Add(MissTarget(propertyName, key));
         }
 
         /// <summary>

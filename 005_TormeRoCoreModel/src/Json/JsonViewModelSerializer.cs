@@ -39,6 +39,7 @@ namespace TormeRo.Core.ViewModel.Json
         {
             NullValueHandling = NullValueHandling.Ignore,
             DateParseHandling = DateParseHandling.None,
+            MetadataPropertyHandling = MetadataPropertyHandling.Ignore,
             Converters = { new StringEnumConverter() }
         });
 
@@ -72,14 +73,14 @@ namespace TormeRo.Core.ViewModel.Json
 
         /// <summary>
         /// Writes the property with its value, unless the value is null. A model object is written in a context of its
-        /// own, within the given context, unless <paramref name="noSubContext"/> says to write it in the given context.
+        /// own, within the given context, unless <paramref name="reuseProperty"/> says to reuse the given context for it.
         /// </summary>
-        public void WritePropertyUtil(JsonWriter w, string propertyName, object value, SerializationContext context, bool noSubContext = false)
+        public void WritePropertyUtil(JsonWriter w, string propertyName, object value, SerializationContext context, bool reuseProperty = false)
         {
             if (value == null)
                 return;
             w.WritePropertyName(propertyName);
-            WriteValue(w, propertyName, value, context, noSubContext);
+            WriteValue(w, propertyName, value, context, reuseProperty);
         }
 
         /// <summary>
@@ -146,7 +147,7 @@ namespace TormeRo.Core.ViewModel.Json
         /// </summary>
         public object DeSerialize(string json, Type t)
         {
-            using (var r = new JsonTextReader(new StringReader(json)) { DateParseHandling = DateParseHandling.None })
+            using (var r = new JsonTextReader(new StringReader(json)) { DateParseHandling = DateParseHandling.None, FloatParseHandling = FloatParseHandling.Decimal })
             {
                 try
                 {

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using Newtonsoft.Json;
 
 namespace TormeRo.Core.Model.Serialization
 {
@@ -14,8 +15,9 @@ namespace TormeRo.Core.Model.Serialization
         private static readonly ConcurrentDictionary<string, Type> s_types = new ConcurrentDictionary<string, Type>();
 
         /// <summary>
-        /// Gets the type of the given name in the given assembly, or null
+        /// Gets the type of the given name in the given assembly, or null for no name
         /// </summary>
+        /// <exception cref="JsonSerializationException">No type of that name is in the assembly</exception>
         public override Type BindToType(string assemblyName, string typeName)
         {
             if (typeName == null)
@@ -25,7 +27,8 @@ namespace TormeRo.Core.Model.Serialization
                 Assembly.Load(new AssemblyName(assembly)).GetExportedTypes()
                     .Where(t => t.FullName == typeName || t.Name == typeName)
                     .OrderBy(t => t.FullName == typeName ? 0 : 1)
-                    .FirstOrDefault());
+                    .FirstOrDefault())
+                ?? throw new JsonSerializationException($"No model type \"{typeName}\" in {assembly}");
         }
     }
 }
