@@ -115,7 +115,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                     // ToList materializes the loaded sequence once, so the count check, the stored
                     // list and the written list all hold the same items.
                     var tdata = instance.LoadCollection<EntityAddress>("Addresses")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Addresses = tdata;
                         context.JsonContext.WritePropertyUtil(w, "address", instance.Addresses, context, false);
@@ -227,7 +227,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("extension", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<EntityExtension>("Extensions")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Extensions = tdata;
                         context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, context, false);
@@ -248,7 +248,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("identifier", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<EntityIdentifier>("Identifiers")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Identifiers = tdata;
                         context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, context, false);
@@ -269,7 +269,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("name", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<EntityName>("Names")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Names = tdata;
                         context.JsonContext.WritePropertyUtil(w, "name", instance.Names, context, false);
@@ -290,7 +290,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("note", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<EntityNote>("Notes")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Notes = tdata;
                         context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, context, false);
@@ -311,7 +311,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("participation", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<ActParticipation>("Participations")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Participations = tdata;
                         context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, context, false);
@@ -332,7 +332,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("relationship", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<EntityRelationship>("Relationships")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Relationships = tdata;
                         context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, context, false);
@@ -382,7 +382,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("tag", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<EntityTag>("Tags")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Tags = tdata;
                         context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, context, false);
@@ -403,7 +403,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("telecom", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<EntityTelecomAddress>("Telecoms")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Telecoms = tdata;
                         context.JsonContext.WritePropertyUtil(w, "telecom", instance.Telecoms, context, false);
@@ -482,7 +482,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(instance.Key != null && context.ShouldForceLoad("policy", instance.Key.Value))
                 {
                     var tdata = instance.LoadCollection<SecurityPolicyInstance>("Policies")?.ToList();
-                    if(tdata.Count > 0)
+                    if(tdata?.Count > 0)
                     {
                         instance.Policies = tdata;
                         context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, context, false);
