@@ -333,16 +333,16 @@ namespace TormeRo.Core.Model.Json.Formatter
         {
             if (o == null)
                 return null;
-            ActExtension so = null;
+            ActExtension model = null;
             try
             {
-                so = (ActExtension)o;
+                model = (ActExtension)o;
             }
             catch
             {
                 return null;
             }
-            return so.ExtensionValueData;
+            return model.ExtensionValueData;
         }
     }
 }

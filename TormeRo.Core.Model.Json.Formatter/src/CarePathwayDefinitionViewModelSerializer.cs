@@ -33,212 +33,212 @@ public class CarePathwayDefinitionViewModelSerializer : IJsonViewModelTypeFormat
         // Deserialize accepts them in any order.
         if (o == null)
             throw new ArgumentNullException(nameof(o));
-        TormeRo.Core.Model.Acts.CarePathwayDefinition ovm = null;
+        TormeRo.Core.Model.Acts.CarePathwayDefinition instance = null;
         // A failed cast is rethrown as ArgumentException naming both the given and the expected
         // type, with the cast exception as the inner exception.
-        try { ovm = (TormeRo.Core.Model.Acts.CarePathwayDefinition)o; }
+        try { instance = (TormeRo.Core.Model.Acts.CarePathwayDefinition)o; }
         catch (Exception e) {throw new ArgumentException(String.Format("Invalid type {0} provided, expected {1}", o.GetType(), typeof(TormeRo.Core.Model.Acts.CarePathwayDefinition)), e); }
         if (context.ShouldSerialize("mnemonic"))
         {
             // A null reference or a key without a value is left out of the output rather than
             // written as JSON null. The same applies to every optional property below.
-            if (ovm.Mnemonic == null){
+            if (instance.Mnemonic == null){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "mnemonic", ovm.Mnemonic, context, false);
+                context.JsonContext.WritePropertyUtil(w, "mnemonic", instance.Mnemonic, context, false);
         }
         if (context.ShouldSerialize("name"))
         {
-            if (ovm.Name == null){
+            if (instance.Name == null){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "name", ovm.Name, context, false);
+                context.JsonContext.WritePropertyUtil(w, "name", instance.Name, context, false);
         }
         if (context.ShouldSerialize("description"))
         {
-            if (ovm.Description == null){
+            if (instance.Description == null){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "description", ovm.Description, context, false);
+                context.JsonContext.WritePropertyUtil(w, "description", instance.Description, context, false);
         }
         if (context.ShouldSerialize("eligibility"))
         {
-            if (ovm.EligibilityCriteria == null){
+            if (instance.EligibilityCriteria == null){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "eligibility", ovm.EligibilityCriteria, context, false);
+                context.JsonContext.WritePropertyUtil(w, "eligibility", instance.EligibilityCriteria, context, false);
         }
         if (context.ShouldSerialize("enrollment"))
         {
             // EnrollmentMode is written without a null check whenever it is requested.
-            context.JsonContext.WritePropertyUtil(w, "enrollment", ovm.EnrollmentMode, context, false);
+            context.JsonContext.WritePropertyUtil(w, "enrollment", instance.EnrollmentMode, context, false);
         }
         // "encounterTemplate" carries only the key, and "encounterTemplateModel" carries the full
         // object. Each is requested separately, so the output may hold either, both or neither.
         if (context.ShouldSerialize("encounterTemplate"))
         {
-            if (!ovm.TemplateKey.HasValue){
+            if (!instance.TemplateKey.HasValue){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "encounterTemplate", ovm.TemplateKey, context, false);
+                context.JsonContext.WritePropertyUtil(w, "encounterTemplate", instance.TemplateKey, context, false);
         }
         if (context.ShouldSerialize("encounterTemplateModel"))
         {
-            if (ovm.Template == null)
+            if (instance.Template == null)
             {
                 // The linked template is loaded only when there is a key to load it by and the
                 // context allows a forced load of this property for this owner. Otherwise the
                 // property is left out of the output.
-                if (ovm.TemplateKey.HasValue && context.ShouldForceLoad("encounterTemplateModel", ovm.Key))
+                if (instance.TemplateKey.HasValue && context.ShouldForceLoad("encounterTemplateModel", instance.Key))
                 {
-                    var tmp = ovm.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>(nameof(TormeRo.Core.Model.Acts.CarePathwayDefinition.Template));
+                    var tmp = instance.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>(nameof(TormeRo.Core.Model.Acts.CarePathwayDefinition.Template));
                     if (tmp != null)
                     {
                         // Storing the loaded template on the instance means later reads of
                         // Template on this object see it without another load.
-                        ovm.Template = tmp;
-                        context.JsonContext.WritePropertyUtil(w, "encounterTemplateModel", ovm.Template, context, false);
+                        instance.Template = tmp;
+                        context.JsonContext.WritePropertyUtil(w, "encounterTemplateModel", instance.Template, context, false);
                     }
                     else
-                        context.RegisterMissTarget("encounterTemplateModel", ovm.Key.GetValueOrDefault());
+                        context.RegisterMissTarget("encounterTemplateModel", instance.Key.GetValueOrDefault());
                 }
             }
             else
-                context.JsonContext.WritePropertyUtil(w, "encounterTemplateModel", ovm.Template, context, false);
+                context.JsonContext.WritePropertyUtil(w, "encounterTemplateModel", instance.Template, context, false);
         }
         if (context.ShouldSerialize("updatedTime"))
         {
-            if (ovm.UpdatedTimeXml == null){
+            if (instance.UpdatedTimeXml == null){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "updatedTime", ovm.UpdatedTimeXml, context, false);
+                context.JsonContext.WritePropertyUtil(w, "updatedTime", instance.UpdatedTimeXml, context, false);
         }
         // "updatedByModel" carries the provenance object and "updatedBy" its key. Both are
         // requested separately, as with the template.
         if (context.ShouldSerialize("updatedByModel"))
         {
-            if (ovm.UpdatedBy == null)
+            if (instance.UpdatedBy == null)
             {
                 // Uses the same load-on-demand rule as the template: a key must be present and a
                 // forced load allowed. The loaded value is kept on the instance, and a miss is
                 // recorded against the definition's key.
-                if (ovm.UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", ovm.Key))
+                if (instance.UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", instance.Key))
                 {
-                    var tmp = ovm.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>(nameof(TormeRo.Core.Model.Acts.CarePathwayDefinition.UpdatedBy));
+                    var tmp = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>(nameof(TormeRo.Core.Model.Acts.CarePathwayDefinition.UpdatedBy));
                     if (tmp != null)
                     {
-                        ovm.UpdatedBy = tmp;
-                        context.JsonContext.WritePropertyUtil(w, "updatedByModel", ovm.UpdatedBy, context, false);
+                        instance.UpdatedBy = tmp;
+                        context.JsonContext.WritePropertyUtil(w, "updatedByModel", instance.UpdatedBy, context, false);
                     }
                     else
-                        context.RegisterMissTarget("updatedByModel", ovm.Key.GetValueOrDefault());
+                        context.RegisterMissTarget("updatedByModel", instance.Key.GetValueOrDefault());
                 }
             }
             else
-                context.JsonContext.WritePropertyUtil(w, "updatedByModel", ovm.UpdatedBy, context, false);
+                context.JsonContext.WritePropertyUtil(w, "updatedByModel", instance.UpdatedBy, context, false);
         }
         if (context.ShouldSerialize("updatedBy"))
         {
-            if (!ovm.UpdatedByKey.HasValue){
+            if (!instance.UpdatedByKey.HasValue){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "updatedBy", ovm.UpdatedByKey, context, false);
+                context.JsonContext.WritePropertyUtil(w, "updatedBy", instance.UpdatedByKey, context, false);
         }
         // The "...Model" time names carry the DateTimeOffset values, while "updatedTime",
         // "creationTime" and "obsoletionTime" carry the Xml string forms. CreationTime is written
         // whenever requested. The others are left out when empty.
         if (context.ShouldSerialize("creationTimeModel"))
         {
-            context.JsonContext.WritePropertyUtil(w, "creationTimeModel", ovm.CreationTime, context, false);
+            context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, context, false);
         }
         if (context.ShouldSerialize("creationTime"))
         {
-            if (ovm.CreationTimeXml == null){
+            if (instance.CreationTimeXml == null){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "creationTime", ovm.CreationTimeXml, context, false);
+                context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, context, false);
         }
         if (context.ShouldSerialize("obsoletionTimeModel"))
         {
-            if (!ovm.ObsoletionTime.HasValue){
+            if (!instance.ObsoletionTime.HasValue){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", ovm.ObsoletionTime, context, false);
+                context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, context, false);
         }
         if (context.ShouldSerialize("obsoletionTime"))
         {
-            if (ovm.ObsoletionTimeXml == null){
+            if (instance.ObsoletionTimeXml == null){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "obsoletionTime", ovm.ObsoletionTimeXml, context, false);
+                context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, context, false);
         }
         if (context.ShouldSerialize("createdByModel"))
         {
-            if (ovm.CreatedBy == null)
+            if (instance.CreatedBy == null)
             {
                 // Uses the same load-on-demand rule as updatedByModel, applied to CreatedBy and
                 // CreatedByKey.
-                if (ovm.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", ovm.Key))
+                if (instance.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", instance.Key))
                 {
-                    var tmp = ovm.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>(nameof(TormeRo.Core.Model.Acts.CarePathwayDefinition.CreatedBy));
+                    var tmp = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>(nameof(TormeRo.Core.Model.Acts.CarePathwayDefinition.CreatedBy));
                     if (tmp != null)
                     {
-                        ovm.CreatedBy = tmp;
-                        context.JsonContext.WritePropertyUtil(w, "createdByModel", ovm.CreatedBy, context, false);
+                        instance.CreatedBy = tmp;
+                        context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
                     }
                     else
-                        context.RegisterMissTarget("createdByModel", ovm.Key.GetValueOrDefault());
+                        context.RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault());
                 }
             }
             else
-                context.JsonContext.WritePropertyUtil(w, "createdByModel", ovm.CreatedBy, context, false);
+                context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
         }
         if (context.ShouldSerialize("obsoletedByModel"))
         {
-            if (ovm.ObsoletedBy == null)
+            if (instance.ObsoletedBy == null)
             {
                 // Uses the same load-on-demand rule as updatedByModel, applied to ObsoletedBy and
                 // ObsoletedByKey.
-                if (ovm.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", ovm.Key))
+                if (instance.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", instance.Key))
                 {
-                    var tmp = ovm.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>(nameof(TormeRo.Core.Model.Acts.CarePathwayDefinition.ObsoletedBy));
+                    var tmp = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>(nameof(TormeRo.Core.Model.Acts.CarePathwayDefinition.ObsoletedBy));
                     if (tmp != null)
                     {
-                        ovm.ObsoletedBy = tmp;
-                        context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", ovm.ObsoletedBy, context, false);
+                        instance.ObsoletedBy = tmp;
+                        context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
                     }
                     else
-                        context.RegisterMissTarget("obsoletedByModel", ovm.Key.GetValueOrDefault());
+                        context.RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault());
                 }
             }
             else
-                context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", ovm.ObsoletedBy, context, false);
+                context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
         }
         if (context.ShouldSerialize("createdBy"))
         {
-            if (!ovm.CreatedByKey.HasValue){
+            if (!instance.CreatedByKey.HasValue){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "createdBy", ovm.CreatedByKey, context, false);
+                context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, context, false);
         }
         if (context.ShouldSerialize("obsoletedBy"))
         {
-            if (!ovm.ObsoletedByKey.HasValue){
+            if (!instance.ObsoletedByKey.HasValue){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "obsoletedBy", ovm.ObsoletedByKey, context, false);
+                context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, context, false);
         }
         if (context.ShouldSerialize("id"))
         {
-            if (!ovm.Key.HasValue){
+            if (!instance.Key.HasValue){
 }
             else
-                context.JsonContext.WritePropertyUtil(w, "id", ovm.Key, context, false);
+                context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
         }
         if (context.ShouldSerialize("operation"))
         {
             // BatchOperation is written whenever requested, with no check on its value.
-            context.JsonContext.WritePropertyUtil(w, "operation", ovm.BatchOperation, context, false);
+            context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
         }
     }
 

@@ -225,7 +225,7 @@ namespace TormeRo.Core.Model.Json.Formatter
         else
         {
                 byte[] base64 = null;
-                ConceptExtension cer = default(ConceptExtension);
+                ConceptExtension retVal = default(ConceptExtension);
                 try
                 { // values may arrive either as base64 strings or as byte arrays
                     // Only an exact string is decoded. Any other type that is not a byte array
@@ -258,10 +258,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 
                 // The result carries only ExtensionValueData; key, extension type and source stay
                 // unset.
-                cer = new ConceptExtension();
-                cer.ExtensionValueData = base64;
+                retVal = new ConceptExtension();
+                retVal.ExtensionValueData = base64;
 
-                return cer;
+                return retVal;
             }
         }
 

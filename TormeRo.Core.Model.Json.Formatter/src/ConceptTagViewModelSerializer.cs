@@ -35,131 +35,131 @@ namespace TormeRo.Core.Model.Json.Formatter
             // raises ArgumentException with the cast failure as inner exception, not
             // InvalidCastException.
             if (o == null) throw new ArgumentNullException(nameof(o));
-            ConceptTag so_o = null;
-            try { so_o = (ConceptTag)o; }
+            ConceptTag instance = null;
+            try { instance = (ConceptTag)o; }
             catch (Exception e){ throw new ArgumentException($"Invalid type {o.GetType()} provided, expected {typeof(ConceptTag)}", e); }
 
             // Each block writes only when the context asks for that property. A null or unset
             // value is left out of the output entirely, never written as JSON null.
             if(context.ShouldSerialize("key")) {
-                if (so_o.TagKey == null)
+                if (instance.TagKey == null)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "key", so_o.TagKey, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "key", instance.TagKey, context, false);
             }
             if(context.ShouldSerialize("value")) {
-                if (so_o.Value == null)
+                if (instance.Value == null)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "value", so_o.Value, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "value", instance.Value, context, false);
             }
             if(context.ShouldSerialize("source")) {
-                if (!so_o.SourceEntityKey.HasValue)
+                if (!instance.SourceEntityKey.HasValue)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "source", so_o.SourceEntityKey, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "source", instance.SourceEntityKey, context, false);
             }
             if(context.ShouldSerialize("sourceModel")) {
                 // When the linked entity is not in memory and the caller forces a load, it is
                 // fetched by key. Privacy policies are applied before it is stored or written, so
                 // only the filtered entity is cached on the tag.
-                if (so_o.SourceEntity == null)
+                if (instance.SourceEntity == null)
                 {
-                    if (so_o.SourceEntityKey.HasValue && context.ShouldForceLoad("sourceModel", so_o.Key))
+                    if (instance.SourceEntityKey.HasValue && context.ShouldForceLoad("sourceModel", instance.Key))
                     {
-                        var prop = so_o.LoadProperty<Entity>("SourceEntity").ApplyPrivacyPolicies();
+                        var prop = instance.LoadProperty<Entity>("SourceEntity").ApplyPrivacyPolicies();
                         if (prop != null)
                         {
                             // The loaded value is kept on the tag being serialized. Later reads of
                             // this instance see it without another load.
-                            so_o.SourceEntity = prop;
-                            context.JsonContext.WritePropertyUtil(w, "sourceModel", so_o.SourceEntity, context, false);
+                            instance.SourceEntity = prop;
+                            context.JsonContext.WritePropertyUtil(w, "sourceModel", instance.SourceEntity, context, false);
                         }
                         else
-                            context.RegisterMissTarget("sourceModel", so_o.Key ?? Guid.Empty);
+                            context.RegisterMissTarget("sourceModel", instance.Key ?? Guid.Empty);
                     }
                 }
-                else context.JsonContext.WritePropertyUtil(w, "sourceModel", so_o.SourceEntity, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "sourceModel", instance.SourceEntity, context, false);
             }
             if(context.ShouldSerialize("creationTimeModel")) {
                     // CreationTime is not nullable, so it is written whenever requested.
-                    context.JsonContext.WritePropertyUtil(w, "creationTimeModel", so_o.CreationTime, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, context, false);
             }
             // The model and string forms of a time are separate properties. When both are
             // requested, both are written.
             if(context.ShouldSerialize("creationTime")) {
-                if (so_o.CreationTimeXml == null)
+                if (instance.CreationTimeXml == null)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "creationTime", so_o.CreationTimeXml, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, context, false);
             }
             if(context.ShouldSerialize("obsoletionTimeModel")) {
-                if (!so_o.ObsoletionTime.HasValue)
+                if (!instance.ObsoletionTime.HasValue)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", so_o.ObsoletionTime, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, context, false);
             }
             if(context.ShouldSerialize("obsoletionTime")) {
-                if (so_o.ObsoletionTimeXml == null)
+                if (instance.ObsoletionTimeXml == null)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "obsoletionTime", so_o.ObsoletionTimeXml, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, context, false);
             }
             if(context.ShouldSerialize("createdByModel")) {
-                if (so_o.CreatedBy == null)
+                if (instance.CreatedBy == null)
                 {
-                    if (so_o.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", so_o.Key))
+                    if (instance.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", instance.Key))
                     {
-                        var prop = so_o.LoadProperty<SecurityProvenance>("CreatedBy");
+                        var prop = instance.LoadProperty<SecurityProvenance>("CreatedBy");
                         if (prop != null)
                         {
-                            so_o.CreatedBy = prop;
-                            context.JsonContext.WritePropertyUtil(w, "createdByModel", so_o.CreatedBy, context, false);
+                            instance.CreatedBy = prop;
+                            context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
                         }
                         else
-                            context.RegisterMissTarget("createdByModel", so_o.Key ?? Guid.Empty);
+                            context.RegisterMissTarget("createdByModel", instance.Key ?? Guid.Empty);
                     }
                 }
-                else context.JsonContext.WritePropertyUtil(w, "createdByModel", so_o.CreatedBy, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
             }
             if(context.ShouldSerialize("obsoletedByModel")) {
-                if (so_o.ObsoletedBy == null)
+                if (instance.ObsoletedBy == null)
                 {
-                    if (so_o.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", so_o.Key))
+                    if (instance.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", instance.Key))
                     {
-                        var prop = so_o.LoadProperty<SecurityProvenance>("ObsoletedBy");
+                        var prop = instance.LoadProperty<SecurityProvenance>("ObsoletedBy");
                         if (prop != null)
                         {
-                            so_o.ObsoletedBy = prop;
-                            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", so_o.ObsoletedBy, context, false);
+                            instance.ObsoletedBy = prop;
+                            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
                         }
                         else
-                            context.RegisterMissTarget("obsoletedByModel", so_o.Key ?? Guid.Empty);
+                            context.RegisterMissTarget("obsoletedByModel", instance.Key ?? Guid.Empty);
                     }
                 }
-                else context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", so_o.ObsoletedBy, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
             }
             if(context.ShouldSerialize("createdBy")) {
-                if (!so_o.CreatedByKey.HasValue)
+                if (!instance.CreatedByKey.HasValue)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "createdBy", so_o.CreatedByKey, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, context, false);
             }
             if(context.ShouldSerialize("obsoletedBy")) {
-                if (!so_o.ObsoletedByKey.HasValue)
+                if (!instance.ObsoletedByKey.HasValue)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "obsoletedBy", so_o.ObsoletedByKey, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, context, false);
             }
             if(context.ShouldSerialize("id")) {
-                if (!so_o.Key.HasValue)
+                if (!instance.Key.HasValue)
                 {
                 }
-                else context.JsonContext.WritePropertyUtil(w, "id", so_o.Key, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
             }
             if(context.ShouldSerialize("operation")) {
                     // BatchOperation is not nullable, so it is always written when requested.
-                    context.JsonContext.WritePropertyUtil(w, "operation", so_o.BatchOperation, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
             }
         }
         /// <summary>
@@ -313,13 +313,13 @@ namespace TormeRo.Core.Model.Json.Formatter
         public object GetSimpleValue(object o)
         {
             if (o == null) return null;
-            ConceptTag concept = null;
+            ConceptTag instance = null;
             try
             {
-                concept = (ConceptTag)o;
+                instance = (ConceptTag)o;
             }
             catch { return null; }
-            return concept.Value;
+            return instance.Value;
         }
     }
 }
