@@ -243,7 +243,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             }
             // The result slot is shared by all properties. Each case overwrites it before testing
             // it, so no value carries over from one property to the next.
-            object task = null;
+            object tValue = null;
             while (r.Read())
             {
                 switch (r.TokenType)
@@ -269,122 +269,122 @@ namespace TormeRo.Core.Model.Json.Formatter
                                 // which is where ReadElementUtil expects to start. A null result
                                 // leaves the field at its default.
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("assigningApplication", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("assigningApplication", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.AssigningApplicationKey = (Guid?)task;
+                                    retVal.AssigningApplicationKey = (Guid?)tValue;
                                 }
                                 break;
                             case "assigningApplicationModel":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Security.SecurityApplication), new JsonSerializationContext("assigningApplicationModel", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Security.SecurityApplication), new JsonSerializationContext("assigningApplicationModel", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.AssigningApplication = (TormeRo.Core.Model.Security.SecurityApplication)task;
+                                    retVal.AssigningApplication = (TormeRo.Core.Model.Security.SecurityApplication)tValue;
                                 }
                                 break;
                             case "reliability":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.IdentifierReliability), new JsonSerializationContext("reliability", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.IdentifierReliability), new JsonSerializationContext("reliability", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.Reliability = (TormeRo.Core.Model.DataTypes.IdentifierReliability)task;
+                                    retVal.Reliability = (TormeRo.Core.Model.DataTypes.IdentifierReliability)tValue;
                                 }
                                 break;
                             case "source":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("source", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("source", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.SourceEntityKey = (Guid?)task;
+                                    retVal.SourceEntityKey = (Guid?)tValue;
                                 }
                                 break;
                             case "sourceModel":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.IdentityDomain), new JsonSerializationContext("sourceModel", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.IdentityDomain), new JsonSerializationContext("sourceModel", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.SourceEntity = (TormeRo.Core.Model.DataTypes.IdentityDomain)task;
+                                    retVal.SourceEntity = (TormeRo.Core.Model.DataTypes.IdentityDomain)tValue;
                                 }
                                 break;
                             case "creationTimeModel":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.CreationTime = (DateTimeOffset)task;
+                                    retVal.CreationTime = (DateTimeOffset)tValue;
                                 }
                                 break;
                             case "creationTime":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.CreationTimeXml = (String)task;
+                                    retVal.CreationTimeXml = (String)tValue;
                                 }
                                 break;
                             case "obsoletionTimeModel":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.ObsoletionTime = (DateTimeOffset?)task;
+                                    retVal.ObsoletionTime = (DateTimeOffset?)tValue;
                                 }
                                 break;
                             case "obsoletionTime":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.ObsoletionTimeXml = (String)task;
+                                    retVal.ObsoletionTimeXml = (String)tValue;
                                 }
                                 break;
                             case "createdByModel":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Security.SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Security.SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.CreatedBy = (TormeRo.Core.Model.Security.SecurityProvenance)task;
+                                    retVal.CreatedBy = (TormeRo.Core.Model.Security.SecurityProvenance)tValue;
                                 }
                                 break;
                             case "obsoletedByModel":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Security.SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Security.SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.ObsoletedBy = (TormeRo.Core.Model.Security.SecurityProvenance)task;
+                                    retVal.ObsoletedBy = (TormeRo.Core.Model.Security.SecurityProvenance)tValue;
                                 }
                                 break;
                             case "createdBy":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.CreatedByKey = (Guid?)task;
+                                    retVal.CreatedByKey = (Guid?)tValue;
                                 }
                                 break;
                             case "obsoletedBy":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.ObsoletedByKey = (Guid?)task;
+                                    retVal.ObsoletedByKey = (Guid?)tValue;
                                 }
                                 break;
                             case "id":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.Key = (Guid?)task;
+                                    retVal.Key = (Guid?)tValue;
                                 }
                                 break;
                             case "operation":
                                 r.Read();
-                                task = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
-                                if (task != null)
+                                tValue = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
+                                if (tValue != null)
                                 {
-                                    retVal.BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)task;
+                                    retVal.BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)tValue;
                                 }
                                 break;
                             default:

@@ -832,7 +832,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 
             // Shared by every case, but it is assigned before each test, so a value from an
             // earlier property never carries into a later one.
-            Object validationResult = null;
+            Object tValue = null;
 
             // The loop ends at the EndObject whose depth equals rootDepth. If the reader started
             // on StartObject, that is the object's own depth. If it started inside the object, the
@@ -869,349 +869,349 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // ReadElementUtil reads it. The nested context carries the property
                             // name and retVal as parent. A null result leaves the property at its
                             // current value rather than clearing it.
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("valueType", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("valueType", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ValueType = (String)validationResult;
+                            if (tValue != null) {
+                                retVal.ValueType = (String)tValue;
                             }
 
                             break;
                         case "value":
                             // Only a null result is skipped, so a JSON false is kept as a recorded
                             // "no".
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Boolean?), new JsonSerializationContext("value", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Boolean?), new JsonSerializationContext("value", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Value = (Boolean?)validationResult;
+                            if (tValue != null) {
+                                retVal.Value = (Boolean?)tValue;
                             }
 
                             break;
                         case "interpretationConcept":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("interpretationConcept", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("interpretationConcept", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.InterpretationConceptKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.InterpretationConceptKey = (Guid?)tValue;
                             }
 
                             break;
                         case "interpretationConceptModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("interpretationConceptModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("interpretationConceptModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.InterpretationConcept = (Concept)validationResult;
+                            if (tValue != null) {
+                                retVal.InterpretationConcept = (Concept)tValue;
                             }
 
                             break;
                         case "isNegated":
                             // IsNegated is not nullable; when ReadElementUtil yields null the
                             // field keeps its constructor value.
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Boolean), new JsonSerializationContext("isNegated", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Boolean), new JsonSerializationContext("isNegated", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.IsNegated = (Boolean)validationResult;
+                            if (tValue != null) {
+                                retVal.IsNegated = (Boolean)tValue;
                             }
 
                             break;
                         case "template":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("template", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("template", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.TemplateKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.TemplateKey = (Guid?)tValue;
                             }
 
                             break;
                         case "templateModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Template = (TemplateDefinition)validationResult;
+                            if (tValue != null) {
+                                retVal.Template = (TemplateDefinition)tValue;
                             }
 
                             break;
                         case "actTime":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("actTime", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("actTime", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ActTimeXml = (String)validationResult;
+                            if (tValue != null) {
+                                retVal.ActTimeXml = (String)tValue;
                             }
 
                             break;
                         case "startTime":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("startTime", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("startTime", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.StartTimeXml = (String)validationResult;
+                            if (tValue != null) {
+                                retVal.StartTimeXml = (String)tValue;
                             }
 
                             break;
                         case "stopTime":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("stopTime", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("stopTime", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.StopTimeXml = (String)validationResult;
+                            if (tValue != null) {
+                                retVal.StopTimeXml = (String)tValue;
                             }
 
                             break;
                         case "classConcept":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("classConcept", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("classConcept", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ClassConceptKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.ClassConceptKey = (Guid?)tValue;
                             }
 
                             break;
                         case "moodConcept":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("moodConcept", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("moodConcept", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.MoodConceptKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.MoodConceptKey = (Guid?)tValue;
                             }
 
                             break;
                         case "reasonConcept":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("reasonConcept", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("reasonConcept", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ReasonConceptKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.ReasonConceptKey = (Guid?)tValue;
                             }
 
                             break;
                         case "obsoletionReason":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletionReason", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletionReason", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ObsoletionReasonKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.ObsoletionReasonKey = (Guid?)tValue;
                             }
 
                             break;
                         case "statusConcept":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("statusConcept", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("statusConcept", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.StatusConceptKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.StatusConceptKey = (Guid?)tValue;
                             }
 
                             break;
                         case "typeConcept":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("typeConcept", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("typeConcept", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.TypeConceptKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.TypeConceptKey = (Guid?)tValue;
                             }
 
                             break;
                         case "classConceptModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ClassConcept = (Concept)validationResult;
+                            if (tValue != null) {
+                                retVal.ClassConcept = (Concept)tValue;
                             }
 
                             break;
                         case "moodConceptModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("moodConceptModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("moodConceptModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.MoodConcept = (Concept)validationResult;
+                            if (tValue != null) {
+                                retVal.MoodConcept = (Concept)tValue;
                             }
 
                             break;
                         case "reasonConceptModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("reasonConceptModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("reasonConceptModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ReasonConcept = (Concept)validationResult;
+                            if (tValue != null) {
+                                retVal.ReasonConcept = (Concept)tValue;
                             }
 
                             break;
                         case "obsoletionReasonModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("obsoletionReasonModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("obsoletionReasonModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ObsoletionReasonConcept = (Concept)validationResult;
+                            if (tValue != null) {
+                                retVal.ObsoletionReasonConcept = (Concept)tValue;
                             }
 
                             break;
                         case "statusConceptModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.StatusConcept = (Concept)validationResult;
+                            if (tValue != null) {
+                                retVal.StatusConcept = (Concept)tValue;
                             }
 
                             break;
                         case "typeConceptModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.TypeConcept = (Concept)validationResult;
+                            if (tValue != null) {
+                                retVal.TypeConcept = (Concept)tValue;
                             }
 
                             break;
                         case "identifier":
                             // Collections are read as List<T>; a list present in the JSON replaces
                             // the record's whole collection rather than merging with it.
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(List<ActIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Identifiers = (List<ActIdentifier>)validationResult;
+                            if (tValue != null) {
+                                retVal.Identifiers = (List<ActIdentifier>)tValue;
                             }
 
                             break;
                         case "relationship":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(List<ActRelationship>), new JsonSerializationContext("relationship", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActRelationship>), new JsonSerializationContext("relationship", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Relationships = (List<ActRelationship>)validationResult;
+                            if (tValue != null) {
+                                retVal.Relationships = (List<ActRelationship>)tValue;
                             }
 
                             break;
                         case "policy":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(List<SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(List<SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Policies = (List<SecurityPolicyInstance>)validationResult;
+                            if (tValue != null) {
+                                retVal.Policies = (List<SecurityPolicyInstance>)tValue;
                             }
 
                             break;
                         case "extension":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(List<ActExtension>), new JsonSerializationContext("extension", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActExtension>), new JsonSerializationContext("extension", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Extensions = (List<ActExtension>)validationResult;
+                            if (tValue != null) {
+                                retVal.Extensions = (List<ActExtension>)tValue;
                             }
 
                             break;
                         case "note":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(List<ActNote>), new JsonSerializationContext("note", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActNote>), new JsonSerializationContext("note", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Notes = (List<ActNote>)validationResult;
+                            if (tValue != null) {
+                                retVal.Notes = (List<ActNote>)tValue;
                             }
 
                             break;
                         case "tag":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(List<ActTag>), new JsonSerializationContext("tag", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActTag>), new JsonSerializationContext("tag", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Tags = (List<ActTag>)validationResult;
+                            if (tValue != null) {
+                                retVal.Tags = (List<ActTag>)tValue;
                             }
 
                             break;
                         case "protocol":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(List<ActProtocol>), new JsonSerializationContext("protocol", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActProtocol>), new JsonSerializationContext("protocol", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Protocols = (List<ActProtocol>)validationResult;
+                            if (tValue != null) {
+                                retVal.Protocols = (List<ActProtocol>)tValue;
                             }
 
                             break;
                         case "participation":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(List<ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Participations = (List<ActParticipation>)validationResult;
+                            if (tValue != null) {
+                                retVal.Participations = (List<ActParticipation>)tValue;
                             }
 
                             break;
                         case "geo":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(GeoTag), new JsonSerializationContext("geo", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(GeoTag), new JsonSerializationContext("geo", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.GeoTag = (GeoTag)validationResult;
+                            if (tValue != null) {
+                                retVal.GeoTag = (GeoTag)tValue;
                             }
 
                             break;
                         case "previousVersion":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("previousVersion", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("previousVersion", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.PreviousVersionKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.PreviousVersionKey = (Guid?)tValue;
                             }
 
                             break;
                         case "version":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("version", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("version", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.VersionKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.VersionKey = (Guid?)tValue;
                             }
 
                             break;
                         case "sequence":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Int64?), new JsonSerializationContext("sequence", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Int64?), new JsonSerializationContext("sequence", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
+                            if (tValue != null) {
                                 // Only a null result is skipped; a sequence of zero is kept.
-                                retVal.VersionSequence = (Int64?)validationResult;
+                                retVal.VersionSequence = (Int64?)tValue;
                             }
 
                             break;
@@ -1219,102 +1219,102 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // creationTimeModel unboxes straight to the non-nullable
                             // DateTimeOffset, while obsoletionTimeModel below uses the nullable
                             // type.
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.CreationTime = (DateTimeOffset)validationResult;
+                            if (tValue != null) {
+                                retVal.CreationTime = (DateTimeOffset)tValue;
                             }
 
                             break;
                         case "creationTime":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.CreationTimeXml = (String)validationResult;
+                            if (tValue != null) {
+                                retVal.CreationTimeXml = (String)tValue;
                             }
 
                             break;
                         case "obsoletionTimeModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ObsoletionTime = (DateTimeOffset?)validationResult;
+                            if (tValue != null) {
+                                retVal.ObsoletionTime = (DateTimeOffset?)tValue;
                             }
 
                             break;
                         case "obsoletionTime":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ObsoletionTimeXml = (String)validationResult;
+                            if (tValue != null) {
+                                retVal.ObsoletionTimeXml = (String)tValue;
                             }
 
                             break;
                         case "createdByModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.CreatedBy = (SecurityProvenance)validationResult;
+                            if (tValue != null) {
+                                retVal.CreatedBy = (SecurityProvenance)tValue;
                             }
 
                             break;
                         case "obsoletedByModel":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ObsoletedBy = (SecurityProvenance)validationResult;
+                            if (tValue != null) {
+                                retVal.ObsoletedBy = (SecurityProvenance)tValue;
                             }
 
                             break;
                         case "createdBy":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.CreatedByKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.CreatedByKey = (Guid?)tValue;
                             }
 
                             break;
                         case "obsoletedBy":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.ObsoletedByKey = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.ObsoletedByKey = (Guid?)tValue;
                             }
 
                             break;
                         case "id":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.Key = (Guid?)validationResult;
+                            if (tValue != null) {
+                                retVal.Key = (Guid?)tValue;
                             }
 
                             break;
                         case "operation":
-                            r.Read();validationResult = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
+                            r.Read();tValue = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
 
 
 
-                            if (validationResult != null) {
-                                retVal.BatchOperation = (BatchOperationType)validationResult;
+                            if (tValue != null) {
+                                retVal.BatchOperation = (BatchOperationType)tValue;
                             }
 
                             break;

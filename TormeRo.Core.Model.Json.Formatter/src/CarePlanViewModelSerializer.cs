@@ -642,7 +642,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 					depth -= 1;
 				}
 				
-				object curAnnotation = null;
+				object tValue = null;
 				// Each case consumes its whole value, so the next token seen here is either the
 				// next property name or the closing brace.
 				while (r.Read()) {
@@ -680,300 +680,300 @@ namespace TormeRo.Core.Model.Json.Formatter
 							r.Read();
 							// Each value is read with its own context, named after the property
 							// and carrying this plan as the parent instance.
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("title", context.JsonContext, o, context));
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("title", context.JsonContext, o, context));
 							// A null result assigns nothing, so the property keeps the value a new
 							// CarePlan starts with. A JSON value never clears a property here.
-							if (curAnnotation != null)
+							if (tValue != null)
 							{
-                                o.Title = (System.String)curAnnotation;
+                                o.Title = (System.String)tValue;
 							}
 							break;
 					case "pathway":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("pathway", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("pathway", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                o.CarePathwayKey = (System.Nullable<System.Guid>)curAnnotation;
+                                o.CarePathwayKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "pathwayModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(CarePathwayDefinition), new JsonSerializationContext("pathwayModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(CarePathwayDefinition), new JsonSerializationContext("pathwayModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                o.CarePathway = (CarePathwayDefinition)curAnnotation;
+                                o.CarePathway = (CarePathwayDefinition)tValue;
 							}
 							break;
 					case "isNegated":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Boolean), new JsonSerializationContext("isNegated", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Boolean), new JsonSerializationContext("isNegated", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).IsNegated = (System.Boolean)curAnnotation;
+                                ((Act)o).IsNegated = (System.Boolean)tValue;
 							}
 							break;
 					case "template":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("template", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("template", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).TemplateKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((Act)o).TemplateKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "templateModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Template = (TemplateDefinition)curAnnotation;
+                                ((Act)o).Template = (TemplateDefinition)tValue;
 							}
 							break;
 					case "actTime":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("actTime", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("actTime", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).ActTimeXml = (System.String)curAnnotation;
+                                ((Act)o).ActTimeXml = (System.String)tValue;
 							}
 							break;
 					case "startTime":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("startTime", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("startTime", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).StartTimeXml = (System.String)curAnnotation;
+                                ((Act)o).StartTimeXml = (System.String)tValue;
 							}
 							break;
 					case "stopTime":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("stopTime", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("stopTime", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).StopTimeXml = (System.String)curAnnotation;
+                                ((Act)o).StopTimeXml = (System.String)tValue;
 							}
 							break;
 					case "classConcept":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("classConcept", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("classConcept", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).ClassConceptKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((Act)o).ClassConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "moodConcept":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("moodConcept", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("moodConcept", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).MoodConceptKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((Act)o).MoodConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "reasonConcept":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("reasonConcept", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("reasonConcept", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).ReasonConceptKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((Act)o).ReasonConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "obsoletionReason":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("obsoletionReason", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("obsoletionReason", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).ObsoletionReasonKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((Act)o).ObsoletionReasonKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "statusConcept":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("statusConcept", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("statusConcept", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).StatusConceptKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((Act)o).StatusConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "typeConcept":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("typeConcept", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("typeConcept", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).TypeConceptKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((Act)o).TypeConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "classConceptModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).ClassConcept = (Concept)curAnnotation;
+                                ((Act)o).ClassConcept = (Concept)tValue;
 							}
 							break;
 					case "moodConceptModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("moodConceptModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("moodConceptModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).MoodConcept = (Concept)curAnnotation;
+                                ((Act)o).MoodConcept = (Concept)tValue;
 							}
 							break;
 					case "reasonConceptModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("reasonConceptModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("reasonConceptModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).ReasonConcept = (Concept)curAnnotation;
+                                ((Act)o).ReasonConcept = (Concept)tValue;
 							}
 							break;
 					case "obsoletionReasonModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("obsoletionReasonModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("obsoletionReasonModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).ObsoletionReasonConcept = (Concept)curAnnotation;
+                                ((Act)o).ObsoletionReasonConcept = (Concept)tValue;
 							}
 							break;
 					case "statusConceptModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).StatusConcept = (Concept)curAnnotation;
+                                ((Act)o).StatusConcept = (Concept)tValue;
 							}
 							break;
 					case "typeConceptModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).TypeConcept = (Concept)curAnnotation;
+                                ((Act)o).TypeConcept = (Concept)tValue;
 							}
 							break;
 					case "identifier":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(List<ActIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Identifiers = (List<ActIdentifier>)curAnnotation;
+                                ((Act)o).Identifiers = (List<ActIdentifier>)tValue;
 							}
 							break;
 					case "relationship":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(List<ActRelationship>), new JsonSerializationContext("relationship", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActRelationship>), new JsonSerializationContext("relationship", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Relationships = (List<ActRelationship>)curAnnotation;
+                                ((Act)o).Relationships = (List<ActRelationship>)tValue;
 							}
 							break;
 					case "policy":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(List<SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Policies = (List<SecurityPolicyInstance>)curAnnotation;
+                                ((Act)o).Policies = (List<SecurityPolicyInstance>)tValue;
 							}
 							break;
 					case "extension":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(List<ActExtension>), new JsonSerializationContext("extension", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActExtension>), new JsonSerializationContext("extension", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Extensions = (List<ActExtension>)curAnnotation;
+                                ((Act)o).Extensions = (List<ActExtension>)tValue;
 							}
 							break;
 					case "note":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(List<ActNote>), new JsonSerializationContext("note", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActNote>), new JsonSerializationContext("note", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Notes = (List<ActNote>)curAnnotation;
+                                ((Act)o).Notes = (List<ActNote>)tValue;
 							}
 							break;
 					case "tag":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(List<ActTag>), new JsonSerializationContext("tag", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActTag>), new JsonSerializationContext("tag", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Tags = (List<ActTag>)curAnnotation;
+                                ((Act)o).Tags = (List<ActTag>)tValue;
 							}
 							break;
 					case "protocol":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(List<ActProtocol>), new JsonSerializationContext("protocol", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActProtocol>), new JsonSerializationContext("protocol", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Protocols = (List<ActProtocol>)curAnnotation;
+                                ((Act)o).Protocols = (List<ActProtocol>)tValue;
 							}
 							break;
 					case "participation":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(List<ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).Participations = (List<ActParticipation>)curAnnotation;
+                                ((Act)o).Participations = (List<ActParticipation>)tValue;
 							}
 							break;
 					case "geo":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(GeoTag), new JsonSerializationContext("geo", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(GeoTag), new JsonSerializationContext("geo", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((Act)o).GeoTag = (GeoTag)curAnnotation;
+                                ((Act)o).GeoTag = (GeoTag)tValue;
 							}
 							break;
 					case "previousVersion":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("previousVersion", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("previousVersion", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((VersionedEntityData<Act>)o).PreviousVersionKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((VersionedEntityData<Act>)o).PreviousVersionKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "version":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("version", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("version", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((VersionedEntityData<Act>)o).VersionKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((VersionedEntityData<Act>)o).VersionKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "sequence":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Int64>), new JsonSerializationContext("sequence", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Int64>), new JsonSerializationContext("sequence", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((VersionedEntityData<Act>)o).VersionSequence = (System.Nullable<System.Int64>)curAnnotation;
+                                ((VersionedEntityData<Act>)o).VersionSequence = (System.Nullable<System.Int64>)tValue;
 							}
 							break;
 					case "creationTimeModel":
@@ -982,91 +982,91 @@ namespace TormeRo.Core.Model.Json.Formatter
 							// The model form of creation time is read as a non-nullable
 							// DateTimeOffset. The string form under "creationTime" is a separate
 							// property, and both may appear in one object.
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((BaseEntityData)o).CreationTime = (DateTimeOffset)curAnnotation;
+                                ((BaseEntityData)o).CreationTime = (DateTimeOffset)tValue;
 							}
 							break;
 					case "creationTime":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("creationTime", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("creationTime", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((BaseEntityData)o).CreationTimeXml = (System.String)curAnnotation;
+                                ((BaseEntityData)o).CreationTimeXml = (System.String)tValue;
 							}
 							break;
 					case "obsoletionTimeModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<DateTimeOffset>), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<DateTimeOffset>), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((BaseEntityData)o).ObsoletionTime = (System.Nullable<DateTimeOffset>)curAnnotation;
+                                ((BaseEntityData)o).ObsoletionTime = (System.Nullable<DateTimeOffset>)tValue;
 							}
 							break;
 					case "obsoletionTime":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("obsoletionTime", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("obsoletionTime", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((BaseEntityData)o).ObsoletionTimeXml = (System.String)curAnnotation;
+                                ((BaseEntityData)o).ObsoletionTimeXml = (System.String)tValue;
 							}
 							break;
 					case "createdByModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((BaseEntityData)o).CreatedBy = (SecurityProvenance)curAnnotation;
+                                ((BaseEntityData)o).CreatedBy = (SecurityProvenance)tValue;
 							}
 							break;
 					case "obsoletedByModel":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((BaseEntityData)o).ObsoletedBy = (SecurityProvenance)curAnnotation;
+                                ((BaseEntityData)o).ObsoletedBy = (SecurityProvenance)tValue;
 							}
 							break;
 					case "createdBy":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("createdBy", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("createdBy", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((BaseEntityData)o).CreatedByKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((BaseEntityData)o).CreatedByKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "obsoletedBy":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("obsoletedBy", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("obsoletedBy", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((BaseEntityData)o).ObsoletedByKey = (System.Nullable<System.Guid>)curAnnotation;
+                                ((BaseEntityData)o).ObsoletedByKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 						case "id":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("id", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("id", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((IdentifiedData)o).Key = (System.Nullable<System.Guid>)curAnnotation;
+                                ((IdentifiedData)o).Key = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 						case "operation":
 					
 							r.Read();
-							curAnnotation = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, o, context));
-							if (curAnnotation != null)
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, o, context));
+							if (tValue != null)
 							{
-                                ((IdentifiedData)o).BatchOperation = (BatchOperationType)curAnnotation;
+                                ((IdentifiedData)o).BatchOperation = (BatchOperationType)tValue;
 							}
 							break;
 						default:

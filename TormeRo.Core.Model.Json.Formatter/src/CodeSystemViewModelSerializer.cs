@@ -260,7 +260,7 @@ else
 				// EndObject is matched against that depth, so nested objects closing inside do not
 				// end this read.
 				if(r.TokenType != JsonToken.StartObject) initialDepth--;
-				object _retVal = null;
+				object tValue = null;
 				while(r.Read())
 				{
 					if(r.TokenType == JsonToken.PropertyName)
@@ -283,119 +283,119 @@ else
 								r.Read();
 								// Each value is read with a child context that carries the
 								// property name and the record being built.
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("name", context.JsonContext, retVal, context));
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("name", context.JsonContext, retVal, context));
 								// A null read leaves the property at the value new CodeSystem()
 								// gave it rather than overwriting it.
-								if(_retVal != null) 
-								{retVal.Name = (string)_retVal;}
+								if(tValue != null) 
+								{retVal.Name = (string)tValue;}
 								break;
 							case "oid":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("oid", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.Oid = (string)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("oid", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.Oid = (string)tValue;}
 								break;
 							case "authority":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("authority", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.Domain = (string)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("authority", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.Domain = (string)tValue;}
 								break;
 							case "url":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("url", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.Url = (string)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("url", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.Url = (string)tValue;}
 								break;
 							case "version":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("version", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.VersionText = (string)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("version", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.VersionText = (string)tValue;}
 								break;
 							case "description":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("description", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.Description = (string)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("description", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.Description = (string)tValue;}
 								break;
 							case "updatedTime":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("updatedTime", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.UpdatedTimeXml = (string)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("updatedTime", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.UpdatedTimeXml = (string)tValue;}
 								break;
 							case "updatedByModel":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("updatedByModel", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.UpdatedBy = (SecurityProvenance)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("updatedByModel", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.UpdatedBy = (SecurityProvenance)tValue;}
 								break;
 							case "updatedBy":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("updatedBy", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.UpdatedByKey = (Guid?)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("updatedBy", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.UpdatedByKey = (Guid?)tValue;}
 								break;
 							case "creationTimeModel":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.CreationTime = (DateTimeOffset)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.CreationTime = (DateTimeOffset)tValue;}
 								break;
 							case "creationTime":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("creationTime", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.CreationTimeXml = (string)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("creationTime", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.CreationTimeXml = (string)tValue;}
 								break;
 							case "obsoletionTimeModel":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.ObsoletionTime = (DateTimeOffset?)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.ObsoletionTime = (DateTimeOffset?)tValue;}
 								break;
 							case "obsoletionTime":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("obsoletionTime", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.ObsoletionTimeXml = (string)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("obsoletionTime", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.ObsoletionTimeXml = (string)tValue;}
 								break;
 							case "createdByModel":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.CreatedBy = (SecurityProvenance)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.CreatedBy = (SecurityProvenance)tValue;}
 								break;
 							case "obsoletedByModel":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.ObsoletedBy = (SecurityProvenance)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.ObsoletedBy = (SecurityProvenance)tValue;}
 								break;
 							case "createdBy":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.CreatedByKey = (Guid?)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.CreatedByKey = (Guid?)tValue;}
 								break;
 							case "obsoletedBy":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.ObsoletedByKey = (Guid?)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.ObsoletedByKey = (Guid?)tValue;}
 								break;
 							case "id":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.Key = (Guid?)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.Key = (Guid?)tValue;}
 								break;
 							case "operation":
 								r.Read();
-								_retVal = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
-								if(_retVal != null) 
-								{retVal.BatchOperation = (Core.Model.DataTypes.BatchOperationType)_retVal;}
+								tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
+								if(tValue != null) 
+								{retVal.BatchOperation = (Core.Model.DataTypes.BatchOperationType)tValue;}
 								break;
 							default: r.Skip(); break;
 						}

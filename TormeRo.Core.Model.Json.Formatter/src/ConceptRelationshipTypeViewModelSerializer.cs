@@ -137,7 +137,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             // EndObject is matched against is lowered by one.
             if (r.TokenType != JsonToken.StartObject)
                 startDepth--;
-			Object hackUtil = null;
+			Object tValue = null;
 			// Read
 			while (r.Read())
 			{
@@ -160,81 +160,81 @@ namespace TormeRo.Core.Model.Json.Formatter
 							// reads the value with a child context that names the property and
 							// this record as its parent.
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("name", context.JsonContext, returnValue, context));
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("name", context.JsonContext, returnValue, context));
 							// A null result leaves the property at its default value, so an
 							// explicit JSON null never clears a value set earlier in the same
 							// object.
-							if (hackUtil != null) returnValue.Name = (System.String)hackUtil;
+							if (tValue != null) returnValue.Name = (System.String)tValue;
 							break;
 						case "mnemonic":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("mnemonic", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.Mnemonic = (System.String)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("mnemonic", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.Mnemonic = (System.String)tValue;
 							break;
 						case "updatedTime":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("updatedTime", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.UpdatedTimeXml = (System.String)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("updatedTime", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.UpdatedTimeXml = (System.String)tValue;
 							break;
 						case "updatedByModel":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (Core.Model.Security.SecurityProvenance), new JsonSerializationContext("updatedByModel", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.UpdatedBy = (Core.Model.Security.SecurityProvenance)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (Core.Model.Security.SecurityProvenance), new JsonSerializationContext("updatedByModel", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.UpdatedBy = (Core.Model.Security.SecurityProvenance)tValue;
 							break;
 						case "updatedBy":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (Guid?), new JsonSerializationContext("updatedBy", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.UpdatedByKey = (System.Guid?)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (Guid?), new JsonSerializationContext("updatedBy", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.UpdatedByKey = (System.Guid?)tValue;
 							break;
 						case "creationTimeModel":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (System.DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.CreationTime = (System.DateTimeOffset)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (System.DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.CreationTime = (System.DateTimeOffset)tValue;
 							break;
 						case "creationTime":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("creationTime", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.CreationTimeXml = (System.String)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("creationTime", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.CreationTimeXml = (System.String)tValue;
 							break;
 						case "obsoletionTimeModel":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (System.DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.ObsoletionTime = (System.DateTimeOffset?)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (System.DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.ObsoletionTime = (System.DateTimeOffset?)tValue;
 							break;
 						case "obsoletionTime":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("obsoletionTime", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.ObsoletionTimeXml = (System.String)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (string), new JsonSerializationContext("obsoletionTime", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.ObsoletionTimeXml = (System.String)tValue;
 							break;
 						case "createdByModel":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (Core.Model.Security.SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.CreatedBy = (Core.Model.Security.SecurityProvenance)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (Core.Model.Security.SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.CreatedBy = (Core.Model.Security.SecurityProvenance)tValue;
 							break;
 						case "obsoletedByModel":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (Core.Model.Security.SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.ObsoletedBy = (Core.Model.Security.SecurityProvenance)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (Core.Model.Security.SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.ObsoletedBy = (Core.Model.Security.SecurityProvenance)tValue;
 							break;
 						case "createdBy":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (Guid?), new JsonSerializationContext("createdBy", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.CreatedByKey = (System.Guid?)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (Guid?), new JsonSerializationContext("createdBy", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.CreatedByKey = (System.Guid?)tValue;
 							break;
 						case "obsoletedBy":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.ObsoletedByKey = (System.Guid?)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.ObsoletedByKey = (System.Guid?)tValue;
 							break;
 						case "id":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (Guid?), new JsonSerializationContext("id", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.Key = (System.Guid?)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (Guid?), new JsonSerializationContext("id", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.Key = (System.Guid?)tValue;
 							break;
 						case "operation":
 							r.Read();
-							hackUtil = context.JsonContext.ReadElementUtil(r, typeof (Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, returnValue, context));
-							if (hackUtil != null) returnValue.BatchOperation = (Core.Model.DataTypes.BatchOperationType)hackUtil;
+							tValue = context.JsonContext.ReadElementUtil(r, typeof (Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, returnValue, context));
+							if (tValue != null) returnValue.BatchOperation = (Core.Model.DataTypes.BatchOperationType)tValue;
 							break;
 						default:
 							// Skipping from a property name moves past its whole value, including
