@@ -245,14 +245,14 @@ namespace TormeRo.Core.Model.Json.Formatter
 		    // Properties are applied one at a time onto a fresh object. Anything absent from the
 		    // JSON keeps the constructor's default.
 		    var result = new ConceptClass();
-            // endRow is the depth of the EndObject that closes this object. On a StartObject the
+            // startDepth is the depth of the EndObject that closes this object. On a StartObject the
             // reader is already at that depth. When another formatter hands over mid-object (for
             // example just after reading "$type"), the reader sits one level deeper. For instance,
-            // a top-level object opens at depth 0, its "$type" value sits at depth 1, and endRow
+            // a top-level object opens at depth 0, its "$type" value sits at depth 1, and startDepth
             // becomes 0.
-            var endRow = r.Depth;
+            var startDepth = r.Depth;
             if(r.TokenType != JsonToken.StartObject)
-                endRow--;
+                startDepth--;
 
             // Every token at this level must be a property name or this object's closing
             // EndObject. Anything else means the reader is out of step, and the method throws.
@@ -265,16 +265,16 @@ namespace TormeRo.Core.Model.Json.Formatter
                         case "$type":
                             // ReadAsString moves the reader onto the type name's value. Names are
                             // resolved through the binder against this model assembly.
-                            var tvalue = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
                             // A different declared type hands the reader, still inside this
                             // object, to that type's formatter, which consumes the rest of the
                             // object. Properties already read into result are dropped, so "$type"
                             // must come first to keep them. The cast throws if the bound type is
                             // not a ConceptClass.
-                            if (tvalue != typeof(ConceptClass))
+                            if (type != typeof(ConceptClass))
                             {
-                                var formatter = context.JsonContext.GetFormatter(tvalue);
-                                return (ConceptClass)formatter.Deserialize(r, tvalue, context);
+                                var formatter = context.JsonContext.GetFormatter(type);
+                                return (ConceptClass)formatter.Deserialize(r, type, context);
                             }
                             else
                                 continue;
@@ -402,7 +402,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                     }
                         
                 }
-                else if(r.TokenType == JsonToken.EndObject && r.Depth == endRow)
+                else if(r.TokenType == JsonToken.EndObject && r.Depth == startDepth)
                     return result;
                 else
                     throw new JsonSerializationException("JSON in invalid state");

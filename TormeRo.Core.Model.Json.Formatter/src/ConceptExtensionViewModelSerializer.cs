@@ -119,9 +119,9 @@ namespace TormeRo.Core.Model.Json.Formatter
 	       var retVal = new ConceptExtension();
 	       // EndObject has the same depth as its StartObject. If the reader is already past the
 	       // opening brace, the current depth is one deeper, hence the decrement.
-	       var index = r.Depth;
+	       var startDepth = r.Depth;
 	       if (r.TokenType != JsonToken.StartObject)
-                    index--;
+                    startDepth--;
 
            object tempObject = null;
            while (r.Read())
@@ -201,7 +201,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                            break;
                    }
                }
-               else if (r.TokenType == JsonToken.EndObject && r.Depth == index)
+               else if (r.TokenType == JsonToken.EndObject && r.Depth == startDepth)
                    return retVal;
                else
                    throw new JsonSerializationException("JSON in invalid state");

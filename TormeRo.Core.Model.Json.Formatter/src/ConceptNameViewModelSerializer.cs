@@ -131,11 +131,11 @@ namespace TormeRo.Core.Model.Json.Formatter
         public object Deserialize(JsonReader r, Type asType, JsonSerializationContext context)
         {
 		    var result = new ConceptName();
-            // endRow is the depth of this object's closing EndObject. It is one less than the
+            // startDepth is the depth of this object's closing EndObject. It is one less than the
             // current depth when another formatter hands over mid-object after reading "$type".
-            var endRow = r.Depth;
+            var startDepth = r.Depth;
             if(r.TokenType != JsonToken.StartObject)
-                endRow--;
+                startDepth--;
 
             while(r.Read())
             {
@@ -144,14 +144,14 @@ namespace TormeRo.Core.Model.Json.Formatter
                     switch((string)r.Value)
                     {
                         case "$type":
-                            var tvalue = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
                             // A different declared type passes the rest of the object to that
                             // type's formatter. Properties read before "$type" are lost, and the
                             // cast throws if that type is not a ConceptName.
-                            if (tvalue != typeof(ConceptName))
+                            if (type != typeof(ConceptName))
                             {
-                                var formatter = context.JsonContext.GetFormatter(tvalue);
-                                return (ConceptName)formatter.Deserialize(r, tvalue, context);
+                                var formatter = context.JsonContext.GetFormatter(type);
+                                return (ConceptName)formatter.Deserialize(r, type, context);
                             }
                             else
                                 continue;
@@ -207,7 +207,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                     }
                         
                 }
-                else if(r.TokenType == JsonToken.EndObject && r.Depth == endRow)
+                else if(r.TokenType == JsonToken.EndObject && r.Depth == startDepth)
                     return result;
                 else
                     throw new JsonSerializationException("JSON in invalid state");

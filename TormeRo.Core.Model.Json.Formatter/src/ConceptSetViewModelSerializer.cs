@@ -305,9 +305,9 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // The "$type" value is resolved against the model assembly name. Any
                             // type other than ConceptSet itself gets the rest of the object from
                             // its own formatter, starting at the current reader position.
-                            var tVal = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if (tVal != typeof(ConceptSet))
-                                return (ConceptSet)context.JsonContext.GetFormatter(tVal).Deserialize(r, tVal, context);
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if (type != typeof(ConceptSet))
+                                return (ConceptSet)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             break;
                         
                         case "name":

@@ -172,8 +172,8 @@ namespace TormeRo.Core.Model.Json.Formatter
             // the brace shares the reader's depth. Otherwise the reader is already inside the
             // object, for example when another formatter hands over after reading "$type", and the
             // closing brace sits one level up.
-            var tr = r.Depth;
-            if (r.TokenType != JsonToken.StartObject) tr--;
+            var startDepth = r.Depth;
+            if (r.TokenType != JsonToken.StartObject) startDepth--;
             // This is reused by every case. A null read leaves the property at its default on the
             // new tag, so an explicit JSON null never changes anything.
             object tpValue = null;
@@ -185,12 +185,12 @@ namespace TormeRo.Core.Model.Json.Formatter
                         case "$type":
                             // Only the reader's type name is resolved, with the model assembly
                             // name passed alongside it.
-                            var ot = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
                             // A different bound type hands the rest of the object to that type's
                             // formatter at the current reader position. Its result is cast to
                             // ConceptTag, so the bound type must be ConceptTag or derive from it,
                             // or the cast throws.
-                            if(ot != typeof(ConceptTag)) return (ConceptTag)context.JsonContext.GetFormatter(ot).Deserialize(r, ot, context);
+                            if(type != typeof(ConceptTag)) return (ConceptTag)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             break;
                         case "key":
                             // This moves the reader from the property name onto its value before
@@ -284,7 +284,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             r.Skip();break;
                     }
                 }
-                else if (r.TokenType == JsonToken.EndObject && r.Depth == tr) return retVal;
+                else if (r.TokenType == JsonToken.EndObject && r.Depth == startDepth) return retVal;
                 else throw new JsonSerializationException("JSON in invalid state");
             }
             // This is reached only when the input runs out before the closing brace. The fields
