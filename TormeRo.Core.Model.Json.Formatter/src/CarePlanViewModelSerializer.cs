@@ -712,7 +712,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Boolean), new JsonSerializationContext("isNegated", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).IsNegated = (System.Boolean)tValue;
+                                o.IsNegated = (System.Boolean)tValue;
 							}
 							break;
 					case "template":
@@ -721,7 +721,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("template", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).TemplateKey = (System.Nullable<System.Guid>)tValue;
+                                o.TemplateKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "templateModel":
@@ -730,7 +730,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Template = (TemplateDefinition)tValue;
+                                o.Template = (TemplateDefinition)tValue;
 							}
 							break;
 					case "actTime":
@@ -739,7 +739,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("actTime", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).ActTimeXml = (System.String)tValue;
+                                o.ActTimeXml = (System.String)tValue;
 							}
 							break;
 					case "startTime":
@@ -748,7 +748,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("startTime", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).StartTimeXml = (System.String)tValue;
+                                o.StartTimeXml = (System.String)tValue;
 							}
 							break;
 					case "stopTime":
@@ -757,7 +757,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("stopTime", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).StopTimeXml = (System.String)tValue;
+                                o.StopTimeXml = (System.String)tValue;
 							}
 							break;
 					case "classConcept":
@@ -766,7 +766,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("classConcept", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).ClassConceptKey = (System.Nullable<System.Guid>)tValue;
+                                o.ClassConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "moodConcept":
@@ -775,7 +775,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("moodConcept", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).MoodConceptKey = (System.Nullable<System.Guid>)tValue;
+                                o.MoodConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "reasonConcept":
@@ -784,7 +784,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("reasonConcept", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).ReasonConceptKey = (System.Nullable<System.Guid>)tValue;
+                                o.ReasonConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "obsoletionReason":
@@ -793,7 +793,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("obsoletionReason", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).ObsoletionReasonKey = (System.Nullable<System.Guid>)tValue;
+                                o.ObsoletionReasonKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "statusConcept":
@@ -802,7 +802,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("statusConcept", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).StatusConceptKey = (System.Nullable<System.Guid>)tValue;
+                                o.StatusConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "typeConcept":
@@ -811,7 +811,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("typeConcept", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).TypeConceptKey = (System.Nullable<System.Guid>)tValue;
+                                o.TypeConceptKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "classConceptModel":
@@ -820,7 +820,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).ClassConcept = (Concept)tValue;
+                                o.ClassConcept = (Concept)tValue;
 							}
 							break;
 					case "moodConceptModel":
@@ -829,7 +829,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("moodConceptModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).MoodConcept = (Concept)tValue;
+                                o.MoodConcept = (Concept)tValue;
 							}
 							break;
 					case "reasonConceptModel":
@@ -838,7 +838,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("reasonConceptModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).ReasonConcept = (Concept)tValue;
+                                o.ReasonConcept = (Concept)tValue;
 							}
 							break;
 					case "obsoletionReasonModel":
@@ -847,7 +847,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("obsoletionReasonModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).ObsoletionReasonConcept = (Concept)tValue;
+                                o.ObsoletionReasonConcept = (Concept)tValue;
 							}
 							break;
 					case "statusConceptModel":
@@ -856,7 +856,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).StatusConcept = (Concept)tValue;
+                                o.StatusConcept = (Concept)tValue;
 							}
 							break;
 					case "typeConceptModel":
@@ -865,7 +865,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).TypeConcept = (Concept)tValue;
+                                o.TypeConcept = (Concept)tValue;
 							}
 							break;
 					case "identifier":
@@ -874,7 +874,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Identifiers = (List<ActIdentifier>)tValue;
+                                o.Identifiers = (List<ActIdentifier>)tValue;
 							}
 							break;
 					case "relationship":
@@ -883,7 +883,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActRelationship>), new JsonSerializationContext("relationship", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Relationships = (List<ActRelationship>)tValue;
+                                o.Relationships = (List<ActRelationship>)tValue;
 							}
 							break;
 					case "policy":
@@ -892,7 +892,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Policies = (List<SecurityPolicyInstance>)tValue;
+                                o.Policies = (List<SecurityPolicyInstance>)tValue;
 							}
 							break;
 					case "extension":
@@ -901,7 +901,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActExtension>), new JsonSerializationContext("extension", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Extensions = (List<ActExtension>)tValue;
+                                o.Extensions = (List<ActExtension>)tValue;
 							}
 							break;
 					case "note":
@@ -910,7 +910,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActNote>), new JsonSerializationContext("note", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Notes = (List<ActNote>)tValue;
+                                o.Notes = (List<ActNote>)tValue;
 							}
 							break;
 					case "tag":
@@ -919,7 +919,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActTag>), new JsonSerializationContext("tag", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Tags = (List<ActTag>)tValue;
+                                o.Tags = (List<ActTag>)tValue;
 							}
 							break;
 					case "protocol":
@@ -928,7 +928,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActProtocol>), new JsonSerializationContext("protocol", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Protocols = (List<ActProtocol>)tValue;
+                                o.Protocols = (List<ActProtocol>)tValue;
 							}
 							break;
 					case "participation":
@@ -937,7 +937,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).Participations = (List<ActParticipation>)tValue;
+                                o.Participations = (List<ActParticipation>)tValue;
 							}
 							break;
 					case "geo":
@@ -946,7 +946,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(GeoTag), new JsonSerializationContext("geo", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((Act)o).GeoTag = (GeoTag)tValue;
+                                o.GeoTag = (GeoTag)tValue;
 							}
 							break;
 					case "previousVersion":
@@ -955,7 +955,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("previousVersion", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((VersionedEntityData<Act>)o).PreviousVersionKey = (System.Nullable<System.Guid>)tValue;
+                                o.PreviousVersionKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "version":
@@ -964,7 +964,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("version", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((VersionedEntityData<Act>)o).VersionKey = (System.Nullable<System.Guid>)tValue;
+                                o.VersionKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "sequence":
@@ -973,7 +973,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Int64>), new JsonSerializationContext("sequence", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((VersionedEntityData<Act>)o).VersionSequence = (System.Nullable<System.Int64>)tValue;
+                                o.VersionSequence = (System.Nullable<System.Int64>)tValue;
 							}
 							break;
 					case "creationTimeModel":
@@ -985,7 +985,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((BaseEntityData)o).CreationTime = (DateTimeOffset)tValue;
+                                o.CreationTime = (DateTimeOffset)tValue;
 							}
 							break;
 					case "creationTime":
@@ -994,7 +994,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("creationTime", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((BaseEntityData)o).CreationTimeXml = (System.String)tValue;
+                                o.CreationTimeXml = (System.String)tValue;
 							}
 							break;
 					case "obsoletionTimeModel":
@@ -1003,7 +1003,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<DateTimeOffset>), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((BaseEntityData)o).ObsoletionTime = (System.Nullable<DateTimeOffset>)tValue;
+                                o.ObsoletionTime = (System.Nullable<DateTimeOffset>)tValue;
 							}
 							break;
 					case "obsoletionTime":
@@ -1012,7 +1012,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.String), new JsonSerializationContext("obsoletionTime", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((BaseEntityData)o).ObsoletionTimeXml = (System.String)tValue;
+                                o.ObsoletionTimeXml = (System.String)tValue;
 							}
 							break;
 					case "createdByModel":
@@ -1021,7 +1021,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((BaseEntityData)o).CreatedBy = (SecurityProvenance)tValue;
+                                o.CreatedBy = (SecurityProvenance)tValue;
 							}
 							break;
 					case "obsoletedByModel":
@@ -1030,7 +1030,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((BaseEntityData)o).ObsoletedBy = (SecurityProvenance)tValue;
+                                o.ObsoletedBy = (SecurityProvenance)tValue;
 							}
 							break;
 					case "createdBy":
@@ -1039,7 +1039,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("createdBy", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((BaseEntityData)o).CreatedByKey = (System.Nullable<System.Guid>)tValue;
+                                o.CreatedByKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 					case "obsoletedBy":
@@ -1048,7 +1048,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("obsoletedBy", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((BaseEntityData)o).ObsoletedByKey = (System.Nullable<System.Guid>)tValue;
+                                o.ObsoletedByKey = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 						case "id":
@@ -1057,7 +1057,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(System.Nullable<System.Guid>), new JsonSerializationContext("id", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((IdentifiedData)o).Key = (System.Nullable<System.Guid>)tValue;
+                                o.Key = (System.Nullable<System.Guid>)tValue;
 							}
 							break;
 						case "operation":
@@ -1066,7 +1066,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							tValue = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, o, context));
 							if (tValue != null)
 							{
-                                ((IdentifiedData)o).BatchOperation = (BatchOperationType)tValue;
+                                o.BatchOperation = (BatchOperationType)tValue;
 							}
 							break;
 						default:

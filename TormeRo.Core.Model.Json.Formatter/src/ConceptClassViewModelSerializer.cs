@@ -98,7 +98,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         {
                             // The loaded record is stored on the object being serialized. Later
                             // writes of the same object then find it attached and skip the load.
-                            obj.UpdatedBy = (SecurityProvenance)loadedUpdatedBy;
+                            obj.UpdatedBy = loadedUpdatedBy;
                             context.JsonContext.WritePropertyUtil(w, "updatedByModel", obj.UpdatedBy, context);
                         }
                         else
@@ -168,7 +168,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         SecurityProvenance loadedCreatedBy = obj.LoadProperty<SecurityProvenance>("CreatedBy");
                         if(loadedCreatedBy != null)
                         {
-                            obj.CreatedBy = (SecurityProvenance)loadedCreatedBy;
+                            obj.CreatedBy = loadedCreatedBy;
                             context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context);
                         }
                         else
@@ -191,7 +191,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         SecurityProvenance loadedObsoletedBy = obj.LoadProperty<SecurityProvenance>("ObsoletedBy");
                         if(loadedObsoletedBy != null)
                         {
-                            obj.ObsoletedBy = (SecurityProvenance)loadedObsoletedBy;
+                            obj.ObsoletedBy = loadedObsoletedBy;
                             context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context);
                         }
                         else

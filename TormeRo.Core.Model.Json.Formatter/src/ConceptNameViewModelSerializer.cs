@@ -96,7 +96,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         Concept loadedSourceEntity = obj.LoadProperty<Concept>("SourceEntity");
                         if(loadedSourceEntity != null)
                         {
-                            obj.SourceEntity = (Concept)loadedSourceEntity;
+                            obj.SourceEntity = loadedSourceEntity;
                             context.JsonContext.WritePropertyUtil(w, "sourceModel", obj.SourceEntity, context);
                         }
                         else

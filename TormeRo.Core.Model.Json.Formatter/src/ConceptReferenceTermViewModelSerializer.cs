@@ -85,7 +85,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						{
 						    // The loaded term is stored back on obj, so later serialization of the
 						    // same instance writes it without loading again.
-						    obj.ReferenceTerm = (ReferenceTerm)val;
+						    obj.ReferenceTerm = val;
 						    context.JsonContext.WritePropertyUtil(w, "termModel", obj.ReferenceTerm, context, false);
 
 						}
@@ -116,7 +116,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var val = obj.LoadProperty<ConceptRelationshipType>("RelationshipType", false, null);
 						if(val != null)
 						{
-						    obj.RelationshipType = val as ConceptRelationshipType;
+						    obj.RelationshipType = val;
 						    context.JsonContext.WritePropertyUtil(w, "relationshipTypeModel", obj.RelationshipType, context, false);
 
 						}
@@ -152,7 +152,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var val = obj.LoadProperty<Concept>("SourceEntity", false, null);
 						if(val != null)
 						{
-						    obj.SourceEntity = val as Concept;
+						    obj.SourceEntity = val;
 						    context.JsonContext.WritePropertyUtil(w, "sourceModel", obj.SourceEntity, context, false);
 
 						}

@@ -144,7 +144,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				if (r.TokenType == JsonToken.PropertyName)
 				{
 					var propertyName = r.Value;
-					switch ((Object)propertyName)
+					switch (propertyName)
 					{
 						case "$type":
 							// The type name is resolved against the model assembly. A different

@@ -84,7 +84,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						{
 						    // Assigning the loaded concept back onto obj means later serialization
 						    // of this instance writes it without loading again.
-						    obj.TargetConcept = val as Concept;
+						    obj.TargetConcept = val;
 						    context.JsonContext.WritePropertyUtil(w, "targetConceptModel", obj.TargetConcept, context, false);
 
 						}
@@ -114,7 +114,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var val = obj.LoadProperty<ConceptRelationshipType>("RelationshipType", false, null);
 						if(val != null)
 						{
-						    obj.RelationshipType = val as ConceptRelationshipType;
+						    obj.RelationshipType = val;
 						    context.JsonContext.WritePropertyUtil(w, "relationshipTypeModel", obj.RelationshipType, context, false);
 
 						}
@@ -152,7 +152,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var val = obj.LoadProperty<Concept>("SourceEntity", false, null);
 						if(val != null)
 						{
-						    obj.SourceEntity = val as Concept;
+						    obj.SourceEntity = val;
 						    context.JsonContext.WritePropertyUtil(w, "sourceModel", obj.SourceEntity, context, false);
 
 						}
