@@ -263,9 +263,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if(r.TokenType == JsonToken.PropertyName)
                 {
-
-                    var pName = r.Value as string;
-                    switch(pName)
+                    switch(r.Value as string)
                     {
                         case "$type":
                             // The "$type" value is resolved through the binder against the model

@@ -743,11 +743,9 @@ namespace TormeRo.Core.Model.Json.Formatter
 			{
 				if (r.TokenType == JsonToken.PropertyName)
 				{
-					var property = r.Value;
-
 					// The switch matches names case-sensitively. A name in other casing falls to
 					// the default branch and is skipped.
-					switch (property as String)
+					switch (r.Value as String)
 					{
 						case "$type":
 							// The hint is resolved through the binder against a fixed assembly

@@ -843,8 +843,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (r.TokenType == JsonToken.PropertyName)
                 {
-                    String propertyName = r.Value as String;
-                    switch (propertyName)
+                    switch (r.Value as String)
                     {
                         case "$type":
                             // The binder resolves the "$type" value, using the assembly name given

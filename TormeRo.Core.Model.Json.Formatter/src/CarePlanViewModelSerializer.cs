@@ -650,10 +650,9 @@ namespace TormeRo.Core.Model.Json.Formatter
 					
 
 						case Newtonsoft.Json.JsonToken.PropertyName:
-							var itm = r.Value;
 							// Names are compared ordinally and case-sensitively, so "Title" does
 							// not match "title" and falls through to the default case.
-							switch (itm as String)
+							switch (r.Value as String)
 							{
                                 case "$type":
                                 // The "$type" value is resolved through the binder against the

@@ -143,8 +143,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			{
 				if (r.TokenType == JsonToken.PropertyName)
 				{
-					var propertyName = r.Value;
-					switch (propertyName)
+					switch (r.Value)
 					{
 						case "$type":
 							// The type name is resolved against the model assembly. A different
