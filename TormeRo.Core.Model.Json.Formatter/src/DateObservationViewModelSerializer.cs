@@ -704,9 +704,9 @@ private ModelSerializationBinder m_binder = new ModelSerializationBinder();
 			// The loop ends at the EndObject whose depth equals this value. A StartObject token
 			// and its matching EndObject share a depth, so when the reader sits on the opening
 			// brace its depth is used as is.
-			int __tPtr = r.Depth;
+			int depth = r.Depth;
 			if (r.TokenType != JsonToken.StartObject)
-				__tPtr--;
+				depth--;
 			while (r.Read())
 			{
 				// Only two tokens are accepted here: a property name, or the EndObject at the
@@ -1107,7 +1107,7 @@ private ModelSerializationBinder m_binder = new ModelSerializationBinder();
 						r.Skip();
 						break;
 					}
-				else if (r.TokenType == JsonToken.EndObject && r.Depth == __tPtr)
+				else if (r.TokenType == JsonToken.EndObject && r.Depth == depth)
 					return retVal;
 				else
 					throw new JsonSerializationException("JSON in invalid state");
