@@ -44,10 +44,10 @@ namespace TormeRo.Core.Model.Json.Formatter
             // receives a partial object for it.
             if (o == null)
                 throw new ArgumentNullException(nameof(o));
-            DeviceEntity ofType = null;
+            DeviceEntity instance = null;
             try
             {
-                ofType = (DeviceEntity)o;
+                instance = (DeviceEntity)o;
             }
             catch (Exception e)
             {
@@ -63,16 +63,16 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 // A null string writes nothing, so the property is absent from the output rather
                 // than written as null.
-                if (ofType.ManufacturerModelName != null)
+                if (instance.ManufacturerModelName != null)
                 {
-                    context.JsonContext.WritePropertyUtil(w, "manufacturerModelName", ofType.ManufacturerModelName, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "manufacturerModelName", instance.ManufacturerModelName, context, false);
                 }
             }
             if (context.ShouldSerialize("operatingSystemName"))
             {
-                if (ofType.OperatingSystemName != null)
+                if (instance.OperatingSystemName != null)
                 {
-                    context.JsonContext.WritePropertyUtil(w, "operatingSystemName", ofType.OperatingSystemName, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "operatingSystemName", instance.OperatingSystemName, context, false);
                 }
             }
             // A "…Model" property carries the full linked object. The matching property without
@@ -83,26 +83,26 @@ namespace TormeRo.Core.Model.Json.Formatter
                 // A linked object is loaded only when it is not already attached and the entity
                 // holds its key. Without a key there is nothing to load, so nothing is written and
                 // no miss is recorded.
-                if (ofType.SecurityDevice == null)
+                if (instance.SecurityDevice == null)
                 {
                     // ShouldForceLoad decides per property and per entity whether a missing object
                     // may be fetched. When it declines, the property is silently left out.
-                    if (ofType.SecurityDeviceKey.HasValue && context.ShouldForceLoad("securityDeviceModel", ofType.Key))
+                    if (instance.SecurityDeviceKey.HasValue && context.ShouldForceLoad("securityDeviceModel", instance.Key))
                     {
                         // The loaded object is assigned back to the entity before it is written.
                         // The caller's entity is therefore changed, and a later serialization of
                         // the same instance finds it attached and does not load it again.
-                        var valueToSerialize = ofType.LoadProperty<SecurityDevice>("SecurityDevice", false, null);
+                        var valueToSerialize = instance.LoadProperty<SecurityDevice>("SecurityDevice", false, null);
                         if (valueToSerialize != null)
                         {
-                            ofType.SecurityDevice = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "securityDeviceModel", ofType.SecurityDevice, context, false);
+                            instance.SecurityDevice = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "securityDeviceModel", instance.SecurityDevice, context, false);
                         }
                         else
                         {
                             // A lookup that returns nothing is recorded on the context against
                             // this entity's key. Nothing is written for the property in that case.
-                            context.RegisterMissTarget("securityDeviceModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("securityDeviceModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
@@ -110,631 +110,631 @@ namespace TormeRo.Core.Model.Json.Formatter
                 {
                     // An object that is already attached is written as is, whatever
                     // ShouldForceLoad would say.
-                    context.JsonContext.WritePropertyUtil(w, "securityDeviceModel", ofType.SecurityDevice, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "securityDeviceModel", instance.SecurityDevice, context, false);
                 }
             }
             if (context.ShouldSerialize("securityDevice"))
             {
                 // A null key writes nothing. A present key is written even when the linked object
                 // was not loaded.
-                if (ofType.SecurityDeviceKey == null)
+                if (instance.SecurityDeviceKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "securityDevice", ofType.SecurityDeviceKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "securityDevice", instance.SecurityDeviceKey, context, false);
                 }
             }
             if (context.ShouldSerialize("address"))
             {
                 // For collections, an empty list is treated the same as a missing one. Such a list
                 // is never written as an empty array: it either triggers a load or is left out.
-                if (ofType.Addresses == null || ofType.Addresses.Count == 0)
+                if (instance.Addresses == null || instance.Addresses.Count == 0)
                 {
                     // Collection loads require the entity's own key, because the items are found
                     // through it rather than through a separate foreign key.
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("address", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("address", instance.Key.Value))
                     {
                         // The loaded sequence is materialised once. This is so the count check and
                         // the write below use the same items.
-                        var valueToSerialize = ofType.LoadCollection<EntityAddress>("Addresses", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<EntityAddress>("Addresses", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
                             // The loaded list replaces the entity's collection, so the entity
                             // keeps the items after serialization.
-                            ofType.Addresses = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "address", ofType.Addresses, context, false);
+                            instance.Addresses = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "address", instance.Addresses, context, false);
                         }
                         else
                         {
                             // An entity whose collection is really empty registers a miss every
                             // time a force load is allowed for it. Only a non-empty result is ever
                             // written.
-                            context.RegisterMissTarget("address", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("address", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "address", ofType.Addresses, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "address", instance.Addresses, context, false);
                 }
             }
             if (context.ShouldSerialize("classConceptModel"))
             {
-                if (ofType.ClassConcept == null)
+                if (instance.ClassConcept == null)
                 {
-                    if (ofType.ClassConceptKey.HasValue && context.ShouldForceLoad("classConceptModel", ofType.Key))
+                    if (instance.ClassConceptKey.HasValue && context.ShouldForceLoad("classConceptModel", instance.Key))
                     {
-                        var valueToSerialize = ofType.LoadProperty<Concept>("ClassConcept", false, null);
+                        var valueToSerialize = instance.LoadProperty<Concept>("ClassConcept", false, null);
                         if (valueToSerialize != null)
                         {
-                            ofType.ClassConcept = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "classConceptModel", ofType.ClassConcept, context, false);
+                            instance.ClassConcept = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "classConceptModel", instance.ClassConcept, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("classConceptModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("classConceptModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "classConceptModel", ofType.ClassConcept, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "classConceptModel", instance.ClassConcept, context, false);
                 }
             }
             if (context.ShouldSerialize("classConcept"))
             {
-                if (ofType.ClassConceptKey == null)
+                if (instance.ClassConceptKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "classConcept", ofType.ClassConceptKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "classConcept", instance.ClassConceptKey, context, false);
                 }
             }
             if (context.ShouldSerialize("creationActModel"))
             {
-                if (ofType.CreationAct == null)
+                if (instance.CreationAct == null)
                 {
-                    if (ofType.CreationActKey.HasValue && context.ShouldForceLoad("creationActModel", ofType.Key))
+                    if (instance.CreationActKey.HasValue && context.ShouldForceLoad("creationActModel", instance.Key))
                     {
                         // Of the linked objects loaded here, only the creation act is passed
                         // through ApplyPrivacyPolicies. The policy-applied act, not the raw loaded
                         // one, is cached on the entity and written.
-                        var valueToSerialize = ofType.LoadProperty<Act>("CreationAct", false, null).ApplyPrivacyPolicies();
+                        var valueToSerialize = instance.LoadProperty<Act>("CreationAct", false, null).ApplyPrivacyPolicies();
                         if (valueToSerialize != null)
                         {
-                            ofType.CreationAct = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "creationActModel", ofType.CreationAct, context, false);
+                            instance.CreationAct = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "creationActModel", instance.CreationAct, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("creationActModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("creationActModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "creationActModel", ofType.CreationAct, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "creationActModel", instance.CreationAct, context, false);
                 }
             }
             if (context.ShouldSerialize("creationAct"))
             {
-                if (ofType.CreationActKey == null)
+                if (instance.CreationActKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "creationAct", ofType.CreationActKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "creationAct", instance.CreationActKey, context, false);
                 }
             }
             if (context.ShouldSerialize("determinerConceptModel"))
             {
-                if (ofType.DeterminerConcept == null)
+                if (instance.DeterminerConcept == null)
                 {
-                    if (ofType.DeterminerConceptKey.HasValue && context.ShouldForceLoad("determinerConceptModel", ofType.Key))
+                    if (instance.DeterminerConceptKey.HasValue && context.ShouldForceLoad("determinerConceptModel", instance.Key))
                     {
-                        var valueToSerialize = ofType.LoadProperty<Concept>("DeterminerConcept", false, null);
+                        var valueToSerialize = instance.LoadProperty<Concept>("DeterminerConcept", false, null);
                         if (valueToSerialize != null)
                         {
-                            ofType.DeterminerConcept = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", ofType.DeterminerConcept, context, false);
+                            instance.DeterminerConcept = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", instance.DeterminerConcept, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("determinerConceptModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("determinerConceptModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", ofType.DeterminerConcept, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", instance.DeterminerConcept, context, false);
                 }
             }
             if (context.ShouldSerialize("determinerConcept"))
             {
-                if (ofType.DeterminerConceptKey == null)
+                if (instance.DeterminerConceptKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "determinerConcept", ofType.DeterminerConceptKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "determinerConcept", instance.DeterminerConceptKey, context, false);
                 }
             }
             if (context.ShouldSerialize("extension"))
             {
-                if (ofType.Extensions == null || ofType.Extensions.Count == 0)
+                if (instance.Extensions == null || instance.Extensions.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("extension", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("extension", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<EntityExtension>("Extensions", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<EntityExtension>("Extensions", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Extensions = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "extension", ofType.Extensions, context, false);
+                            instance.Extensions = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("extension", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("extension", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "extension", ofType.Extensions, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, context, false);
                 }
             }
             if (context.ShouldSerialize("identifier"))
             {
-                if (ofType.Identifiers == null || ofType.Identifiers.Count == 0)
+                if (instance.Identifiers == null || instance.Identifiers.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("identifier", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("identifier", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<EntityIdentifier>("Identifiers", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<EntityIdentifier>("Identifiers", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Identifiers = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "identifier", ofType.Identifiers, context, false);
+                            instance.Identifiers = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("identifier", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("identifier", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "identifier", ofType.Identifiers, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, context, false);
                 }
             }
             if (context.ShouldSerialize("name"))
             {
-                if (ofType.Names == null || ofType.Names.Count == 0)
+                if (instance.Names == null || instance.Names.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("name", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("name", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<EntityName>("Names", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<EntityName>("Names", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Names = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "name", ofType.Names, context, false);
+                            instance.Names = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "name", instance.Names, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("name", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("name", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "name", ofType.Names, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "name", instance.Names, context, false);
                 }
             }
             if (context.ShouldSerialize("note"))
             {
-                if (ofType.Notes == null || ofType.Notes.Count == 0)
+                if (instance.Notes == null || instance.Notes.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("note", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("note", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<EntityNote>("Notes", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<EntityNote>("Notes", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Notes = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "note", ofType.Notes, context, false);
+                            instance.Notes = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("note", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("note", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "note", ofType.Notes, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, context, false);
                 }
             }
             if (context.ShouldSerialize("participation"))
             {
-                if (ofType.Participations == null || ofType.Participations.Count == 0)
+                if (instance.Participations == null || instance.Participations.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("participation", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("participation", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<ActParticipation>("Participations", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<ActParticipation>("Participations", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Participations = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "participation", ofType.Participations, context, false);
+                            instance.Participations = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("participation", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("participation", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "participation", ofType.Participations, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, context, false);
                 }
             }
             if (context.ShouldSerialize("relationship"))
             {
-                if (ofType.Relationships == null || ofType.Relationships.Count == 0)
+                if (instance.Relationships == null || instance.Relationships.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("relationship", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("relationship", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<EntityRelationship>("Relationships", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<EntityRelationship>("Relationships", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Relationships = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "relationship", ofType.Relationships, context, false);
+                            instance.Relationships = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("relationship", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("relationship", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "relationship", ofType.Relationships, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, context, false);
                 }
             }
             if (context.ShouldSerialize("statusConceptModel"))
             {
-                if (ofType.StatusConcept == null)
+                if (instance.StatusConcept == null)
                 {
-                    if (ofType.StatusConceptKey.HasValue && context.ShouldForceLoad("statusConceptModel", ofType.Key))
+                    if (instance.StatusConceptKey.HasValue && context.ShouldForceLoad("statusConceptModel", instance.Key))
                     {
-                        var valueToSerialize = ofType.LoadProperty<Concept>("StatusConcept", false, null);
+                        var valueToSerialize = instance.LoadProperty<Concept>("StatusConcept", false, null);
                         if (valueToSerialize != null)
                         {
-                            ofType.StatusConcept = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "statusConceptModel", ofType.StatusConcept, context, false);
+                            instance.StatusConcept = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "statusConceptModel", instance.StatusConcept, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("statusConceptModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("statusConceptModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "statusConceptModel", ofType.StatusConcept, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "statusConceptModel", instance.StatusConcept, context, false);
                 }
             }
             if (context.ShouldSerialize("statusConcept"))
             {
-                if (ofType.StatusConceptKey == null)
+                if (instance.StatusConceptKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "statusConcept", ofType.StatusConceptKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "statusConcept", instance.StatusConceptKey, context, false);
                 }
             }
             if (context.ShouldSerialize("tag"))
             {
-                if (ofType.Tags == null || ofType.Tags.Count == 0)
+                if (instance.Tags == null || instance.Tags.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("tag", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("tag", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<EntityTag>("Tags", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<EntityTag>("Tags", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Tags = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "tag", ofType.Tags, context, false);
+                            instance.Tags = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("tag", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("tag", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "tag", ofType.Tags, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, context, false);
                 }
             }
             if (context.ShouldSerialize("telecom"))
             {
-                if (ofType.Telecoms == null || ofType.Telecoms.Count == 0)
+                if (instance.Telecoms == null || instance.Telecoms.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("telecom", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("telecom", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<EntityTelecomAddress>("Telecoms", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<EntityTelecomAddress>("Telecoms", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Telecoms = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "telecom", ofType.Telecoms, context, false);
+                            instance.Telecoms = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "telecom", instance.Telecoms, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("telecom", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("telecom", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "telecom", ofType.Telecoms, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "telecom", instance.Telecoms, context, false);
                 }
             }
             // Unlike the other pairs, the template key is written before the template object. Keep
             // this order if the property order of the output matters to readers.
             if (context.ShouldSerialize("template"))
             {
-                if (ofType.TemplateKey == null)
+                if (instance.TemplateKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "template", ofType.TemplateKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "template", instance.TemplateKey, context, false);
                 }
             }
             if (context.ShouldSerialize("templateModel"))
             {
-                if (ofType.Template == null)
+                if (instance.Template == null)
                 {
-                    if (ofType.TemplateKey.HasValue && context.ShouldForceLoad("templateModel", ofType.Key))
+                    if (instance.TemplateKey.HasValue && context.ShouldForceLoad("templateModel", instance.Key))
                     {
-                        var valueToSerialize = ofType.LoadProperty<TemplateDefinition>("Template", false, null);
+                        var valueToSerialize = instance.LoadProperty<TemplateDefinition>("Template", false, null);
                         if (valueToSerialize != null)
                         {
-                            ofType.Template = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "templateModel", ofType.Template, context, false);
+                            instance.Template = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "templateModel", instance.Template, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("templateModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("templateModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "templateModel", ofType.Template, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "templateModel", instance.Template, context, false);
                 }
             }
             if (context.ShouldSerialize("typeConceptModel"))
             {
-                if (ofType.TypeConcept == null)
+                if (instance.TypeConcept == null)
                 {
-                    if (ofType.TypeConceptKey.HasValue && context.ShouldForceLoad("typeConceptModel", ofType.Key))
+                    if (instance.TypeConceptKey.HasValue && context.ShouldForceLoad("typeConceptModel", instance.Key))
                     {
-                        var valueToSerialize = ofType.LoadProperty<Concept>("TypeConcept", false, null);
+                        var valueToSerialize = instance.LoadProperty<Concept>("TypeConcept", false, null);
                         if (valueToSerialize != null)
                         {
-                            ofType.TypeConcept = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "typeConceptModel", ofType.TypeConcept, context, false);
+                            instance.TypeConcept = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "typeConceptModel", instance.TypeConcept, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("typeConceptModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("typeConceptModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "typeConceptModel", ofType.TypeConcept, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "typeConceptModel", instance.TypeConcept, context, false);
                 }
             }
             if (context.ShouldSerialize("typeConcept"))
             {
-                if (ofType.TypeConceptKey == null)
+                if (instance.TypeConceptKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "typeConcept", ofType.TypeConceptKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "typeConcept", instance.TypeConceptKey, context, false);
                 }
             }
             if (context.ShouldSerialize("policy"))
             {
-                if (ofType.Policies == null || ofType.Policies.Count == 0)
+                if (instance.Policies == null || instance.Policies.Count == 0)
                 {
-                    if (ofType.Key.HasValue && context.ShouldForceLoad("policy", ofType.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("policy", instance.Key.Value))
                     {
-                        var valueToSerialize = ofType.LoadCollection<SecurityPolicyInstance>("Policies", false, null).ToList();
+                        var valueToSerialize = instance.LoadCollection<SecurityPolicyInstance>("Policies", false, null).ToList();
                         if (valueToSerialize.Count > 0)
                         {
-                            ofType.Policies = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "policy", ofType.Policies, context, false);
+                            instance.Policies = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("policy", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("policy", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "policy", ofType.Policies, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, context, false);
                 }
             }
             // The geo tag is written only when already present. It is never loaded on demand.
             if (context.ShouldSerialize("geo"))
             {
-                if (ofType.GeoTag == null)
+                if (instance.GeoTag == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "geo", ofType.GeoTag, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "geo", instance.GeoTag, context, false);
                 }
             }
             // Version fields are plain values and are written only when set. They are never
             // loaded.
             if (context.ShouldSerialize("previousVersion"))
             {
-                if (ofType.PreviousVersionKey == null)
+                if (instance.PreviousVersionKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "previousVersion", ofType.PreviousVersionKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "previousVersion", instance.PreviousVersionKey, context, false);
                 }
             }
             if (context.ShouldSerialize("version"))
             {
-                if (ofType.VersionKey == null)
+                if (instance.VersionKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "version", ofType.VersionKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "version", instance.VersionKey, context, false);
                 }
             }
             if (context.ShouldSerialize("sequence"))
             {
-                if (ofType.VersionSequence == null)
+                if (instance.VersionSequence == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "sequence", ofType.VersionSequence, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "sequence", instance.VersionSequence, context, false);
                 }
             }
             // CreationTime is written without a null check, so this property is always present
             // when requested.
             if (context.ShouldSerialize("creationTimeModel"))
             {
-                context.JsonContext.WritePropertyUtil(w, "creationTimeModel", ofType.CreationTime, context, false);
+                context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, context, false);
             }
             // The string form of the creation time is a separate property from the DateTimeOffset
             // form. Each is written only if its own flag is requested.
             if (context.ShouldSerialize("creationTime"))
             {
-                if (ofType.CreationTimeXml == null)
+                if (instance.CreationTimeXml == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "creationTime", ofType.CreationTimeXml, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, context, false);
                 }
             }
             if (context.ShouldSerialize("obsoletionTimeModel"))
             {
-                if (ofType.ObsoletionTime == null)
+                if (instance.ObsoletionTime == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", ofType.ObsoletionTime, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, context, false);
                 }
             }
             if (context.ShouldSerialize("obsoletionTime"))
             {
-                if (ofType.ObsoletionTimeXml == null)
+                if (instance.ObsoletionTimeXml == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletionTime", ofType.ObsoletionTimeXml, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, context, false);
                 }
             }
             // Provenance objects follow the same load-or-miss rule as the concept properties. Both
             // "…Model" blocks come before both key blocks, which sets their order in the output.
             if (context.ShouldSerialize("createdByModel"))
             {
-                if (ofType.CreatedBy == null)
+                if (instance.CreatedBy == null)
                 {
-                    if (ofType.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", ofType.Key))
+                    if (instance.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", instance.Key))
                     {
-                        var valueToSerialize = ofType.LoadProperty<SecurityProvenance>("CreatedBy", false, null);
+                        var valueToSerialize = instance.LoadProperty<SecurityProvenance>("CreatedBy", false, null);
                         if (valueToSerialize != null)
                         {
-                            ofType.CreatedBy = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "createdByModel", ofType.CreatedBy, context, false);
+                            instance.CreatedBy = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("createdByModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "createdByModel", ofType.CreatedBy, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
                 }
             }
             if (context.ShouldSerialize("obsoletedByModel"))
             {
-                if (ofType.ObsoletedBy == null)
+                if (instance.ObsoletedBy == null)
                 {
-                    if (ofType.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", ofType.Key))
+                    if (instance.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", instance.Key))
                     {
-                        var valueToSerialize = ofType.LoadProperty<SecurityProvenance>("ObsoletedBy", false, null);
+                        var valueToSerialize = instance.LoadProperty<SecurityProvenance>("ObsoletedBy", false, null);
                         if (valueToSerialize != null)
                         {
-                            ofType.ObsoletedBy = valueToSerialize;
-                            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", ofType.ObsoletedBy, context, false);
+                            instance.ObsoletedBy = valueToSerialize;
+                            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
                         }
                         else
                         {
-                            context.RegisterMissTarget("obsoletedByModel", ofType.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", ofType.ObsoletedBy, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
                 }
             }
             if (context.ShouldSerialize("createdBy"))
             {
-                if (ofType.CreatedByKey == null)
+                if (instance.CreatedByKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "createdBy", ofType.CreatedByKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, context, false);
                 }
             }
             if (context.ShouldSerialize("obsoletedBy"))
             {
-                if (ofType.ObsoletedByKey == null)
+                if (instance.ObsoletedByKey == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletedBy", ofType.ObsoletedByKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, context, false);
                 }
             }
             // The entity key is written only when set. A new entity without a key produces no "id"
             // property.
             if (context.ShouldSerialize("id"))
             {
-                if (ofType.Key == null)
+                if (instance.Key == null)
                 {
                 }
                 else
                 {
-                    context.JsonContext.WritePropertyUtil(w, "id", ofType.Key, context, false);
+                    context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
                 }
             }
             // The batch operation is written unconditionally when requested, including its default
             // value.
             if (context.ShouldSerialize("operation"))
             {
-                context.JsonContext.WritePropertyUtil(w, "operation", ofType.BatchOperation, context, false);
+                context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
             }
         }
 
@@ -752,7 +752,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 nExistingLevel--;
             // Properties are filled into a fresh entity in the order they appear in the JSON. If a
             // property appears twice, the last non-null value wins.
-            var ofType = new DeviceEntity();
+            var instance = new DeviceEntity();
             Object tValue = null;
             // The loop expects only property names and this object's closing brace. Any other
             // token at this level, including an EndObject at another depth, throws. If the input
@@ -784,176 +784,176 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // whose parent entity is the one being built. A null result leaves the
                             // entity's property at its prior value, so a JSON null never clears a
                             // field.
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("manufacturerModelName", context.JsonContext, ofType, context))) != null) ofType.ManufacturerModelName = (String)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("manufacturerModelName", context.JsonContext, instance, context))) != null) instance.ManufacturerModelName = (String)tValue;
                             break;
                         case "operatingSystemName":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("operatingSystemName", context.JsonContext, ofType, context))) != null) ofType.OperatingSystemName = (String)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("operatingSystemName", context.JsonContext, instance, context))) != null) instance.OperatingSystemName = (String)tValue;
                             break;
                         // A "…Model" object and its key are read independently. Nothing here
                         // checks that the embedded object matches the key.
                         case "securityDeviceModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityDevice), new JsonSerializationContext("securityDeviceModel", context.JsonContext, ofType, context))) != null) ofType.SecurityDevice = (SecurityDevice)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityDevice), new JsonSerializationContext("securityDeviceModel", context.JsonContext, instance, context))) != null) instance.SecurityDevice = (SecurityDevice)tValue;
                             break;
                         case "securityDevice":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("securityDevice", context.JsonContext, ofType, context))) != null) ofType.SecurityDeviceKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("securityDevice", context.JsonContext, instance, context))) != null) instance.SecurityDeviceKey = (Guid?)tValue;
                             break;
                         // Collection properties are read as whole lists and replace the entity's
                         // list. They are not merged with it.
                         case "address":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityAddress>), new JsonSerializationContext("address", context.JsonContext, ofType, context))) != null) ofType.Addresses = (List<EntityAddress>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityAddress>), new JsonSerializationContext("address", context.JsonContext, instance, context))) != null) instance.Addresses = (List<EntityAddress>)tValue;
                             break;
                         case "classConceptModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, ofType, context))) != null) ofType.ClassConcept = (Concept)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, instance, context))) != null) instance.ClassConcept = (Concept)tValue;
                             break;
                         case "classConcept":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("classConcept", context.JsonContext, ofType, context))) != null) ofType.ClassConceptKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("classConcept", context.JsonContext, instance, context))) != null) instance.ClassConceptKey = (Guid?)tValue;
                             break;
                         case "creationActModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Act), new JsonSerializationContext("creationActModel", context.JsonContext, ofType, context))) != null) ofType.CreationAct = (Act)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Act), new JsonSerializationContext("creationActModel", context.JsonContext, instance, context))) != null) instance.CreationAct = (Act)tValue;
                             break;
                         case "creationAct":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("creationAct", context.JsonContext, ofType, context))) != null) ofType.CreationActKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("creationAct", context.JsonContext, instance, context))) != null) instance.CreationActKey = (Guid?)tValue;
                             break;
                         case "determinerConceptModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("determinerConceptModel", context.JsonContext, ofType, context))) != null) ofType.DeterminerConcept = (Concept)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("determinerConceptModel", context.JsonContext, instance, context))) != null) instance.DeterminerConcept = (Concept)tValue;
                             break;
                         case "determinerConcept":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("determinerConcept", context.JsonContext, ofType, context))) != null) ofType.DeterminerConceptKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("determinerConcept", context.JsonContext, instance, context))) != null) instance.DeterminerConceptKey = (Guid?)tValue;
                             break;
                         case "extension":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityExtension>), new JsonSerializationContext("extension", context.JsonContext, ofType, context))) != null) ofType.Extensions = (List<EntityExtension>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityExtension>), new JsonSerializationContext("extension", context.JsonContext, instance, context))) != null) instance.Extensions = (List<EntityExtension>)tValue;
                             break;
                         case "identifier":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, ofType, context))) != null) ofType.Identifiers = (List<EntityIdentifier>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, instance, context))) != null) instance.Identifiers = (List<EntityIdentifier>)tValue;
                             break;
                         case "name":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityName>), new JsonSerializationContext("name", context.JsonContext, ofType, context))) != null) ofType.Names = (List<EntityName>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityName>), new JsonSerializationContext("name", context.JsonContext, instance, context))) != null) instance.Names = (List<EntityName>)tValue;
                             break;
                         case "note":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityNote>), new JsonSerializationContext("note", context.JsonContext, ofType, context))) != null) ofType.Notes = (List<EntityNote>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityNote>), new JsonSerializationContext("note", context.JsonContext, instance, context))) != null) instance.Notes = (List<EntityNote>)tValue;
                             break;
                         case "participation":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, ofType, context))) != null) ofType.Participations = (List<ActParticipation>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, instance, context))) != null) instance.Participations = (List<ActParticipation>)tValue;
                             break;
                         case "relationship":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityRelationship>), new JsonSerializationContext("relationship", context.JsonContext, ofType, context))) != null) ofType.Relationships = (List<EntityRelationship>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityRelationship>), new JsonSerializationContext("relationship", context.JsonContext, instance, context))) != null) instance.Relationships = (List<EntityRelationship>)tValue;
                             break;
                         case "statusConceptModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, ofType, context))) != null) ofType.StatusConcept = (Concept)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, instance, context))) != null) instance.StatusConcept = (Concept)tValue;
                             break;
                         case "statusConcept":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("statusConcept", context.JsonContext, ofType, context))) != null) ofType.StatusConceptKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("statusConcept", context.JsonContext, instance, context))) != null) instance.StatusConceptKey = (Guid?)tValue;
                             break;
                         case "tag":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityTag>), new JsonSerializationContext("tag", context.JsonContext, ofType, context))) != null) ofType.Tags = (List<EntityTag>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityTag>), new JsonSerializationContext("tag", context.JsonContext, instance, context))) != null) instance.Tags = (List<EntityTag>)tValue;
                             break;
                         case "telecom":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityTelecomAddress>), new JsonSerializationContext("telecom", context.JsonContext, ofType, context))) != null) ofType.Telecoms = (List<EntityTelecomAddress>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<EntityTelecomAddress>), new JsonSerializationContext("telecom", context.JsonContext, instance, context))) != null) instance.Telecoms = (List<EntityTelecomAddress>)tValue;
                             break;
                         case "template":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("template", context.JsonContext, ofType, context))) != null) ofType.TemplateKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("template", context.JsonContext, instance, context))) != null) instance.TemplateKey = (Guid?)tValue;
                             break;
                         case "templateModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, ofType, context))) != null) ofType.Template = (TemplateDefinition)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, instance, context))) != null) instance.Template = (TemplateDefinition)tValue;
                             break;
                         case "typeConceptModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, ofType, context))) != null) ofType.TypeConcept = (Concept)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, instance, context))) != null) instance.TypeConcept = (Concept)tValue;
                             break;
                         case "typeConcept":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("typeConcept", context.JsonContext, ofType, context))) != null) ofType.TypeConceptKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("typeConcept", context.JsonContext, instance, context))) != null) instance.TypeConceptKey = (Guid?)tValue;
                             break;
                         case "policy":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, ofType, context))) != null) ofType.Policies = (List<SecurityPolicyInstance>)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(List<SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, instance, context))) != null) instance.Policies = (List<SecurityPolicyInstance>)tValue;
                             break;
                         case "geo":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(GeoTag), new JsonSerializationContext("geo", context.JsonContext, ofType, context))) != null) ofType.GeoTag = (GeoTag)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(GeoTag), new JsonSerializationContext("geo", context.JsonContext, instance, context))) != null) instance.GeoTag = (GeoTag)tValue;
                             break;
                         case "previousVersion":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("previousVersion", context.JsonContext, ofType, context))) != null) ofType.PreviousVersionKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("previousVersion", context.JsonContext, instance, context))) != null) instance.PreviousVersionKey = (Guid?)tValue;
                             break;
                         case "version":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("version", context.JsonContext, ofType, context))) != null) ofType.VersionKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("version", context.JsonContext, instance, context))) != null) instance.VersionKey = (Guid?)tValue;
                             break;
                         case "sequence":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(long?), new JsonSerializationContext("sequence", context.JsonContext, ofType, context))) != null) ofType.VersionSequence = (long?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(long?), new JsonSerializationContext("sequence", context.JsonContext, instance, context))) != null) instance.VersionSequence = (long?)tValue;
                             break;
                         // This value is read as a non-nullable DateTimeOffset. The cast applies
                         // only when ReadElementUtil returns a non-null value.
                         case "creationTimeModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, ofType, context))) != null) ofType.CreationTime = (DateTimeOffset)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, instance, context))) != null) instance.CreationTime = (DateTimeOffset)tValue;
                             break;
                         // The string and DateTimeOffset forms of a time are assigned separately.
                         // When both are present, their order in the JSON decides which assignment
                         // happens last.
                         case "creationTime":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, ofType, context))) != null) ofType.CreationTimeXml = (String)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, instance, context))) != null) instance.CreationTimeXml = (String)tValue;
                             break;
                         case "obsoletionTimeModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, ofType, context))) != null) ofType.ObsoletionTime = (DateTimeOffset?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, instance, context))) != null) instance.ObsoletionTime = (DateTimeOffset?)tValue;
                             break;
                         case "obsoletionTime":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, ofType, context))) != null) ofType.ObsoletionTimeXml = (String)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, instance, context))) != null) instance.ObsoletionTimeXml = (String)tValue;
                             break;
                         case "createdByModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, ofType, context))) != null) ofType.CreatedBy = (SecurityProvenance)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, instance, context))) != null) instance.CreatedBy = (SecurityProvenance)tValue;
                             break;
                         case "obsoletedByModel":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, ofType, context))) != null) ofType.ObsoletedBy = (SecurityProvenance)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, instance, context))) != null) instance.ObsoletedBy = (SecurityProvenance)tValue;
                             break;
                         case "createdBy":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, ofType, context))) != null) ofType.CreatedByKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, instance, context))) != null) instance.CreatedByKey = (Guid?)tValue;
                             break;
                         case "obsoletedBy":
                             r.Read();
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, ofType, context))) != null) ofType.ObsoletedByKey = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, instance, context))) != null) instance.ObsoletedByKey = (Guid?)tValue;
                             break;
                         case "id":
                             r.Read();
                             // The key read here is the entity's own key. It is the value the
                             // serializer uses for forced loads and miss registration.
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, ofType, context))) != null) ofType.Key = (Guid?)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, instance, context))) != null) instance.Key = (Guid?)tValue;
                             break;
                         case "operation":
                             r.Read();
                             // The batch operation is read as the enum type. A missing property
                             // leaves the entity's default operation.
-                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, ofType, context))) != null) ofType.BatchOperation = (BatchOperationType)tValue;
+                            if ((tValue = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, instance, context))) != null) instance.BatchOperation = (BatchOperationType)tValue;
                             break;
                         default:
                             // Skip on a property name skips its whole value, including nested
@@ -964,13 +964,13 @@ namespace TormeRo.Core.Model.Json.Formatter
                     }
                 // Exit loop
                 else if (r.TokenType == JsonToken.EndObject && r.Depth == nExistingLevel)
-                    return ofType;
+                    return instance;
                 else
                     throw new JsonSerializationException("JSON in invalid state");
             }
             // This is reached only when the reader runs out of tokens before this object's closing
             // brace. In that case the properties read so far are returned.
-            return ofType;
+            return instance;
         }
         
         /// <summary>
