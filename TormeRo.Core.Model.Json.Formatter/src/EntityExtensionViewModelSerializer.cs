@@ -334,16 +334,16 @@ namespace TormeRo.Core.Model.Json.Formatter
         {
             if (o == null)
                 return null;
-            EntityExtension so = null;
+            EntityExtension instance = null;
             try
             {
-                so = (EntityExtension)o;
+                instance = (EntityExtension)o;
             }
             catch
             {
                 return null;
             }
-            return so.ExtensionValueData;
+            return instance.ExtensionValueData;
         }
     }
 }
