@@ -26,13 +26,13 @@ namespace TormeRo.Core.Model.Json.Formatter
         /// </summary>
         public object FromSimpleValue(object o)
         {
-            string vo = null;
+            string value = null;
             if (o == null) return null;
             try
             {
                 // Any object is accepted and its text becomes the value. For example, the string
                 // "Smith" gives a component whose Value is "Smith", with no type, key or sequence.
-                vo = o.ToString();
+                value = o.ToString();
             } catch 
             {
                 // If ToString throws, no component is created and null is returned instead of the
@@ -40,7 +40,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 return null;
             }
             var candidate = new Model.Entities.EntityNameComponent();
-            candidate.Value = vo;
+            candidate.Value = value;
             return candidate;
         }
 
@@ -257,13 +257,13 @@ namespace TormeRo.Core.Model.Json.Formatter
             // Only the value text comes out, so type, sequence and keys are lost. "Smith" read
             // back through FromSimpleValue gives a component holding just "Smith".
             if (o == null) return null;
-            Model.Entities.EntityNameComponent no = null;
+            Model.Entities.EntityNameComponent instance = null;
             try
             {
                 // An object of another type yields null rather than an exception.
-                no = (Model.Entities.EntityNameComponent)o;
+                instance = (Model.Entities.EntityNameComponent)o;
             } catch {  return null; }
-            return no.Value;
+            return instance.Value;
         }
         #endregion
     }
