@@ -40,10 +40,10 @@ namespace TormeRo.Core.Model.Json.Formatter
             // only objects of the wrong type. The cast exception is kept as its inner exception.
             if (o == null) throw new ArgumentNullException(nameof(o));
 
-            EntityNote ot = null;
+            EntityNote instance = null;
             try
             {
-                ot = (EntityNote)o;
+                instance = (EntityNote)o;
             }
             catch (Exception e)
             {
@@ -54,96 +54,96 @@ namespace TormeRo.Core.Model.Json.Formatter
             // out of the output rather than written as null.
             if (context.ShouldSerialize("text"))
             {
-                if (null == ot.Text)
+                if (null == instance.Text)
                 {
                     // No-Op
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, @"text", ot.Text, context, false);
+                    context.JsonContext.WritePropertyUtil(w, @"text", instance.Text, context, false);
             }
             if (context.ShouldSerialize("author"))
             {
-                if (false == ot.AuthorKey.HasValue)
+                if (false == instance.AuthorKey.HasValue)
                 {
                     // No-Op
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, @"author", ot.AuthorKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, @"author", instance.AuthorKey, context, false);
             }
             // An author already on the note is written as it is. Otherwise it is loaded only when
             // there is a key to load by and the context asks for a forced load. A loaded author is
             // stored back on the note, so serializing can change the object passed in.
             if (context.ShouldSerialize("authorModel"))
             {
-                if (null == ot.Author)
+                if (null == instance.Author)
                 {
-                    if (ot.AuthorKey.HasValue && context.ShouldForceLoad("authorModel", ot.Key))
+                    if (instance.AuthorKey.HasValue && context.ShouldForceLoad("authorModel", instance.Key))
                     {
                         // Privacy policies are applied to the loaded record before anything is
                         // written.
-                        var loadedValue = ot.LoadProperty<Entity>("Author").ApplyPrivacyPolicies();
+                        var loadedValue = instance.LoadProperty<Entity>("Author").ApplyPrivacyPolicies();
                         // A null result writes no authorModel and instead records a miss against
                         // this note's key.
                         if (null != loadedValue)
                         {
-                            ot.Author = loadedValue;
-                            context.JsonContext.WritePropertyUtil(w, @"authorModel", ot.Author, context, false);
+                            instance.Author = loadedValue;
+                            context.JsonContext.WritePropertyUtil(w, @"authorModel", instance.Author, context, false);
                         }
                         else
-                            context.RegisterMissTarget("authorModel", ot.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("authorModel", instance.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, @"authorModel", ot.Author, context, false);
+                    context.JsonContext.WritePropertyUtil(w, @"authorModel", instance.Author, context, false);
             }
             // Written whenever requested, with no check for an unset value, unlike the keys.
             if (context.ShouldSerialize("modifiedOn"))
             {
-                context.JsonContext.WritePropertyUtil(w, @"modifiedOn", ot.ModifiedOn, context, false);
+                context.JsonContext.WritePropertyUtil(w, @"modifiedOn", instance.ModifiedOn, context, false);
             }
             if (context.ShouldSerialize("source"))
             {
-                if (false == ot.SourceEntityKey.HasValue)
+                if (false == instance.SourceEntityKey.HasValue)
                 {
                     // No-Op
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, @"source", ot.SourceEntityKey, context, false);
+                    context.JsonContext.WritePropertyUtil(w, @"source", instance.SourceEntityKey, context, false);
             }
             // Same load-on-demand rules as authorModel, applied to the source record, which is
             // loaded as an Entity.
             if (context.ShouldSerialize("sourceModel"))
             {
-                if (null == ot.SourceEntity)
+                if (null == instance.SourceEntity)
                 {
-                    if (ot.SourceEntityKey.HasValue && context.ShouldForceLoad("sourceModel", ot.Key))
+                    if (instance.SourceEntityKey.HasValue && context.ShouldForceLoad("sourceModel", instance.Key))
                     {
-                        var loadedValue = ot.LoadProperty<Entity>("SourceEntity").ApplyPrivacyPolicies();
+                        var loadedValue = instance.LoadProperty<Entity>("SourceEntity").ApplyPrivacyPolicies();
                         if (null != loadedValue)
                         {
-                            ot.SourceEntity = loadedValue;
-                            context.JsonContext.WritePropertyUtil(w, @"sourceModel", ot.SourceEntity, context, false);
+                            instance.SourceEntity = loadedValue;
+                            context.JsonContext.WritePropertyUtil(w, @"sourceModel", instance.SourceEntity, context, false);
                         }
                         else
-                            context.RegisterMissTarget("sourceModel", ot.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("sourceModel", instance.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, @"sourceModel", ot.SourceEntity, context, false);
+                    context.JsonContext.WritePropertyUtil(w, @"sourceModel", instance.SourceEntity, context, false);
             }
             if (context.ShouldSerialize("id"))
             {
-                if (false == ot.Key.HasValue)
+                if (false == instance.Key.HasValue)
                 {
                     // No-Op
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, @"id", ot.Key, context, false);
+                    context.JsonContext.WritePropertyUtil(w, @"id", instance.Key, context, false);
             }
             // Written whenever requested, including the default operation.
             if (context.ShouldSerialize("operation"))
             {
-                context.JsonContext.WritePropertyUtil(w, @"operation", ot.BatchOperation, context, false);
+                context.JsonContext.WritePropertyUtil(w, @"operation", instance.BatchOperation, context, false);
             }
         }
 
