@@ -105,10 +105,10 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // provenance loads below do not. The loaded value is stored on the
                             // instance, so this serialization mutates the tag and later reads see
                             // the loaded entity.
-                            var issourceModelTag = instance.LoadProperty<TormeRo.Core.Model.Entities.Entity>("SourceEntity", false, null).ApplyPrivacyPolicies();
-                            if (issourceModelTag != null)
+                            var loaded = instance.LoadProperty<TormeRo.Core.Model.Entities.Entity>("SourceEntity", false, null).ApplyPrivacyPolicies();
+                            if (loaded != null)
                             {
-                                instance.SourceEntity = issourceModelTag;
+                                instance.SourceEntity = loaded;
                                 context.JsonContext.WritePropertyUtil(w, "sourceModel", instance.SourceEntity, context, false);
 
                             }
@@ -182,10 +182,10 @@ namespace TormeRo.Core.Model.Json.Formatter
                         {
                             // The creator is loaded by key only when CreatedBy is null. The result
                             // is cached on the instance in the same way as the source entity.
-                            var iscreatedByModelTag = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy", false, null);
-                            if (iscreatedByModelTag != null)
+                            var loaded = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy", false, null);
+                            if (loaded != null)
                             {
-                                instance.CreatedBy = iscreatedByModelTag;
+                                instance.CreatedBy = loaded;
                                 context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
 
                             }
@@ -210,10 +210,10 @@ namespace TormeRo.Core.Model.Json.Formatter
                         {
                             // This follows the same load, cache and miss rule as createdByModel,
                             // keyed on ObsoletedByKey.
-                            var isobsoletedByModelTag = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy", false, null);
-                            if (isobsoletedByModelTag != null)
+                            var loaded = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy", false, null);
+                            if (loaded != null)
                             {
-                                instance.ObsoletedBy = isobsoletedByModelTag;
+                                instance.ObsoletedBy = loaded;
                                 context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
 
                             }
