@@ -432,9 +432,9 @@ case "scopeConcept":
                             // loop's own end-of-object check will never see that brace.
                             if (type != typeof(IdentifierType)) {
                                 var formatter = context.JsonContext.GetFormatter(type);
-                                var rea    = (IdentifierType)formatter.Deserialize(r, type, context);
-                                TormeRo.Core.ExtensionMethods.CopyObjectData(rea, instance);
-                                return rea;
+                                var retVal    = (IdentifierType)formatter.Deserialize(r, type, context);
+                                TormeRo.Core.ExtensionMethods.CopyObjectData(retVal, instance);
+                                return retVal;
                             }
                             break;
 
