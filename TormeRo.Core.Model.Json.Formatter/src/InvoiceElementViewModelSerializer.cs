@@ -75,10 +75,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 					// require data.Key to be set first.
 					if(data.ModifierKey.HasValue && context.ShouldForceLoad("modifierModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("Modifier");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("Modifier");
+						if(loaded != null)
 						{
-							data.Modifier = instance;
+							data.Modifier = loaded;
 							context.JsonContext.WritePropertyUtil(w, "modifierModel", data.Modifier, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("modifierModel", data.Key.GetValueOrDefault());
@@ -113,10 +113,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.CurrencyKey.HasValue && context.ShouldForceLoad("currencyModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("Currency");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("Currency");
+						if(loaded != null)
 						{
-							data.Currency = instance;
+							data.Currency = loaded;
 							context.JsonContext.WritePropertyUtil(w, "currencyModel", data.Currency, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("currencyModel", data.Key.GetValueOrDefault());
@@ -146,10 +146,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.TemplateKey.HasValue && context.ShouldForceLoad("templateModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>("Template");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>("Template");
+						if(loaded != null)
 						{
-							data.Template = instance;
+							data.Template = loaded;
 							context.JsonContext.WritePropertyUtil(w, "templateModel", data.Template, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("templateModel", data.Key.GetValueOrDefault());
@@ -218,10 +218,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.ClassConceptKey.HasValue && context.ShouldForceLoad("classConceptModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ClassConcept");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ClassConcept");
+						if(loaded != null)
 						{
-							data.ClassConcept = instance;
+							data.ClassConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "classConceptModel", data.ClassConcept, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("classConceptModel", data.Key.GetValueOrDefault());
@@ -236,10 +236,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.MoodConceptKey.HasValue && context.ShouldForceLoad("moodConceptModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("MoodConcept");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("MoodConcept");
+						if(loaded != null)
 						{
-							data.MoodConcept = instance;
+							data.MoodConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "moodConceptModel", data.MoodConcept, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("moodConceptModel", data.Key.GetValueOrDefault());
@@ -254,10 +254,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.ReasonConceptKey.HasValue && context.ShouldForceLoad("reasonConceptModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ReasonConcept");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ReasonConcept");
+						if(loaded != null)
 						{
-							data.ReasonConcept = instance;
+							data.ReasonConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", data.ReasonConcept, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("reasonConceptModel", data.Key.GetValueOrDefault());
@@ -272,10 +272,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.ObsoletionReasonKey.HasValue && context.ShouldForceLoad("obsoletionReasonModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ObsoletionReasonConcept");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ObsoletionReasonConcept");
+						if(loaded != null)
 						{
-							data.ObsoletionReasonConcept = instance;
+							data.ObsoletionReasonConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", data.ObsoletionReasonConcept, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("obsoletionReasonModel", data.Key.GetValueOrDefault());
@@ -290,10 +290,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.StatusConceptKey.HasValue && context.ShouldForceLoad("statusConceptModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("StatusConcept");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("StatusConcept");
+						if(loaded != null)
 						{
-							data.StatusConcept = instance;
+							data.StatusConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "statusConceptModel", data.StatusConcept, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("statusConceptModel", data.Key.GetValueOrDefault());
@@ -308,10 +308,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.TypeConceptKey.HasValue && context.ShouldForceLoad("typeConceptModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TypeConcept");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TypeConcept");
+						if(loaded != null)
 						{
-							data.TypeConcept = instance;
+							data.TypeConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "typeConceptModel", data.TypeConcept, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("typeConceptModel", data.Key.GetValueOrDefault());
@@ -333,10 +333,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 					{
 						// ToList runs the load once and gives a Count to test. The same list is
 						// then stored and written.
-						var filter = data.LoadCollection<TormeRo.Core.Model.DataTypes.ActIdentifier>("Identifiers").ToList();
-						if(filter.Count > 0)
+						var loaded = data.LoadCollection<TormeRo.Core.Model.DataTypes.ActIdentifier>("Identifiers").ToList();
+						if(loaded.Count > 0)
 						{
-							data.Identifiers = filter;
+							data.Identifiers = loaded;
 							context.JsonContext.WritePropertyUtil(w, "identifier", data.Identifiers, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("identifier", data.Key.GetValueOrDefault());
@@ -350,10 +350,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.Key.HasValue && context.ShouldForceLoad("relationship", data.Key.Value))
 					{
-						var filter = data.LoadCollection<TormeRo.Core.Model.Acts.ActRelationship>("Relationships").ToList();
-						if(filter.Count > 0)
+						var loaded = data.LoadCollection<TormeRo.Core.Model.Acts.ActRelationship>("Relationships").ToList();
+						if(loaded.Count > 0)
 						{
-							data.Relationships = filter;
+							data.Relationships = loaded;
 							context.JsonContext.WritePropertyUtil(w, "relationship", data.Relationships, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("relationship", data.Key.GetValueOrDefault());
@@ -367,10 +367,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.Key.HasValue && context.ShouldForceLoad("policy", data.Key.Value))
 					{
-						var filter = data.LoadCollection<TormeRo.Core.Model.Security.SecurityPolicyInstance>("Policies").ToList();
-						if(filter.Count > 0)
+						var loaded = data.LoadCollection<TormeRo.Core.Model.Security.SecurityPolicyInstance>("Policies").ToList();
+						if(loaded.Count > 0)
 						{
-							data.Policies = filter;
+							data.Policies = loaded;
 							context.JsonContext.WritePropertyUtil(w, "policy", data.Policies, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("policy", data.Key.GetValueOrDefault());
@@ -384,10 +384,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.Key.HasValue && context.ShouldForceLoad("extension", data.Key.Value))
 					{
-						var filter = data.LoadCollection<TormeRo.Core.Model.DataTypes.ActExtension>("Extensions").ToList();
-						if(filter.Count > 0)
+						var loaded = data.LoadCollection<TormeRo.Core.Model.DataTypes.ActExtension>("Extensions").ToList();
+						if(loaded.Count > 0)
 						{
-							data.Extensions = filter;
+							data.Extensions = loaded;
 							context.JsonContext.WritePropertyUtil(w, "extension", data.Extensions, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("extension", data.Key.GetValueOrDefault());
@@ -401,10 +401,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.Key.HasValue && context.ShouldForceLoad("note", data.Key.Value))
 					{
-						var filter = data.LoadCollection<TormeRo.Core.Model.DataTypes.ActNote>("Notes").ToList();
-						if(filter.Count > 0)
+						var loaded = data.LoadCollection<TormeRo.Core.Model.DataTypes.ActNote>("Notes").ToList();
+						if(loaded.Count > 0)
 						{
-							data.Notes = filter;
+							data.Notes = loaded;
 							context.JsonContext.WritePropertyUtil(w, "note", data.Notes, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("note", data.Key.GetValueOrDefault());
@@ -418,10 +418,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.Key.HasValue && context.ShouldForceLoad("tag", data.Key.Value))
 					{
-						var filter = data.LoadCollection<TormeRo.Core.Model.DataTypes.ActTag>("Tags").ToList();
-						if(filter.Count > 0)
+						var loaded = data.LoadCollection<TormeRo.Core.Model.DataTypes.ActTag>("Tags").ToList();
+						if(loaded.Count > 0)
 						{
-							data.Tags = filter;
+							data.Tags = loaded;
 							context.JsonContext.WritePropertyUtil(w, "tag", data.Tags, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("tag", data.Key.GetValueOrDefault());
@@ -435,10 +435,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.Key.HasValue && context.ShouldForceLoad("protocol", data.Key.Value))
 					{
-						var filter = data.LoadCollection<TormeRo.Core.Model.Acts.ActProtocol>("Protocols").ToList();
-						if(filter.Count > 0)
+						var loaded = data.LoadCollection<TormeRo.Core.Model.Acts.ActProtocol>("Protocols").ToList();
+						if(loaded.Count > 0)
 						{
-							data.Protocols = filter;
+							data.Protocols = loaded;
 							context.JsonContext.WritePropertyUtil(w, "protocol", data.Protocols, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("protocol", data.Key.GetValueOrDefault());
@@ -452,10 +452,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.Key.HasValue && context.ShouldForceLoad("participation", data.Key.Value))
 					{
-						var filter = data.LoadCollection<TormeRo.Core.Model.Acts.ActParticipation>("Participations").ToList();
-						if(filter.Count > 0)
+						var loaded = data.LoadCollection<TormeRo.Core.Model.Acts.ActParticipation>("Participations").ToList();
+						if(loaded.Count > 0)
 						{
-							data.Participations = filter;
+							data.Participations = loaded;
 							context.JsonContext.WritePropertyUtil(w, "participation", data.Participations, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("participation", data.Key.GetValueOrDefault());
@@ -519,10 +519,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
+						if(loaded != null)
 						{
-							data.CreatedBy = instance;
+							data.CreatedBy = loaded;
 							context.JsonContext.WritePropertyUtil(w, "createdByModel", data.CreatedBy, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("createdByModel", data.Key.GetValueOrDefault());
@@ -537,10 +537,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if(data.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", data.Key))
 					{
-						var instance = data.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
-						if(instance != null)
+						var loaded = data.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
+						if(loaded != null)
 						{
-							data.ObsoletedBy = instance;
+							data.ObsoletedBy = loaded;
 							context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", data.ObsoletedBy, context, false);
 						}
 						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("obsoletedByModel", data.Key.GetValueOrDefault());
