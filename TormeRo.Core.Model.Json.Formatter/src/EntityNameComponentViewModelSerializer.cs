@@ -51,12 +51,12 @@ namespace TormeRo.Core.Model.Json.Formatter
         {
             if (o == null)
                 throw new ArgumentNullException(nameof(o));
-            TormeRo.Core.Model.Entities.EntityNameComponent recipient = null;
+            TormeRo.Core.Model.Entities.EntityNameComponent instance = null;
             try
             {
                 // A failed cast is rethrown as an ArgumentException that names both types and
                 // keeps the cast error as the inner exception.
-                recipient = (Model.Entities.EntityNameComponent)o;
+                instance = (Model.Entities.EntityNameComponent)o;
             }
             catch (Exception e)
             {
@@ -67,87 +67,87 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 // A null key is left out of the output rather than written as JSON null. The same
                 // holds for source and id below.
-                if (recipient.ComponentTypeKey == null) { }
+                if (instance.ComponentTypeKey == null) { }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "type", recipient.ComponentTypeKey, context);
+                    context.JsonContext.WritePropertyUtil(w, "type", instance.ComponentTypeKey, context);
             }
             if (context.ShouldSerialize("sequence"))
             {
                 // Always written when requested, so a sequence of 0 still appears.
-                context.JsonContext.WritePropertyUtil(w, "sequence", recipient.OrderSequence, context);
+                context.JsonContext.WritePropertyUtil(w, "sequence", instance.OrderSequence, context);
             }
 
             if (context.ShouldSerialize("typeModel"))
             {
-                if (recipient.ComponentType == null)
+                if (instance.ComponentType == null)
                 {
                     // A load is tried only when there is a type key to follow and the context
                     // allows it. Otherwise the property is silently omitted.
-                    if (recipient.ComponentTypeKey.HasValue && context.ShouldForceLoad("typeModel", recipient.Key))
+                    if (instance.ComponentTypeKey.HasValue && context.ShouldForceLoad("typeModel", instance.Key))
                     {
                         // The loaded concept is stored back on the component so later writes reuse
                         // it. A null result is recorded with the context as a miss and nothing is
                         // written.
-                        var val = recipient.LoadProperty<Model.DataTypes.Concept>("ComponentType");
+                        var val = instance.LoadProperty<Model.DataTypes.Concept>("ComponentType");
                         if (val != null)
                         {
-                            recipient.ComponentType = val;
-                            context.JsonContext.WritePropertyUtil(w, "typeModel", recipient.ComponentType, context);
+                            instance.ComponentType = val;
+                            context.JsonContext.WritePropertyUtil(w, "typeModel", instance.ComponentType, context);
                         }
                         else
-                            context.RegisterMissTarget("typeModel", recipient.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("typeModel", instance.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "typeModel", recipient.ComponentType, context);
+                    context.JsonContext.WritePropertyUtil(w, "typeModel", instance.ComponentType, context);
             }
             if (context.ShouldSerialize("value"))
             {
-                if (recipient.Value == null) { }
+                if (instance.Value == null) { }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "value", recipient.Value, context);
+                    context.JsonContext.WritePropertyUtil(w, "value", instance.Value, context);
             }
 
             if (context.ShouldSerialize("modifiedOn"))
             {
-                context.JsonContext.WritePropertyUtil(w, "modifiedOn", recipient.ModifiedOn, context);
+                context.JsonContext.WritePropertyUtil(w, "modifiedOn", instance.ModifiedOn, context);
             }
             if (context.ShouldSerialize("source"))
             {
-                if (recipient.SourceEntityKey == null) { }
+                if (instance.SourceEntityKey == null) { }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "source", recipient.SourceEntityKey, context);
+                    context.JsonContext.WritePropertyUtil(w, "source", instance.SourceEntityKey, context);
             }
             if (context.ShouldSerialize("sourceModel"))
             {
-                if (recipient.SourceEntity == null)
+                if (instance.SourceEntity == null)
                 {
-                    if (recipient.SourceEntityKey.HasValue && context.ShouldForceLoad("sourceModel", recipient.Key))
+                    if (instance.SourceEntityKey.HasValue && context.ShouldForceLoad("sourceModel", instance.Key))
                     {
                         // The source here is the owning name. Unlike the name's own source entity,
                         // it is loaded without any privacy filtering.
-                        var val = recipient.LoadProperty<Entities.EntityName>("SourceEntity");
+                        var val = instance.LoadProperty<Entities.EntityName>("SourceEntity");
                         if (val != null)
                         {
-                            recipient.SourceEntity = val;
-                            context.JsonContext.WritePropertyUtil(w, "sourceModel", recipient.SourceEntity, context);
+                            instance.SourceEntity = val;
+                            context.JsonContext.WritePropertyUtil(w, "sourceModel", instance.SourceEntity, context);
                         }
                         else
-                            context.RegisterMissTarget("sourceModel", recipient.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("sourceModel", instance.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "sourceModel", recipient.SourceEntity, context);
+                    context.JsonContext.WritePropertyUtil(w, "sourceModel", instance.SourceEntity, context);
             }
             if (context.ShouldSerialize("id"))
             {
-                if (recipient.Key == null) { }
+                if (instance.Key == null) { }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "id", recipient.Key, context);
+                    context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context);
             }
             if (context.ShouldSerialize("operation"))
             {
-                context.JsonContext.WritePropertyUtil(w, "operation", recipient.BatchOperation, context);
+                context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context);
             }
 
         }

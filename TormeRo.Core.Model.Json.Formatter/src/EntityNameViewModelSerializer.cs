@@ -40,12 +40,12 @@ namespace TormeRo.Core.Model.Json.Formatter
         {
             if (o == null)
                 throw new ArgumentNullException(nameof(o));
-            TormeRo.Core.Model.Entities.EntityName recipient = null;
+            TormeRo.Core.Model.Entities.EntityName instance = null;
             try
             {
                 // A failed cast is rethrown as an ArgumentException that names both types and
                 // keeps the cast error as the inner exception.
-                recipient = (Model.Entities.EntityName)o;
+                instance = (Model.Entities.EntityName)o;
             }
             catch (Exception e)
             {
@@ -56,106 +56,106 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 // A null key is left out of the output entirely rather than written as JSON null.
                 // The other key checks below follow the same rule.
-                if (recipient.ExternalKey == null) { }
+                if (instance.ExternalKey == null) { }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "externId", recipient.ExternalKey, context);
+                    context.JsonContext.WritePropertyUtil(w, "externId", instance.ExternalKey, context);
             }
             if (context.ShouldSerialize("component"))
             {
                 // An empty list is treated like an unloaded one, so a name with zero components
                 // may still trigger a load.
-                if (recipient.Component == null || recipient.Component.Count == 0)
+                if (instance.Component == null || instance.Component.Count == 0)
                 {
-                    if (recipient.Key.HasValue && context.ShouldForceLoad("component", recipient.Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("component", instance.Key.Value))
                     {
                         // The loaded components are stored back on the name only when there is at
                         // least one, so later writes of this object reuse them. An empty result is
                         // recorded with the context as a miss and no property is written.
-                        var collection = recipient.LoadCollection<Model.Entities.EntityNameComponent>("Component").ToList();
+                        var collection = instance.LoadCollection<Model.Entities.EntityNameComponent>("Component").ToList();
                         if (collection.Count > 0)
                         {
-                            recipient.Component = collection;
-                            context.JsonContext.WritePropertyUtil(w, "component", recipient.Component, context);
+                            instance.Component = collection;
+                            context.JsonContext.WritePropertyUtil(w, "component", instance.Component, context);
                         }
                         else
-                            context.RegisterMissTarget("component", recipient.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("component", instance.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "component", recipient.Component, context);
+                    context.JsonContext.WritePropertyUtil(w, "component", instance.Component, context);
             }
 
             if (context.ShouldSerialize("useModel"))
             {
-                if (recipient.NameUse == null)
+                if (instance.NameUse == null)
                 {
                     // A load is tried only when there is a use key to follow and the context
                     // allows it for this name. Otherwise the property is silently omitted.
-                    if (recipient.NameUseKey.HasValue && context.ShouldForceLoad("useModel", recipient.Key))
+                    if (instance.NameUseKey.HasValue && context.ShouldForceLoad("useModel", instance.Key))
                     {
-                        var val = recipient.LoadProperty<Model.DataTypes.Concept>("NameUse");
+                        var val = instance.LoadProperty<Model.DataTypes.Concept>("NameUse");
                         if (val != null)
                         {
-                            recipient.NameUse = val;
-                            context.JsonContext.WritePropertyUtil(w, "useModel", recipient.NameUse, context);
+                            instance.NameUse = val;
+                            context.JsonContext.WritePropertyUtil(w, "useModel", instance.NameUse, context);
                         }
                         else
-                            context.RegisterMissTarget("useModel", recipient.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("useModel", instance.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "useModel", recipient.NameUse, context);
+                    context.JsonContext.WritePropertyUtil(w, "useModel", instance.NameUse, context);
             }
 
             if (context.ShouldSerialize("use"))
             {
-                if (recipient.NameUseKey == null) { }
+                if (instance.NameUseKey == null) { }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "use", recipient.NameUseKey, context);
+                    context.JsonContext.WritePropertyUtil(w, "use", instance.NameUseKey, context);
             }
 
             if (context.ShouldSerialize("modifiedOn"))
             {
                 // Always written when requested, even if it holds the default value, unlike the
                 // key properties.
-                context.JsonContext.WritePropertyUtil(w, "modifiedOn", recipient.ModifiedOn, context);
+                context.JsonContext.WritePropertyUtil(w, "modifiedOn", instance.ModifiedOn, context);
             }
             if (context.ShouldSerialize("source"))
             {
-                if (recipient.SourceEntityKey == null) { }
+                if (instance.SourceEntityKey == null) { }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "source", recipient.SourceEntityKey, context);
+                    context.JsonContext.WritePropertyUtil(w, "source", instance.SourceEntityKey, context);
             }
             if (context.ShouldSerialize("sourceModel"))
             {
-                if (recipient.SourceEntity == null)
+                if (instance.SourceEntity == null)
                 {
-                    if (recipient.SourceEntityKey.HasValue && context.ShouldForceLoad("sourceModel", recipient.Key))
+                    if (instance.SourceEntityKey.HasValue && context.ShouldForceLoad("sourceModel", instance.Key))
                     {
                         // Privacy policies are applied before the entity is cached on the name, so
                         // the stored entity and the written entity are both the filtered one.
-                        var val = recipient.LoadProperty<Entities.Entity>("SourceEntity").ApplyPrivacyPolicies();
+                        var val = instance.LoadProperty<Entities.Entity>("SourceEntity").ApplyPrivacyPolicies();
                         if (val != null)
                         {
-                            recipient.SourceEntity = val;
-                            context.JsonContext.WritePropertyUtil(w, "sourceModel", recipient.SourceEntity, context);
+                            instance.SourceEntity = val;
+                            context.JsonContext.WritePropertyUtil(w, "sourceModel", instance.SourceEntity, context);
                         }
                         else
-                            context.RegisterMissTarget("sourceModel", recipient.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("sourceModel", instance.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "sourceModel", recipient.SourceEntity, context);
+                    context.JsonContext.WritePropertyUtil(w, "sourceModel", instance.SourceEntity, context);
             }
             if (context.ShouldSerialize("id"))
             {
-                if (recipient.Key == null) { }
+                if (instance.Key == null) { }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "id", recipient.Key, context);
+                    context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context);
             }
             if (context.ShouldSerialize("operation"))
             {
-                context.JsonContext.WritePropertyUtil(w, "operation", recipient.BatchOperation, context);
+                context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context);
             }
         }
 
