@@ -342,10 +342,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (numericObservation.Key.HasValue && context.ShouldForceLoad("relationship", numericObservation.Key))
 					{
-						List<ActRelationship> list2 = numericObservation.LoadCollection<ActRelationship>("Relationships", false, (IEnumerable<IdentifiedData>)null).ToList();
-						if (list2.Count > 0)
+						List<ActRelationship> list = numericObservation.LoadCollection<ActRelationship>("Relationships", false, (IEnumerable<IdentifiedData>)null).ToList();
+						if (list.Count > 0)
 						{
-							numericObservation.Relationships = list2;
+							numericObservation.Relationships = list;
 							context.JsonContext.WritePropertyUtil(w, "relationship", numericObservation.Relationships, context, false);
 						}
 						else
@@ -365,10 +365,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (numericObservation.Key.HasValue && context.ShouldForceLoad("policy", numericObservation.Key))
 					{
-						List<SecurityPolicyInstance> list3 = numericObservation.LoadCollection<SecurityPolicyInstance>("Policies", false, (IEnumerable<IdentifiedData>)null).ToList();
-						if (list3.Count > 0)
+						List<SecurityPolicyInstance> list = numericObservation.LoadCollection<SecurityPolicyInstance>("Policies", false, (IEnumerable<IdentifiedData>)null).ToList();
+						if (list.Count > 0)
 						{
-							numericObservation.Policies = list3;
+							numericObservation.Policies = list;
 							context.JsonContext.WritePropertyUtil(w, "policy", numericObservation.Policies, context, false);
 						}
 						else
@@ -388,10 +388,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (numericObservation.Key.HasValue && context.ShouldForceLoad("extension", numericObservation.Key))
 					{
-						List<ActExtension> list4 = numericObservation.LoadCollection<ActExtension>("Extensions", false, (IEnumerable<IdentifiedData>)null).ToList();
-						if (list4.Count > 0)
+						List<ActExtension> list = numericObservation.LoadCollection<ActExtension>("Extensions", false, (IEnumerable<IdentifiedData>)null).ToList();
+						if (list.Count > 0)
 						{
-							numericObservation.Extensions = list4;
+							numericObservation.Extensions = list;
 							context.JsonContext.WritePropertyUtil(w, "extension", numericObservation.Extensions, context, false);
 						}
 						else
@@ -411,10 +411,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (numericObservation.Key.HasValue && context.ShouldForceLoad("note", numericObservation.Key))
 					{
-						List<ActNote> list5 = numericObservation.LoadCollection<ActNote>("Notes", false, (IEnumerable<IdentifiedData>)null).ToList();
-						if (list5.Count > 0)
+						List<ActNote> list = numericObservation.LoadCollection<ActNote>("Notes", false, (IEnumerable<IdentifiedData>)null).ToList();
+						if (list.Count > 0)
 						{
-							numericObservation.Notes = list5;
+							numericObservation.Notes = list;
 							context.JsonContext.WritePropertyUtil(w, "note", numericObservation.Notes, context, false);
 						}
 						else
@@ -434,10 +434,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (numericObservation.Key.HasValue && context.ShouldForceLoad("tag", numericObservation.Key))
 					{
-						List<ActTag> list6 = numericObservation.LoadCollection<ActTag>("Tags", false, (IEnumerable<IdentifiedData>)null).ToList();
-						if (list6.Count > 0)
+						List<ActTag> list = numericObservation.LoadCollection<ActTag>("Tags", false, (IEnumerable<IdentifiedData>)null).ToList();
+						if (list.Count > 0)
 						{
-							numericObservation.Tags = list6;
+							numericObservation.Tags = list;
 							context.JsonContext.WritePropertyUtil(w, "tag", numericObservation.Tags, context, false);
 						}
 						else
@@ -457,10 +457,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (numericObservation.Key.HasValue && context.ShouldForceLoad("protocol", numericObservation.Key))
 					{
-						List<ActProtocol> list7 = numericObservation.LoadCollection<ActProtocol>("Protocols", false, (IEnumerable<IdentifiedData>)null).ToList();
-						if (list7.Count > 0)
+						List<ActProtocol> list = numericObservation.LoadCollection<ActProtocol>("Protocols", false, (IEnumerable<IdentifiedData>)null).ToList();
+						if (list.Count > 0)
 						{
-							numericObservation.Protocols = list7;
+							numericObservation.Protocols = list;
 							context.JsonContext.WritePropertyUtil(w, "protocol", numericObservation.Protocols, context, false);
 						}
 						else
@@ -480,10 +480,10 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (numericObservation.Key.HasValue && context.ShouldForceLoad("participation", numericObservation.Key))
 					{
-						List<ActParticipation> list8 = numericObservation.LoadCollection<ActParticipation>("Participations", false, (IEnumerable<IdentifiedData>)null).ToList();
-						if (list8.Count > 0)
+						List<ActParticipation> list = numericObservation.LoadCollection<ActParticipation>("Participations", false, (IEnumerable<IdentifiedData>)null).ToList();
+						if (list.Count > 0)
 						{
-							numericObservation.Participations = list8;
+							numericObservation.Participations = list;
 							context.JsonContext.WritePropertyUtil(w, "participation", numericObservation.Participations, context, false);
 						}
 						else
