@@ -60,27 +60,27 @@ using System.Diagnostics.CodeAnalysis;
 // A null or absent scalar is left out rather than written as JSON null. Reading the output back
 // leaves that property at the new instance's value.
 if(instance.LotNumber == null ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "lotNumber", instance.LotNumber, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "lotNumber", instance.LotNumber, context, false);
 }
 }
 if (context.ShouldSerialize("capacityQuantity")) {
 if(!instance.CapacityQuantity.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "capacityQuantity", instance.CapacityQuantity, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "capacityQuantity", instance.CapacityQuantity, context, false);
 }
 }
 if (context.ShouldSerialize("diameterQuantity")) {
 if(!instance.DiameterQuantity.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "diameterQuantity", instance.DiameterQuantity, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "diameterQuantity", instance.DiameterQuantity, context, false);
 }
 }
 if (context.ShouldSerialize("heightQuantity")) {
 if(!instance.HeightQuantity.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "heightQuantity", instance.HeightQuantity, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "heightQuantity", instance.HeightQuantity, context, false);
 }
 }
 if (context.ShouldSerialize("expiryDate")) {
 if(instance.ExpiryDateXml == null ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "expiryDate", instance.ExpiryDateXml, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "expiryDate", instance.ExpiryDateXml, context, false);
 }
 }
 // A related object that is not attached is fetched only when its key is set and the context allows
@@ -95,27 +95,27 @@ if (instance.FormConceptKey.HasValue && context.ShouldForceLoad("formConceptMode
 var res = instance.LoadProperty<Concept>("FormConcept");
 if (res != null) {
 instance.FormConcept = res;
-context.JsonContext.WritePropertyUtil(w, "formConceptModel", instance.FormConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "formConceptModel", instance.FormConcept, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("formConceptModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "formConceptModel", instance.FormConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("formConceptModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "formConceptModel", instance.FormConcept, context, false); 
 }
 }
 // The key and the model are separate entries, so a client may receive both, either or neither,
 // depending on which names the context selects.
 if (context.ShouldSerialize("formConcept")) {
 if(!instance.FormConceptKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "formConcept", instance.FormConceptKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "formConcept", instance.FormConceptKey, context, false);
 }
 }
 // A plain bool has no missing state, so it is written whenever requested, including when it is
 // false.
 if (context.ShouldSerialize("isAdministrable")) {
-context.JsonContext.WritePropertyUtil(w, "isAdministrable", instance.IsAdministrable, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "isAdministrable", instance.IsAdministrable, context, false);
 }
 if (context.ShouldSerialize("quantity")) {
 if(!instance.Quantity.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "quantity", instance.Quantity, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "quantity", instance.Quantity, context, false);
 }
 }
 // Follows the same load-or-miss rule as formConceptModel, keyed by QuantityConceptKey.
@@ -125,15 +125,15 @@ if (instance.QuantityConceptKey.HasValue && context.ShouldForceLoad("quantityCon
 var res = instance.LoadProperty<Concept>("QuantityConcept");
 if (res != null) {
 instance.QuantityConcept = res;
-context.JsonContext.WritePropertyUtil(w, "quantityConceptModel", instance.QuantityConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "quantityConceptModel", instance.QuantityConcept, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("quantityConceptModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "quantityConceptModel", instance.QuantityConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("quantityConceptModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "quantityConceptModel", instance.QuantityConcept, context, false); 
 }
 }
 if (context.ShouldSerialize("quantityConcept")) {
 if(!instance.QuantityConceptKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "quantityConcept", instance.QuantityConceptKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "quantityConcept", instance.QuantityConceptKey, context, false);
 }
 }
 // An empty list counts as not loaded, the same as null. Collections are fetched through the
@@ -146,10 +146,10 @@ if (instance.Key.HasValue && context.ShouldForceLoad("address", instance.Key)) {
 var res = instance.LoadCollection<TormeRo.Core.Model.Entities.EntityAddress>("Addresses").ToList();
 if (res.Count > 0) {
 instance.Addresses = res;
-context.JsonContext.WritePropertyUtil(w, "address", instance.Addresses, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "address", instance.Addresses, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("address", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "address", instance.Addresses, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("address", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "address", instance.Addresses, context, false); 
 }
 }
 // Follows the same load-or-miss rule as formConceptModel, keyed by ClassConceptKey.
@@ -159,15 +159,15 @@ if (instance.ClassConceptKey.HasValue && context.ShouldForceLoad("classConceptMo
 var res = instance.LoadProperty<Concept>("ClassConcept");
 if (res != null) {
 instance.ClassConcept = res;
-context.JsonContext.WritePropertyUtil(w, "classConceptModel", instance.ClassConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "classConceptModel", instance.ClassConcept, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("classConceptModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "classConceptModel", instance.ClassConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("classConceptModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "classConceptModel", instance.ClassConcept, context, false); 
 }
 }
 if (context.ShouldSerialize("classConcept")) {
 if(!instance.ClassConceptKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "classConcept", instance.ClassConceptKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "classConcept", instance.ClassConceptKey, context, false);
 }
 }
 if (context.ShouldSerialize("creationActModel")) {
@@ -178,15 +178,15 @@ if (instance.CreationActKey.HasValue && context.ShouldForceLoad("creationActMode
 var res = instance.LoadProperty<TormeRo.Core.Model.Acts.Act>("CreationAct").ApplyPrivacyPolicies();
 if (res != null) {
 instance.CreationAct = res;
-context.JsonContext.WritePropertyUtil(w, "creationActModel", instance.CreationAct, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "creationActModel", instance.CreationAct, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("creationActModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "creationActModel", instance.CreationAct, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("creationActModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "creationActModel", instance.CreationAct, context, false); 
 }
 }
 if (context.ShouldSerialize("creationAct")) {
 if(!instance.CreationActKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "creationAct", instance.CreationActKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "creationAct", instance.CreationActKey, context, false);
 }
 }
 // Follows the same load-or-miss rule as formConceptModel, keyed by DeterminerConceptKey.
@@ -196,15 +196,15 @@ if (instance.DeterminerConceptKey.HasValue && context.ShouldForceLoad("determine
 var res = instance.LoadProperty<Concept>("DeterminerConcept");
 if (res != null) {
 instance.DeterminerConcept = res;
-context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", instance.DeterminerConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", instance.DeterminerConcept, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("determinerConceptModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", instance.DeterminerConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("determinerConceptModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", instance.DeterminerConcept, context, false); 
 }
 }
 if (context.ShouldSerialize("determinerConcept")) {
 if(!instance.DeterminerConceptKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "determinerConcept", instance.DeterminerConceptKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "determinerConcept", instance.DeterminerConceptKey, context, false);
 }
 }
 // Follows the same empty-means-unloaded rule as address. A load that returns no extensions
@@ -215,10 +215,10 @@ if (instance.Key.HasValue && context.ShouldForceLoad("extension", instance.Key))
 var res = instance.LoadCollection<EntityExtension>("Extensions").ToList();
 if (res.Count > 0) {
 instance.Extensions = res;
-context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("extension", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("extension", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, context, false); 
 }
 }
 // Follows the same empty-means-unloaded rule as address, applied to identifiers.
@@ -228,10 +228,10 @@ if (instance.Key.HasValue && context.ShouldForceLoad("identifier", instance.Key)
 var res = instance.LoadCollection<EntityIdentifier>("Identifiers").ToList();
 if (res.Count > 0) {
 instance.Identifiers = res;
-context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("identifier", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("identifier", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, context, false); 
 }
 }
 if (context.ShouldSerialize("name")) {
@@ -240,10 +240,10 @@ if (instance.Key.HasValue && context.ShouldForceLoad("name", instance.Key)) {
 var res = instance.LoadCollection<TormeRo.Core.Model.Entities.EntityName>("Names").ToList();
 if (res.Count > 0) {
 instance.Names = res;
-context.JsonContext.WritePropertyUtil(w, "name", instance.Names, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "name", instance.Names, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("name", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "name", instance.Names, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("name", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "name", instance.Names, context, false); 
 }
 }
 if (context.ShouldSerialize("note")) {
@@ -252,10 +252,10 @@ if (instance.Key.HasValue && context.ShouldForceLoad("note", instance.Key)) {
 var res = instance.LoadCollection<EntityNote>("Notes").ToList();
 if (res.Count > 0) {
 instance.Notes = res;
-context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("note", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("note", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, context, false); 
 }
 }
 // Follows the same empty-means-unloaded rule as address. Participations are loaded from the
@@ -266,10 +266,10 @@ if (instance.Key.HasValue && context.ShouldForceLoad("participation", instance.K
 var res = instance.LoadCollection<TormeRo.Core.Model.Acts.ActParticipation>("Participations").ToList();
 if (res.Count > 0) {
 instance.Participations = res;
-context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("participation", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("participation", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, context, false); 
 }
 }
 if (context.ShouldSerialize("relationship")) {
@@ -278,10 +278,10 @@ if (instance.Key.HasValue && context.ShouldForceLoad("relationship", instance.Ke
 var res = instance.LoadCollection<TormeRo.Core.Model.Entities.EntityRelationship>("Relationships").ToList();
 if (res.Count > 0) {
 instance.Relationships = res;
-context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("relationship", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("relationship", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, context, false); 
 }
 }
 // Follows the same load-or-miss rule as formConceptModel, keyed by StatusConceptKey.
@@ -291,15 +291,15 @@ if (instance.StatusConceptKey.HasValue && context.ShouldForceLoad("statusConcept
 var res = instance.LoadProperty<Concept>("StatusConcept");
 if (res != null) {
 instance.StatusConcept = res;
-context.JsonContext.WritePropertyUtil(w, "statusConceptModel", instance.StatusConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "statusConceptModel", instance.StatusConcept, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("statusConceptModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "statusConceptModel", instance.StatusConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("statusConceptModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "statusConceptModel", instance.StatusConcept, context, false); 
 }
 }
 if (context.ShouldSerialize("statusConcept")) {
 if(!instance.StatusConceptKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "statusConcept", instance.StatusConceptKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "statusConcept", instance.StatusConceptKey, context, false);
 }
 }
 if (context.ShouldSerialize("tag")) {
@@ -308,10 +308,10 @@ if (instance.Key.HasValue && context.ShouldForceLoad("tag", instance.Key)) {
 var res = instance.LoadCollection<EntityTag>("Tags").ToList();
 if (res.Count > 0) {
 instance.Tags = res;
-context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("tag", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("tag", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, context, false); 
 }
 }
 if (context.ShouldSerialize("telecom")) {
@@ -320,15 +320,15 @@ if (instance.Key.HasValue && context.ShouldForceLoad("telecom", instance.Key)) {
 var res = instance.LoadCollection<TormeRo.Core.Model.Entities.EntityTelecomAddress>("Telecoms").ToList();
 if (res.Count > 0) {
 instance.Telecoms = res;
-context.JsonContext.WritePropertyUtil(w, "telecom", instance.Telecoms, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "telecom", instance.Telecoms, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("telecom", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "telecom", instance.Telecoms, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("telecom", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "telecom", instance.Telecoms, context, false); 
 }
 }
 if (context.ShouldSerialize("template")) {
 if(!instance.TemplateKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "template", instance.TemplateKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "template", instance.TemplateKey, context, false);
 }
 }
 // Here the model entry comes after its key, the reverse of the other pairs. Deserialize does not
@@ -339,10 +339,10 @@ if (instance.TemplateKey.HasValue && context.ShouldForceLoad("templateModel", in
 var res = instance.LoadProperty<TemplateDefinition>("Template");
 if (res != null) {
 instance.Template = res;
-context.JsonContext.WritePropertyUtil(w, "templateModel", instance.Template, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "templateModel", instance.Template, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("templateModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "templateModel", instance.Template, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("templateModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "templateModel", instance.Template, context, false); 
 }
 }
 if (context.ShouldSerialize("typeConceptModel")) {
@@ -351,15 +351,15 @@ if (instance.TypeConceptKey.HasValue && context.ShouldForceLoad("typeConceptMode
 var res = instance.LoadProperty<Concept>("TypeConcept");
 if (res != null) {
 instance.TypeConcept = res;
-context.JsonContext.WritePropertyUtil(w, "typeConceptModel", instance.TypeConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "typeConceptModel", instance.TypeConcept, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("typeConceptModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "typeConceptModel", instance.TypeConcept, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("typeConceptModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "typeConceptModel", instance.TypeConcept, context, false); 
 }
 }
 if (context.ShouldSerialize("typeConcept")) {
 if(!instance.TypeConceptKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "typeConcept", instance.TypeConceptKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "typeConcept", instance.TypeConceptKey, context, false);
 }
 }
 // Follows the same empty-means-unloaded rule as address, applied to security policy instances.
@@ -369,51 +369,51 @@ if (instance.Key.HasValue && context.ShouldForceLoad("policy", instance.Key)) {
 var res = instance.LoadCollection<TormeRo.Core.Model.Security.SecurityPolicyInstance>("Policies").ToList();
 if (res.Count > 0) {
 instance.Policies = res;
-context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("policy", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("policy", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, context, false); 
 }
 }
 if (context.ShouldSerialize("geo")) {
 if(instance.GeoTag == null ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "geo", instance.GeoTag, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "geo", instance.GeoTag, context, false);
 }
 }
 if (context.ShouldSerialize("previousVersion")) {
 if(!instance.PreviousVersionKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "previousVersion", instance.PreviousVersionKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "previousVersion", instance.PreviousVersionKey, context, false);
 }
 }
 if (context.ShouldSerialize("version")) {
 if(!instance.VersionKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "version", instance.VersionKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "version", instance.VersionKey, context, false);
 }
 }
 if (context.ShouldSerialize("sequence")) {
 if(!instance.VersionSequence.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "sequence", instance.VersionSequence, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "sequence", instance.VersionSequence, context, false);
 }
 }
 // CreationTime is not nullable, so it is written whenever requested. The string form below is
 // still skipped when CreationTimeXml is null.
 if (context.ShouldSerialize("creationTimeModel")) {
-context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, context, false);
 }
 if (context.ShouldSerialize("creationTime")) {
 if(instance.CreationTimeXml == null ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, context, false);
 }
 }
 // Unlike creation time, obsoletion time is optional and is left out when it has no value.
 if (context.ShouldSerialize("obsoletionTimeModel")) {
 if(!instance.ObsoletionTime.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, context, false);
 }
 }
 if (context.ShouldSerialize("obsoletionTime")) {
 if(instance.ObsoletionTimeXml == null ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, context, false);
 }
 }
 // The provenance record is fetched through CreatedByKey, but a miss is still registered under the
@@ -424,10 +424,10 @@ if (instance.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", 
 var res = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
 if (res != null) {
 instance.CreatedBy = res;
-context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false); 
 }
 }
 // Follows the same rule as createdByModel, keyed by ObsoletedByKey.
@@ -437,32 +437,32 @@ if (instance.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByMode
 var res = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
 if (res != null) {
 instance.ObsoletedBy = res;
-context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
 }
-else { (context as TormeRo.Core.ViewModel.SerializationContext).RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault()); }
-}} else { context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, (context as TormeRo.Core.ViewModel.SerializationContext), false); 
+else { context.RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault()); }
+}} else { context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false); 
 }
 }
 if (context.ShouldSerialize("createdBy")) {
 if(!instance.CreatedByKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, context, false);
 }
 }
 if (context.ShouldSerialize("obsoletedBy")) {
 if(!instance.ObsoletedByKey.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, context, false);
 }
 }
 // id is written after all related data. Deserialize accepts it at any position in the object.
 if (context.ShouldSerialize("id")) {
 if(!instance.Key.HasValue ) { } else { 
-context.JsonContext.WritePropertyUtil(w, "id", instance.Key, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
 }
 }
 // BatchOperation is a non-nullable value, so it is written on every requested call whatever its
 // value.
 if (context.ShouldSerialize("operation")) {
-context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, (context as TormeRo.Core.ViewModel.SerializationContext), false);
+context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
 }
 }
 
