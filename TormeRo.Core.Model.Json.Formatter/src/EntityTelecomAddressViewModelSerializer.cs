@@ -47,7 +47,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 {
                     // The loaded concept is stored on the object, so later serializations of the
                     // same instance write it without loading again.
-                    instance.AddressUse = loaded as Concept;
+                    instance.AddressUse = loaded;
                     context.JsonContext.WritePropertyUtil(w, "useModel", instance.AddressUse, context, false);
                 }
                 else
@@ -68,7 +68,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 var loaded = instance.LoadProperty<Concept>(nameof(TormeRo.Core.Model.Entities.EntityTelecomAddress.TypeConcept), false, null);
                 if (loaded != null)
                 {
-                    instance.TypeConcept = loaded as Concept;
+                    instance.TypeConcept = loaded;
                     context.JsonContext.WritePropertyUtil(w, "typeModel", instance.TypeConcept, context, false);
                 }
                 else
@@ -98,7 +98,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 var loaded = instance.LoadProperty<Entity>(nameof(TormeRo.Core.Model.Entities.EntityTelecomAddress.SourceEntity), false, null).ApplyPrivacyPolicies();
                 if (loaded != null)
                 {
-                    instance.SourceEntity = loaded as Entity;
+                    instance.SourceEntity = loaded;
                     context.JsonContext.WritePropertyUtil(w, "sourceModel", instance.SourceEntity, context, false);
                 }
                 else

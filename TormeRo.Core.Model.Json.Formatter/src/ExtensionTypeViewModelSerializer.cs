@@ -283,7 +283,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             }
             // Reached only when input ends before the closing brace, in which case the partly
             // filled instance is returned.
-            return (TormeRo.Core.Model.DataTypes.ExtensionType)instance;
+            return instance;
         }
         /// <summary>
         /// Creates a simple value representation

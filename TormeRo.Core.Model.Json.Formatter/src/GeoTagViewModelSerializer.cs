@@ -119,7 +119,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                     throw new Newtonsoft.Json.JsonSerializationException("JSON in invalid state");
             }
             // Reached only when input ends before the closing brace.
-            return (TormeRo.Core.Model.DataTypes.GeoTag)instance;
+            return instance;
         }
         /// <summary>
         /// Creates a simple value representation

@@ -102,7 +102,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                     // record that has a Key, and only when the context asks for it for this
                     // property and key. The loaded list is assigned to the instance, so the
                     // caller's object is changed and keeps the related records afterwards.
-                    if ((instance as IdentifiedData).Key.HasValue && context.ShouldForceLoad("assigningAuthority", (instance as IdentifiedData).Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("assigningAuthority", instance.Key.Value))
                     {
                         var loaded = instance.LoadCollection<AssigningAuthority>("AssigningAuthority").ToList();
                         if (loaded.Count > 0)
@@ -116,7 +116,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // above. A load that finds nothing is reported to the context under
                             // the property name and key, and the property is left out of the
                             // output.
-                            context.RegisterMissTarget("assigningAuthority", (instance as IdentifiedData).Key.GetValueOrDefault());
+                            context.RegisterMissTarget("assigningAuthority", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
@@ -147,7 +147,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         {
                             // Key was not checked in this branch, so GetValueOrDefault is used.
                             // Key.Value would throw for a record that has no Key.
-                            context.RegisterMissTarget("policyModel", (instance as IdentifiedData).Key.GetValueOrDefault());
+                            context.RegisterMissTarget("policyModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
@@ -232,7 +232,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (instance.AuthorityScope == null || instance.AuthorityScope.Count == 0)
                 {
-                    if ((instance as IdentifiedData).Key.HasValue && context.ShouldForceLoad("scopeModel", (instance as IdentifiedData).Key.Value))
+                    if (instance.Key.HasValue && context.ShouldForceLoad("scopeModel", instance.Key.Value))
                     {
                     }
                 }
@@ -258,7 +258,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         }
                         else
                         {
-                            context.RegisterMissTarget("identifierClassModel", (instance as IdentifiedData).Key.GetValueOrDefault());
+                            context.RegisterMissTarget("identifierClassModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
@@ -295,7 +295,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         }
                         else
                         {
-                            context.RegisterMissTarget("updatedByModel", (instance as IdentifiedData).Key.GetValueOrDefault());
+                            context.RegisterMissTarget("updatedByModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
@@ -366,7 +366,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         }
                         else
                         {
-                            context.RegisterMissTarget("createdByModel", (instance as IdentifiedData).Key.GetValueOrDefault());
+                            context.RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }
@@ -390,7 +390,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         }
                         else
                         {
-                            context.RegisterMissTarget("obsoletedByModel", (instance as IdentifiedData).Key.GetValueOrDefault());
+                            context.RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault());
                         }
                     }
                 }

@@ -64,9 +64,8 @@ namespace TormeRo.Core.Model.Json.Formatter
 			// the object is written as it is. Otherwise it is loaded only when its key is set and
 			// the context asks for a forced load. A loaded record is stored back on data, so
 			// serializing changes the object passed in. When the load returns null, the miss is
-			// registered and the property is left out. Registering casts context to
-			// SerializationContext, so any other context type throws there. GetValueOrDefault
-			// keeps an item without a key of its own from throwing.
+			// registered and the property is left out. GetValueOrDefault keeps an item without a
+			// key of its own from throwing.
 			if (context.ShouldSerialize("modifierModel"))
 				if(data.Modifier == null)
 				{
@@ -81,7 +80,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Modifier = loaded;
 							context.JsonContext.WritePropertyUtil(w, "modifierModel", data.Modifier, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("modifierModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("modifierModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -119,7 +118,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Currency = loaded;
 							context.JsonContext.WritePropertyUtil(w, "currencyModel", data.Currency, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("currencyModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("currencyModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -152,7 +151,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Template = loaded;
 							context.JsonContext.WritePropertyUtil(w, "templateModel", data.Template, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("templateModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("templateModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -224,7 +223,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.ClassConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "classConceptModel", data.ClassConcept, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("classConceptModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("classConceptModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -242,7 +241,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.MoodConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "moodConceptModel", data.MoodConcept, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("moodConceptModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("moodConceptModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -260,7 +259,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.ReasonConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", data.ReasonConcept, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("reasonConceptModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("reasonConceptModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -278,7 +277,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.ObsoletionReasonConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", data.ObsoletionReasonConcept, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("obsoletionReasonModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("obsoletionReasonModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -296,7 +295,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.StatusConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "statusConceptModel", data.StatusConcept, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("statusConceptModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("statusConceptModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -314,7 +313,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.TypeConcept = loaded;
 							context.JsonContext.WritePropertyUtil(w, "typeConceptModel", data.TypeConcept, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("typeConceptModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("typeConceptModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -339,7 +338,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Identifiers = loaded;
 							context.JsonContext.WritePropertyUtil(w, "identifier", data.Identifiers, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("identifier", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("identifier", data.Key.GetValueOrDefault());
 					}
 				}
 				else
@@ -356,7 +355,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Relationships = loaded;
 							context.JsonContext.WritePropertyUtil(w, "relationship", data.Relationships, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("relationship", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("relationship", data.Key.GetValueOrDefault());
 					}
 				}
 				else
@@ -373,7 +372,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Policies = loaded;
 							context.JsonContext.WritePropertyUtil(w, "policy", data.Policies, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("policy", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("policy", data.Key.GetValueOrDefault());
 					}
 				}
 				else
@@ -390,7 +389,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Extensions = loaded;
 							context.JsonContext.WritePropertyUtil(w, "extension", data.Extensions, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("extension", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("extension", data.Key.GetValueOrDefault());
 					}
 				}
 				else
@@ -407,7 +406,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Notes = loaded;
 							context.JsonContext.WritePropertyUtil(w, "note", data.Notes, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("note", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("note", data.Key.GetValueOrDefault());
 					}
 				}
 				else
@@ -424,7 +423,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Tags = loaded;
 							context.JsonContext.WritePropertyUtil(w, "tag", data.Tags, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("tag", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("tag", data.Key.GetValueOrDefault());
 					}
 				}
 				else
@@ -441,7 +440,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Protocols = loaded;
 							context.JsonContext.WritePropertyUtil(w, "protocol", data.Protocols, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("protocol", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("protocol", data.Key.GetValueOrDefault());
 					}
 				}
 				else
@@ -458,7 +457,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.Participations = loaded;
 							context.JsonContext.WritePropertyUtil(w, "participation", data.Participations, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("participation", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("participation", data.Key.GetValueOrDefault());
 					}
 				}
 				else
@@ -525,7 +524,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.CreatedBy = loaded;
 							context.JsonContext.WritePropertyUtil(w, "createdByModel", data.CreatedBy, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("createdByModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("createdByModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
@@ -543,7 +542,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							data.ObsoletedBy = loaded;
 							context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", data.ObsoletedBy, context, false);
 						}
-						else ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("obsoletedByModel", data.Key.GetValueOrDefault());
+						else context.RegisterMissTarget("obsoletedByModel", data.Key.GetValueOrDefault());
 					}
 					
 				}
