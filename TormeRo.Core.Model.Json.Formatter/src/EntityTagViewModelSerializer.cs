@@ -297,8 +297,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (r.TokenType == JsonToken.PropertyName)
                 {
-                    object pValue = r.Value;
-                    switch (pValue as string)
+                    switch (r.Value as string)
                     {
                         case "$type":
                             // The $type value is bound against the fixed assembly name shown. If

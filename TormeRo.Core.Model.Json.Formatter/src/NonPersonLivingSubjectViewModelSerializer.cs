@@ -673,8 +673,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 {
         			// Value is typed object, so the string cases match only string names; any
         			// other value falls to default.
-        			var property = r.Value;
-        			switch(property)
+        			switch(r.Value)
         			{
                         case "$type":
                             // The binder maps the "$type" value, qualified with this assembly

@@ -627,8 +627,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 					}
 					throw new JsonSerializationException("JSON in invalid state");
 				}
-				object value2 = r.Value;
-				string text = value2 as string;
+				string text = r.Value as string;
 				// JsonReader reports property names as strings. Any other value has its property
 				// skipped rather than matched.
 				if (text == null)
