@@ -37,19 +37,19 @@ namespace TormeRo.Core.Model.Json.Formatter
             
             // A wrong type surfaces as an ArgumentException naming both the given and the expected
             // type, with the cast failure kept as the inner exception.
-            IdentifiedDataReference _o = null;
-            try {_o = (IdentifiedDataReference)(o);} catch(Exception e) { throw new ArgumentException(String.Format("Invalid type {0} provided, expected {1}", o.GetType(), typeof(IdentifiedDataReference)), e);}
+            IdentifiedDataReference instance = null;
+            try {instance = (IdentifiedDataReference)(o);} catch(Exception e) { throw new ArgumentException(String.Format("Invalid type {0} provided, expected {1}", o.GetType(), typeof(IdentifiedDataReference)), e);}
 
             // An unset type name or key is left out of the output. The batch operation is a value,
             // so it is written whenever the context asks for it.
-            if(context.ShouldSerialize("refType") && _o.ReferencedTypeXml != null)
-                context.JsonContext.WritePropertyUtil(w, "refType", _o.ReferencedTypeXml, context, false);
+            if(context.ShouldSerialize("refType") && instance.ReferencedTypeXml != null)
+                context.JsonContext.WritePropertyUtil(w, "refType", instance.ReferencedTypeXml, context, false);
 
-            if(context.ShouldSerialize("id") && _o.Key != null)
-                context.JsonContext.WritePropertyUtil(w, "id", _o.Key, context, false);
+            if(context.ShouldSerialize("id") && instance.Key != null)
+                context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
 
             if(context.ShouldSerialize("operation"))
-                context.JsonContext.WritePropertyUtil(w, "operation", _o.BatchOperation, context, false);
+                context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
 
         }
 
@@ -58,7 +58,7 @@ namespace TormeRo.Core.Model.Json.Formatter
         /// </summary>
         public object Deserialize(JsonReader r, Type asType, JsonSerializationContext context)
         {
-            IdentifiedDataReference _o = new IdentifiedDataReference();
+            IdentifiedDataReference instance = new IdentifiedDataReference();
             // This is the object's own level. When the reader already sits on the first property
             // name rather than the opening brace, that name is one level deeper, so the closing
             // brace is expected at depth minus one.
@@ -76,29 +76,29 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // If $type names a different model type, the rest of the object goes
                             // to that type's formatter, and anything read into this instance so
                             // far is dropped.
-                            var m_type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if (m_type != typeof(IdentifiedDataReference))
-                                return (IdentifiedDataReference)context.JsonContext.GetFormatter(m_type).Deserialize(r, m_type, context);
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if (type != typeof(IdentifiedDataReference))
+                                return (IdentifiedDataReference)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             break;
                         case "refType":
                             // Each property first moves the reader from its name onto its value. A
                             // null result leaves the field at its default.
                             r.Read();
-                            tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("refType", context.JsonContext, _o, context));
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("refType", context.JsonContext, instance, context));
                             if (tValue != null)
-                                _o.ReferencedTypeXml = (System.String)tValue;
+                                instance.ReferencedTypeXml = (System.String)tValue;
                             break;
                         case "id":
                             r.Read();
-                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, _o, context));
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, instance, context));
                             if (tValue != null)
-                                _o.Key = (Guid?)tValue;
+                                instance.Key = (Guid?)tValue;
                             break;
                         case "operation":
                             r.Read();
-                            tValue = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, _o, context));
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, instance, context));
                             if (tValue != null)
-                                _o.BatchOperation = (BatchOperationType)tValue;
+                                instance.BatchOperation = (BatchOperationType)tValue;
                             break;
                         default:
                             // An unknown property is skipped together with its whole value.
@@ -106,13 +106,13 @@ namespace TormeRo.Core.Model.Json.Formatter
                             break;
                     }
                 else if (r.TokenType == JsonToken.EndObject && r.Depth == depth)
-                    return _o;
+                    return instance;
                 else
                     throw new JsonSerializationException("JSON in invalid state");
             }
             // Reached only when input ends before the closing brace, in which case the partly
             // filled object is returned.
-            return _o;
+            return instance;
 
         }
 
