@@ -36,11 +36,11 @@ namespace TormeRo.Core.Model.Json.Formatter
             // Null is rejected up front because the cast below would otherwise pass null through
             // and fail later on the first member access.
             if(o == null) throw new ArgumentNullException(nameof(o));
-            Model.DataTypes.RelationshipValidationRule rvo = null;
+            Model.DataTypes.RelationshipValidationRule instance = null;
             try {
                 // A wrong runtime type surfaces as ArgumentException carrying the cast failure as
                 // inner exception.
-                rvo = (Model.DataTypes.RelationshipValidationRule)o;
+                instance = (Model.DataTypes.RelationshipValidationRule)o;
             }
             catch(Exception e) {
                 throw new ArgumentException($"Invalid type {o.GetType()} provided, expected {typeof(Model.DataTypes.RelationshipValidationRule)}", e);
@@ -49,153 +49,153 @@ namespace TormeRo.Core.Model.Json.Formatter
             // values are left out entirely instead of written as null, so readers must treat a
             // missing property as unset.
             if(context.ShouldSerialize("sourceClass")) { 
-                if (!rvo.SourceClassKey.HasValue)
+                if (!instance.SourceClassKey.HasValue)
                     {}
-                else context.JsonContext.WritePropertyUtil(w, "sourceClass", rvo.SourceClassKey, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "sourceClass", instance.SourceClassKey, context, false);
             }
             if(context.ShouldSerialize("sourceClassModel")) { 
-                if(rvo.SourceClass == null) {
+                if(instance.SourceClass == null) {
                     // The linked concept is loaded only when its key exists and the context asks
                     // for a forced load for this rule; the loaded value is cached on the rule so
                     // later reads do not load it again.
-                    if(rvo.SourceClassKey.HasValue && context.ShouldForceLoad("sourceClassModel", rvo.Key)) 
+                    if(instance.SourceClassKey.HasValue && context.ShouldForceLoad("sourceClassModel", instance.Key)) 
                     {
-                        var tvalue = rvo.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("SourceClass", false);
+                        var tvalue = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("SourceClass", false);
                         if(tvalue != null) 
                         {
-                            rvo.SourceClass = tvalue;
-                            context.JsonContext.WritePropertyUtil(w, "sourceClassModel", rvo.SourceClass, context, false);
+                            instance.SourceClass = tvalue;
+                            context.JsonContext.WritePropertyUtil(w, "sourceClassModel", instance.SourceClass, context, false);
                         }
                         else
-                        context.RegisterMissTarget("sourceClassModel", rvo.Key.GetValueOrDefault());}
+                        context.RegisterMissTarget("sourceClassModel", instance.Key.GetValueOrDefault());}
                 }
                 else
-                context.JsonContext.WritePropertyUtil(w, "sourceClassModel", rvo.SourceClass, context, false);
+                context.JsonContext.WritePropertyUtil(w, "sourceClassModel", instance.SourceClass, context, false);
             }
             if(context.ShouldSerialize("targetClass")) { 
-                if (!rvo.TargetClassKey.HasValue)
+                if (!instance.TargetClassKey.HasValue)
                     {}
-                else context.JsonContext.WritePropertyUtil(w, "targetClass", rvo.TargetClassKey, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "targetClass", instance.TargetClassKey, context, false);
             }
             if(context.ShouldSerialize("targetClassModel")) { 
-                if(rvo.TargetClass == null) {
-                    if(rvo.TargetClassKey.HasValue && context.ShouldForceLoad("targetClassModel", rvo.Key)) 
+                if(instance.TargetClass == null) {
+                    if(instance.TargetClassKey.HasValue && context.ShouldForceLoad("targetClassModel", instance.Key)) 
                     {
-                        var tvalue = rvo.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TargetClass", false);
+                        var tvalue = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TargetClass", false);
                         if(tvalue != null) 
                         {
-                            rvo.TargetClass = tvalue;
-                            context.JsonContext.WritePropertyUtil(w, "targetClassModel", rvo.TargetClass, context, false);
+                            instance.TargetClass = tvalue;
+                            context.JsonContext.WritePropertyUtil(w, "targetClassModel", instance.TargetClass, context, false);
                         }
                         else
-                        context.RegisterMissTarget("targetClassModel", rvo.Key.GetValueOrDefault());}
+                        context.RegisterMissTarget("targetClassModel", instance.Key.GetValueOrDefault());}
                 }
                 else
-                context.JsonContext.WritePropertyUtil(w, "targetClassModel", rvo.TargetClass, context, false);
+                context.JsonContext.WritePropertyUtil(w, "targetClassModel", instance.TargetClass, context, false);
             }
             // Unlike the other keys this one is written even when it is Guid.Empty, so the
             // property is always present when selected.
             if(context.ShouldSerialize("relationshipType")) 
-                context.JsonContext.WritePropertyUtil(w, "relationshipType", rvo.RelationshipTypeKey, context, false);
+                context.JsonContext.WritePropertyUtil(w, "relationshipType", instance.RelationshipTypeKey, context, false);
             if(context.ShouldSerialize("relationshipTypeModel")) { 
-                if(rvo.RelationshipType == null) {
+                if(instance.RelationshipType == null) {
                     // RelationshipTypeKey is a plain Guid, so Guid.Empty stands for "no type" here
                     // in place of HasValue.
-                    if(rvo.RelationshipTypeKey != Guid.Empty && context.ShouldForceLoad("relationshipTypeModel", rvo.Key)) 
+                    if(instance.RelationshipTypeKey != Guid.Empty && context.ShouldForceLoad("relationshipTypeModel", instance.Key)) 
                     {
-                        var tvalue = rvo.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("RelationshipType", false);
+                        var tvalue = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("RelationshipType", false);
                         if(tvalue != null) 
                         {
-                            rvo.RelationshipType = tvalue;
-                            context.JsonContext.WritePropertyUtil(w, "relationshipTypeModel", rvo.RelationshipType, context, false);
+                            instance.RelationshipType = tvalue;
+                            context.JsonContext.WritePropertyUtil(w, "relationshipTypeModel", instance.RelationshipType, context, false);
                         }
                         else
-                        context.RegisterMissTarget("relationshipTypeModel", rvo.Key.GetValueOrDefault());}
+                        context.RegisterMissTarget("relationshipTypeModel", instance.Key.GetValueOrDefault());}
                 }
                 else
-                context.JsonContext.WritePropertyUtil(w, "relationshipTypeModel", rvo.RelationshipType, context, false);
+                context.JsonContext.WritePropertyUtil(w, "relationshipTypeModel", instance.RelationshipType, context, false);
             }
             if(context.ShouldSerialize("appliesTo")) { 
-                if(rvo.AppliesToXml == null)
+                if(instance.AppliesToXml == null)
                 {}
-                else context.JsonContext.WritePropertyUtil(w, "appliesTo", rvo.AppliesToXml, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "appliesTo", instance.AppliesToXml, context, false);
             }
             if(context.ShouldSerialize("description")) { 
-                if(rvo.Description == null)
+                if(instance.Description == null)
                 {}
-                else context.JsonContext.WritePropertyUtil(w, "description", rvo.Description, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "description", instance.Description, context, false);
             }
             // CreationTime is written with no null check, so creationTimeModel always appears when
             // selected; the string form in creationTime is written only when not null.
             if(context.ShouldSerialize("creationTimeModel")) 
-                context.JsonContext.WritePropertyUtil(w, "creationTimeModel", rvo.CreationTime, context, false);
+                context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, context, false);
             if(context.ShouldSerialize("creationTime")) { 
-                if(rvo.CreationTimeXml == null)
+                if(instance.CreationTimeXml == null)
                 {}
-                else context.JsonContext.WritePropertyUtil(w, "creationTime", rvo.CreationTimeXml, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, context, false);
             }
             if(context.ShouldSerialize("obsoletionTimeModel")) { 
-                if (!rvo.ObsoletionTime.HasValue)
+                if (!instance.ObsoletionTime.HasValue)
                     {}
-                else context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", rvo.ObsoletionTime, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, context, false);
             }
             if(context.ShouldSerialize("obsoletionTime")) { 
-                if(rvo.ObsoletionTimeXml == null)
+                if(instance.ObsoletionTimeXml == null)
                 {}
-                else context.JsonContext.WritePropertyUtil(w, "obsoletionTime", rvo.ObsoletionTimeXml, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, context, false);
             }
             if(context.ShouldSerialize("createdByModel")) { 
-                if(rvo.CreatedBy == null) {
+                if(instance.CreatedBy == null) {
                     // Creator provenance follows the same on-demand loading as the concept links,
                     // keyed by CreatedByKey.
-                    if(rvo.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", rvo.Key)) 
+                    if(instance.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", instance.Key)) 
                     {
-                        var tvalue = rvo.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy", false);
+                        var tvalue = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy", false);
                         if(tvalue != null) 
                         {
-                            rvo.CreatedBy = tvalue;
-                            context.JsonContext.WritePropertyUtil(w, "createdByModel", rvo.CreatedBy, context, false);
+                            instance.CreatedBy = tvalue;
+                            context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
                         }
                         else
-                        context.RegisterMissTarget("createdByModel", rvo.Key.GetValueOrDefault());}
+                        context.RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault());}
                 }
                 else
-                context.JsonContext.WritePropertyUtil(w, "createdByModel", rvo.CreatedBy, context, false);
+                context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
             }
             if(context.ShouldSerialize("obsoletedByModel")) { 
-                if(rvo.ObsoletedBy == null) {
-                    if(rvo.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", rvo.Key)) 
+                if(instance.ObsoletedBy == null) {
+                    if(instance.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", instance.Key)) 
                     {
-                        var tvalue = rvo.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy", false);
+                        var tvalue = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy", false);
                         if(tvalue != null) 
                         {
-                            rvo.ObsoletedBy = tvalue;
-                            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", rvo.ObsoletedBy, context, false);
+                            instance.ObsoletedBy = tvalue;
+                            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
                         }
                         else
-                        context.RegisterMissTarget("obsoletedByModel", rvo.Key.GetValueOrDefault());}
+                        context.RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault());}
                 }
                 else
-                context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", rvo.ObsoletedBy, context, false);
+                context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
             }
             if(context.ShouldSerialize("createdBy")) { 
-                if (!rvo.CreatedByKey.HasValue)
+                if (!instance.CreatedByKey.HasValue)
                     {}
-                else context.JsonContext.WritePropertyUtil(w, "createdBy", rvo.CreatedByKey, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, context, false);
             }
             if(context.ShouldSerialize("obsoletedBy")) { 
-                if (!rvo.ObsoletedByKey.HasValue)
+                if (!instance.ObsoletedByKey.HasValue)
                     {}
-                else context.JsonContext.WritePropertyUtil(w, "obsoletedBy", rvo.ObsoletedByKey, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, context, false);
             }
             if(context.ShouldSerialize("id")) { 
-                if (!rvo.Key.HasValue)
+                if (!instance.Key.HasValue)
                     {}
-                else context.JsonContext.WritePropertyUtil(w, "id", rvo.Key, context, false);
+                else context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
             }
             // The batch operation is always written when selected, including its default value.
             if(context.ShouldSerialize("operation"))
-                context.JsonContext.WritePropertyUtil(w, "operation", rvo.BatchOperation, context, false);
+                context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
         }
 
         /// <summary>
@@ -233,9 +233,9 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // that type's formatter and returns its result, so any properties
                             // already read into retVal are discarded; when it names this type,
                             // parsing simply continues.
-                            var tPropType = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if(tPropType != typeof(Model.DataTypes.RelationshipValidationRule))
-                                return context.JsonContext.GetFormatter(tPropType).Deserialize(r, tPropType, context);
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if(type != typeof(Model.DataTypes.RelationshipValidationRule))
+                                return context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             break; // we aren't going to actually bother parsing the model type
 
                         case "sourceClass":
