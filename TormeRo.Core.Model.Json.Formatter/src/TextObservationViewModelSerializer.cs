@@ -33,449 +33,449 @@ namespace TormeRo.Core.Model.Json.Formatter
 				if(o == null) throw new ArgumentNullException(nameof(o));
                 // Subclasses of TextObservation pass this check. Any other type raises
                 // ArgumentException naming both the actual and expected types.
-                var _o = o as TormeRo.Core.Model.Acts.TextObservation;
-                if (_o == null)
+                var instance = o as TormeRo.Core.Model.Acts.TextObservation;
+                if (instance == null)
                     throw new ArgumentException(string.Format("Invalid type {0} provided, expected {1}", o.GetType(), typeof(TormeRo.Core.Model.Acts.TextObservation)), nameof(o));
 				// Keys and reference-typed values are written only when requested and not null, so
 				// an unset value is left out rather than written as a JSON null.
-				if (context.ShouldSerialize("valueType")) if(_o.ValueType != null)
-					context.JsonContext.WritePropertyUtil(w, "valueType", _o.ValueType, context, false);
-				if (context.ShouldSerialize("value")) if(_o.Value != null)
-					context.JsonContext.WritePropertyUtil(w, "value", _o.Value, context, false);
-				if (context.ShouldSerialize("interpretationConcept")) if(_o.InterpretationConceptKey != null)
-					context.JsonContext.WritePropertyUtil(w, "interpretationConcept", _o.InterpretationConceptKey, context, false);
+				if (context.ShouldSerialize("valueType")) if(instance.ValueType != null)
+					context.JsonContext.WritePropertyUtil(w, "valueType", instance.ValueType, context, false);
+				if (context.ShouldSerialize("value")) if(instance.Value != null)
+					context.JsonContext.WritePropertyUtil(w, "value", instance.Value, context, false);
+				if (context.ShouldSerialize("interpretationConcept")) if(instance.InterpretationConceptKey != null)
+					context.JsonContext.WritePropertyUtil(w, "interpretationConcept", instance.InterpretationConceptKey, context, false);
 				// Every "...Model" reference below follows this rule. An already loaded object is
 				// written as is. Otherwise it is loaded only when its key is set and the context
 				// allows a forced load for this property name and this object's key. If the load
 				// is declined, nothing is written and nothing is registered.
 				if (context.ShouldSerialize("interpretationConceptModel"))
 				{
-					if (_o.InterpretationConcept == null)
+					if (instance.InterpretationConcept == null)
 					{
-						if(_o.InterpretationConceptKey != null && context.ShouldForceLoad("interpretationConceptModel", (_o as IdentifiedData)?.Key))
+						if(instance.InterpretationConceptKey != null && context.ShouldForceLoad("interpretationConceptModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("InterpretationConcept");
+							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("InterpretationConcept");
 							// A null load result is registered as a miss under the property name
 							// and this object's key, and no property is written.
 							if(data != null)
 							{	
 								// The loaded concept is stored back on the object, so later reads
 								// of InterpretationConcept reuse it instead of loading again.
-								_o.InterpretationConcept = data;
-								context.JsonContext.WritePropertyUtil(w, "interpretationConceptModel", _o.InterpretationConcept, context, false); // non-null
+								instance.InterpretationConcept = data;
+								context.JsonContext.WritePropertyUtil(w, "interpretationConceptModel", instance.InterpretationConcept, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("interpretationConceptModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("interpretationConceptModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "interpretationConceptModel", _o.InterpretationConcept, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "interpretationConceptModel", instance.InterpretationConcept, context, false); // non-null
 				}
 				// isNegated is a plain bool, so it is written whenever requested, false included.
 				if (context.ShouldSerialize("isNegated"))
-					context.JsonContext.WritePropertyUtil(w, "isNegated", _o.IsNegated, context, false);
-				if (context.ShouldSerialize("template")) if(_o.TemplateKey != null)
-					context.JsonContext.WritePropertyUtil(w, "template", _o.TemplateKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "isNegated", instance.IsNegated, context, false);
+				if (context.ShouldSerialize("template")) if(instance.TemplateKey != null)
+					context.JsonContext.WritePropertyUtil(w, "template", instance.TemplateKey, context, false);
 				if (context.ShouldSerialize("templateModel"))
 				{
-					if (_o.Template == null)
+					if (instance.Template == null)
 					{
 						// TemplateKey gates this load in the same way as the concept keys.
-						if(_o.TemplateKey != null && context.ShouldForceLoad("templateModel", (_o as IdentifiedData)?.Key))
+						if(instance.TemplateKey != null && context.ShouldForceLoad("templateModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>("Template");
+							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>("Template");
 							if(data != null)
 							{	
-								_o.Template = data;
-								context.JsonContext.WritePropertyUtil(w, "templateModel", _o.Template, context, false); // non-null
+								instance.Template = data;
+								context.JsonContext.WritePropertyUtil(w, "templateModel", instance.Template, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("templateModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("templateModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "templateModel", _o.Template, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "templateModel", instance.Template, context, false); // non-null
 				}
-				if (context.ShouldSerialize("actTime")) if(_o.ActTimeXml != null)
-					context.JsonContext.WritePropertyUtil(w, "actTime", _o.ActTimeXml, context, false);
-				if (context.ShouldSerialize("startTime")) if(_o.StartTimeXml != null)
-					context.JsonContext.WritePropertyUtil(w, "startTime", _o.StartTimeXml, context, false);
-				if (context.ShouldSerialize("stopTime")) if(_o.StopTimeXml != null)
-					context.JsonContext.WritePropertyUtil(w, "stopTime", _o.StopTimeXml, context, false);
-				if (context.ShouldSerialize("classConcept")) if(_o.ClassConceptKey != null)
-					context.JsonContext.WritePropertyUtil(w, "classConcept", _o.ClassConceptKey, context, false);
-				if (context.ShouldSerialize("moodConcept")) if(_o.MoodConceptKey != null)
-					context.JsonContext.WritePropertyUtil(w, "moodConcept", _o.MoodConceptKey, context, false);
-				if (context.ShouldSerialize("reasonConcept")) if(_o.ReasonConceptKey != null)
-					context.JsonContext.WritePropertyUtil(w, "reasonConcept", _o.ReasonConceptKey, context, false);
-				if (context.ShouldSerialize("obsoletionReason")) if(_o.ObsoletionReasonKey != null)
-					context.JsonContext.WritePropertyUtil(w, "obsoletionReason", _o.ObsoletionReasonKey, context, false);
-				if (context.ShouldSerialize("statusConcept")) if(_o.StatusConceptKey != null)
-					context.JsonContext.WritePropertyUtil(w, "statusConcept", _o.StatusConceptKey, context, false);
-				if (context.ShouldSerialize("typeConcept")) if(_o.TypeConceptKey != null)
-					context.JsonContext.WritePropertyUtil(w, "typeConcept", _o.TypeConceptKey, context, false);
+				if (context.ShouldSerialize("actTime")) if(instance.ActTimeXml != null)
+					context.JsonContext.WritePropertyUtil(w, "actTime", instance.ActTimeXml, context, false);
+				if (context.ShouldSerialize("startTime")) if(instance.StartTimeXml != null)
+					context.JsonContext.WritePropertyUtil(w, "startTime", instance.StartTimeXml, context, false);
+				if (context.ShouldSerialize("stopTime")) if(instance.StopTimeXml != null)
+					context.JsonContext.WritePropertyUtil(w, "stopTime", instance.StopTimeXml, context, false);
+				if (context.ShouldSerialize("classConcept")) if(instance.ClassConceptKey != null)
+					context.JsonContext.WritePropertyUtil(w, "classConcept", instance.ClassConceptKey, context, false);
+				if (context.ShouldSerialize("moodConcept")) if(instance.MoodConceptKey != null)
+					context.JsonContext.WritePropertyUtil(w, "moodConcept", instance.MoodConceptKey, context, false);
+				if (context.ShouldSerialize("reasonConcept")) if(instance.ReasonConceptKey != null)
+					context.JsonContext.WritePropertyUtil(w, "reasonConcept", instance.ReasonConceptKey, context, false);
+				if (context.ShouldSerialize("obsoletionReason")) if(instance.ObsoletionReasonKey != null)
+					context.JsonContext.WritePropertyUtil(w, "obsoletionReason", instance.ObsoletionReasonKey, context, false);
+				if (context.ShouldSerialize("statusConcept")) if(instance.StatusConceptKey != null)
+					context.JsonContext.WritePropertyUtil(w, "statusConcept", instance.StatusConceptKey, context, false);
+				if (context.ShouldSerialize("typeConcept")) if(instance.TypeConceptKey != null)
+					context.JsonContext.WritePropertyUtil(w, "typeConcept", instance.TypeConceptKey, context, false);
 				// The six concept blocks from here follow the interpretationConceptModel rule,
 				// each gated by its own key property. obsoletionReasonModel reads
 				// ObsoletionReasonKey but fills ObsoletionReasonConcept.
 				if (context.ShouldSerialize("classConceptModel"))
 				{
-					if (_o.ClassConcept == null)
+					if (instance.ClassConcept == null)
 					{
-						if(_o.ClassConceptKey != null && context.ShouldForceLoad("classConceptModel", (_o as IdentifiedData)?.Key))
+						if(instance.ClassConceptKey != null && context.ShouldForceLoad("classConceptModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ClassConcept");
+							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ClassConcept");
 							if(data != null)
 							{	
-								_o.ClassConcept = data;
-								context.JsonContext.WritePropertyUtil(w, "classConceptModel", _o.ClassConcept, context, false); // non-null
+								instance.ClassConcept = data;
+								context.JsonContext.WritePropertyUtil(w, "classConceptModel", instance.ClassConcept, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("classConceptModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("classConceptModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "classConceptModel", _o.ClassConcept, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "classConceptModel", instance.ClassConcept, context, false); // non-null
 				}
 				if (context.ShouldSerialize("moodConceptModel"))
 				{
-					if (_o.MoodConcept == null)
+					if (instance.MoodConcept == null)
 					{
-						if(_o.MoodConceptKey != null && context.ShouldForceLoad("moodConceptModel", (_o as IdentifiedData)?.Key))
+						if(instance.MoodConceptKey != null && context.ShouldForceLoad("moodConceptModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("MoodConcept");
+							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("MoodConcept");
 							if(data != null)
 							{	
-								_o.MoodConcept = data;
-								context.JsonContext.WritePropertyUtil(w, "moodConceptModel", _o.MoodConcept, context, false); // non-null
+								instance.MoodConcept = data;
+								context.JsonContext.WritePropertyUtil(w, "moodConceptModel", instance.MoodConcept, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("moodConceptModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("moodConceptModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "moodConceptModel", _o.MoodConcept, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "moodConceptModel", instance.MoodConcept, context, false); // non-null
 				}
 				if (context.ShouldSerialize("reasonConceptModel"))
 				{
-					if (_o.ReasonConcept == null)
+					if (instance.ReasonConcept == null)
 					{
-						if(_o.ReasonConceptKey != null && context.ShouldForceLoad("reasonConceptModel", (_o as IdentifiedData)?.Key))
+						if(instance.ReasonConceptKey != null && context.ShouldForceLoad("reasonConceptModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ReasonConcept");
+							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ReasonConcept");
 							if(data != null)
 							{	
-								_o.ReasonConcept = data;
-								context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", _o.ReasonConcept, context, false); // non-null
+								instance.ReasonConcept = data;
+								context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", instance.ReasonConcept, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("reasonConceptModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("reasonConceptModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", _o.ReasonConcept, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", instance.ReasonConcept, context, false); // non-null
 				}
 				if (context.ShouldSerialize("obsoletionReasonModel"))
 				{
-					if (_o.ObsoletionReasonConcept == null)
+					if (instance.ObsoletionReasonConcept == null)
 					{
-						if(_o.ObsoletionReasonKey != null && context.ShouldForceLoad("obsoletionReasonModel", (_o as IdentifiedData)?.Key))
+						if(instance.ObsoletionReasonKey != null && context.ShouldForceLoad("obsoletionReasonModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ObsoletionReasonConcept");
+							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ObsoletionReasonConcept");
 							if(data != null)
 							{	
-								_o.ObsoletionReasonConcept = data;
-								context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", _o.ObsoletionReasonConcept, context, false); // non-null
+								instance.ObsoletionReasonConcept = data;
+								context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", instance.ObsoletionReasonConcept, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("obsoletionReasonModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("obsoletionReasonModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", _o.ObsoletionReasonConcept, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", instance.ObsoletionReasonConcept, context, false); // non-null
 				}
 				if (context.ShouldSerialize("statusConceptModel"))
 				{
-					if (_o.StatusConcept == null)
+					if (instance.StatusConcept == null)
 					{
-						if(_o.StatusConceptKey != null && context.ShouldForceLoad("statusConceptModel", (_o as IdentifiedData)?.Key))
+						if(instance.StatusConceptKey != null && context.ShouldForceLoad("statusConceptModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("StatusConcept");
+							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("StatusConcept");
 							if(data != null)
 							{	
-								_o.StatusConcept = data;
-								context.JsonContext.WritePropertyUtil(w, "statusConceptModel", _o.StatusConcept, context, false); // non-null
+								instance.StatusConcept = data;
+								context.JsonContext.WritePropertyUtil(w, "statusConceptModel", instance.StatusConcept, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("statusConceptModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("statusConceptModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "statusConceptModel", _o.StatusConcept, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "statusConceptModel", instance.StatusConcept, context, false); // non-null
 				}
 				if (context.ShouldSerialize("typeConceptModel"))
 				{
-					if (_o.TypeConcept == null)
+					if (instance.TypeConcept == null)
 					{
-						if(_o.TypeConceptKey != null && context.ShouldForceLoad("typeConceptModel", (_o as IdentifiedData)?.Key))
+						if(instance.TypeConceptKey != null && context.ShouldForceLoad("typeConceptModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TypeConcept");
+							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TypeConcept");
 							if(data != null)
 							{	
-								_o.TypeConcept = data;
-								context.JsonContext.WritePropertyUtil(w, "typeConceptModel", _o.TypeConcept, context, false); // non-null
+								instance.TypeConcept = data;
+								context.JsonContext.WritePropertyUtil(w, "typeConceptModel", instance.TypeConcept, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("typeConceptModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("typeConceptModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "typeConceptModel", _o.TypeConcept, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "typeConceptModel", instance.TypeConcept, context, false); // non-null
 				}
 				// Collections treat null and empty alike. They are loaded against this object's
 				// own Key rather than a reference key, so an object without a Key never loads
 				// them.
 				if (context.ShouldSerialize("identifier"))
 				{
-					if (_o.Identifiers == null || _o.Identifiers.Count() == 0)
+					if (instance.Identifiers == null || instance.Identifiers.Count() == 0)
 					{
-						if(_o.Key != null && context.ShouldForceLoad("identifier", (_o as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("identifier", (instance as IdentifiedData)?.Key))
 						{
 							// ToList materialises the result once, so the count check and the
 							// write see the same items.
-							var data = _o.LoadCollection<TormeRo.Core.Model.DataTypes.ActIdentifier>("Identifiers").ToList();
+							var data = instance.LoadCollection<TormeRo.Core.Model.DataTypes.ActIdentifier>("Identifiers").ToList();
 							// An empty result is registered as a miss, the same as a single
 							// reference that fails to load, and nothing is written.
 							if(data.Count > 0)
 							{ 	
-								_o.Identifiers = data;
-								context.JsonContext.WritePropertyUtil(w, "identifier", _o.Identifiers, context, false);
+								instance.Identifiers = data;
+								context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, context, false);
 							}
 							else
-								context.RegisterMissTarget("identifier", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("identifier", instance.Key.GetValueOrDefault());
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "identifier", _o.Identifiers, context, false);
+						context.JsonContext.WritePropertyUtil(w, "identifier", instance.Identifiers, context, false);
 				}
 				// relationship through participation follow the identifier rule, each loading its
 				// named collection against this object's Key.
 				if (context.ShouldSerialize("relationship"))
 				{
-					if (_o.Relationships == null || _o.Relationships.Count() == 0)
+					if (instance.Relationships == null || instance.Relationships.Count() == 0)
 					{
-						if(_o.Key != null && context.ShouldForceLoad("relationship", (_o as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("relationship", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadCollection<TormeRo.Core.Model.Acts.ActRelationship>("Relationships").ToList();
+							var data = instance.LoadCollection<TormeRo.Core.Model.Acts.ActRelationship>("Relationships").ToList();
 							if(data.Count > 0)
 							{ 	
-								_o.Relationships = data;
-								context.JsonContext.WritePropertyUtil(w, "relationship", _o.Relationships, context, false);
+								instance.Relationships = data;
+								context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, context, false);
 							}
 							else
-								context.RegisterMissTarget("relationship", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("relationship", instance.Key.GetValueOrDefault());
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "relationship", _o.Relationships, context, false);
+						context.JsonContext.WritePropertyUtil(w, "relationship", instance.Relationships, context, false);
 				}
 				if (context.ShouldSerialize("policy"))
 				{
-					if (_o.Policies == null || _o.Policies.Count() == 0)
+					if (instance.Policies == null || instance.Policies.Count() == 0)
 					{
-						if(_o.Key != null && context.ShouldForceLoad("policy", (_o as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("policy", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadCollection<TormeRo.Core.Model.Security.SecurityPolicyInstance>("Policies").ToList();
+							var data = instance.LoadCollection<TormeRo.Core.Model.Security.SecurityPolicyInstance>("Policies").ToList();
 							if(data.Count > 0)
 							{ 	
-								_o.Policies = data;
-								context.JsonContext.WritePropertyUtil(w, "policy", _o.Policies, context, false);
+								instance.Policies = data;
+								context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, context, false);
 							}
 							else
-								context.RegisterMissTarget("policy", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("policy", instance.Key.GetValueOrDefault());
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "policy", _o.Policies, context, false);
+						context.JsonContext.WritePropertyUtil(w, "policy", instance.Policies, context, false);
 				}
 				if (context.ShouldSerialize("extension"))
 				{
-					if (_o.Extensions == null || _o.Extensions.Count() == 0)
+					if (instance.Extensions == null || instance.Extensions.Count() == 0)
 					{
-						if(_o.Key != null && context.ShouldForceLoad("extension", (_o as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("extension", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadCollection<TormeRo.Core.Model.DataTypes.ActExtension>("Extensions").ToList();
+							var data = instance.LoadCollection<TormeRo.Core.Model.DataTypes.ActExtension>("Extensions").ToList();
 							if(data.Count > 0)
 							{ 	
-								_o.Extensions = data;
-								context.JsonContext.WritePropertyUtil(w, "extension", _o.Extensions, context, false);
+								instance.Extensions = data;
+								context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, context, false);
 							}
 							else
-								context.RegisterMissTarget("extension", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("extension", instance.Key.GetValueOrDefault());
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "extension", _o.Extensions, context, false);
+						context.JsonContext.WritePropertyUtil(w, "extension", instance.Extensions, context, false);
 				}
 				if (context.ShouldSerialize("note"))
 				{
-					if (_o.Notes == null || _o.Notes.Count() == 0)
+					if (instance.Notes == null || instance.Notes.Count() == 0)
 					{
-						if(_o.Key != null && context.ShouldForceLoad("note", (_o as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("note", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadCollection<TormeRo.Core.Model.DataTypes.ActNote>("Notes").ToList();
+							var data = instance.LoadCollection<TormeRo.Core.Model.DataTypes.ActNote>("Notes").ToList();
 							if(data.Count > 0)
 							{ 	
-								_o.Notes = data;
-								context.JsonContext.WritePropertyUtil(w, "note", _o.Notes, context, false);
+								instance.Notes = data;
+								context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, context, false);
 							}
 							else
-								context.RegisterMissTarget("note", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("note", instance.Key.GetValueOrDefault());
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "note", _o.Notes, context, false);
+						context.JsonContext.WritePropertyUtil(w, "note", instance.Notes, context, false);
 				}
 				if (context.ShouldSerialize("tag"))
 				{
-					if (_o.Tags == null || _o.Tags.Count() == 0)
+					if (instance.Tags == null || instance.Tags.Count() == 0)
 					{
-						if(_o.Key != null && context.ShouldForceLoad("tag", (_o as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("tag", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadCollection<TormeRo.Core.Model.DataTypes.ActTag>("Tags").ToList();
+							var data = instance.LoadCollection<TormeRo.Core.Model.DataTypes.ActTag>("Tags").ToList();
 							if(data.Count > 0)
 							{ 	
-								_o.Tags = data;
-								context.JsonContext.WritePropertyUtil(w, "tag", _o.Tags, context, false);
+								instance.Tags = data;
+								context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, context, false);
 							}
 							else
-								context.RegisterMissTarget("tag", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("tag", instance.Key.GetValueOrDefault());
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "tag", _o.Tags, context, false);
+						context.JsonContext.WritePropertyUtil(w, "tag", instance.Tags, context, false);
 				}
 				if (context.ShouldSerialize("protocol"))
 				{
-					if (_o.Protocols == null || _o.Protocols.Count() == 0)
+					if (instance.Protocols == null || instance.Protocols.Count() == 0)
 					{
-						if(_o.Key != null && context.ShouldForceLoad("protocol", (_o as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("protocol", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadCollection<TormeRo.Core.Model.Acts.ActProtocol>("Protocols").ToList();
+							var data = instance.LoadCollection<TormeRo.Core.Model.Acts.ActProtocol>("Protocols").ToList();
 							if(data.Count > 0)
 							{ 	
-								_o.Protocols = data;
-								context.JsonContext.WritePropertyUtil(w, "protocol", _o.Protocols, context, false);
+								instance.Protocols = data;
+								context.JsonContext.WritePropertyUtil(w, "protocol", instance.Protocols, context, false);
 							}
 							else
-								context.RegisterMissTarget("protocol", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("protocol", instance.Key.GetValueOrDefault());
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "protocol", _o.Protocols, context, false);
+						context.JsonContext.WritePropertyUtil(w, "protocol", instance.Protocols, context, false);
 				}
 				if (context.ShouldSerialize("participation"))
 				{
-					if (_o.Participations == null || _o.Participations.Count() == 0)
+					if (instance.Participations == null || instance.Participations.Count() == 0)
 					{
-						if(_o.Key != null && context.ShouldForceLoad("participation", (_o as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("participation", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadCollection<TormeRo.Core.Model.Acts.ActParticipation>("Participations").ToList();
+							var data = instance.LoadCollection<TormeRo.Core.Model.Acts.ActParticipation>("Participations").ToList();
 							if(data.Count > 0)
 							{ 	
-								_o.Participations = data;
-								context.JsonContext.WritePropertyUtil(w, "participation", _o.Participations, context, false);
+								instance.Participations = data;
+								context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, context, false);
 							}
 							else
-								context.RegisterMissTarget("participation", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("participation", instance.Key.GetValueOrDefault());
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "participation", _o.Participations, context, false);
+						context.JsonContext.WritePropertyUtil(w, "participation", instance.Participations, context, false);
 				}
-				if (context.ShouldSerialize("geo")) if(_o.GeoTag != null)
-					context.JsonContext.WritePropertyUtil(w, "geo", _o.GeoTag, context, false);
-				if (context.ShouldSerialize("previousVersion")) if(_o.PreviousVersionKey != null)
-					context.JsonContext.WritePropertyUtil(w, "previousVersion", _o.PreviousVersionKey, context, false);
-				if (context.ShouldSerialize("version")) if(_o.VersionKey != null)
-					context.JsonContext.WritePropertyUtil(w, "version", _o.VersionKey, context, false);
-				if (context.ShouldSerialize("sequence")) if(_o.VersionSequence != null)
-					context.JsonContext.WritePropertyUtil(w, "sequence", _o.VersionSequence, context, false);
+				if (context.ShouldSerialize("geo")) if(instance.GeoTag != null)
+					context.JsonContext.WritePropertyUtil(w, "geo", instance.GeoTag, context, false);
+				if (context.ShouldSerialize("previousVersion")) if(instance.PreviousVersionKey != null)
+					context.JsonContext.WritePropertyUtil(w, "previousVersion", instance.PreviousVersionKey, context, false);
+				if (context.ShouldSerialize("version")) if(instance.VersionKey != null)
+					context.JsonContext.WritePropertyUtil(w, "version", instance.VersionKey, context, false);
+				if (context.ShouldSerialize("sequence")) if(instance.VersionSequence != null)
+					context.JsonContext.WritePropertyUtil(w, "sequence", instance.VersionSequence, context, false);
 				// CreationTime has no null check and is written whenever requested. ObsoletionTime
 				// below is skipped when unset.
 				if (context.ShouldSerialize("creationTimeModel"))
-					context.JsonContext.WritePropertyUtil(w, "creationTimeModel", _o.CreationTime, context, false);
+					context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, context, false);
 				// The typed time and its string form are separate properties, so requesting both
 				// writes the same instant twice.
-				if (context.ShouldSerialize("creationTime")) if(_o.CreationTimeXml != null)
-					context.JsonContext.WritePropertyUtil(w, "creationTime", _o.CreationTimeXml, context, false);
-				if (context.ShouldSerialize("obsoletionTimeModel")) if(_o.ObsoletionTime != null)
-					context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", _o.ObsoletionTime, context, false);
-				if (context.ShouldSerialize("obsoletionTime")) if(_o.ObsoletionTimeXml != null)
-					context.JsonContext.WritePropertyUtil(w, "obsoletionTime", _o.ObsoletionTimeXml, context, false);
+				if (context.ShouldSerialize("creationTime")) if(instance.CreationTimeXml != null)
+					context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, context, false);
+				if (context.ShouldSerialize("obsoletionTimeModel")) if(instance.ObsoletionTime != null)
+					context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, context, false);
+				if (context.ShouldSerialize("obsoletionTime")) if(instance.ObsoletionTimeXml != null)
+					context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, context, false);
 				// createdByModel and obsoletedByModel load SecurityProvenance under the same rule,
 				// gated by CreatedByKey and ObsoletedByKey.
 				if (context.ShouldSerialize("createdByModel"))
 				{
-					if (_o.CreatedBy == null)
+					if (instance.CreatedBy == null)
 					{
-						if(_o.CreatedByKey != null && context.ShouldForceLoad("createdByModel", (_o as IdentifiedData)?.Key))
+						if(instance.CreatedByKey != null && context.ShouldForceLoad("createdByModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
+							var data = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
 							if(data != null)
 							{	
-								_o.CreatedBy = data;
-								context.JsonContext.WritePropertyUtil(w, "createdByModel", _o.CreatedBy, context, false); // non-null
+								instance.CreatedBy = data;
+								context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("createdByModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "createdByModel", _o.CreatedBy, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false); // non-null
 				}
 				if (context.ShouldSerialize("obsoletedByModel"))
 				{
-					if (_o.ObsoletedBy == null)
+					if (instance.ObsoletedBy == null)
 					{
-						if(_o.ObsoletedByKey != null && context.ShouldForceLoad("obsoletedByModel", (_o as IdentifiedData)?.Key))
+						if(instance.ObsoletedByKey != null && context.ShouldForceLoad("obsoletedByModel", (instance as IdentifiedData)?.Key))
 						{
-							var data = _o.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
+							var data = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
 							if(data != null)
 							{	
-								_o.ObsoletedBy = data;
-								context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", _o.ObsoletedBy, context, false); // non-null
+								instance.ObsoletedBy = data;
+								context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false); // non-null
 							}
 							else
-								context.RegisterMissTarget("obsoletedByModel", _o.Key.GetValueOrDefault());
+								context.RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault());
 
 						}
 					}
 					else
-						context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", _o.ObsoletedBy, context, false); // non-null
+						context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false); // non-null
 				}
 				// Here the keys follow their models, while for concepts the keys come first.
 				// Deserialize accepts properties in any order, so this ordering only shapes the
 				// output.
-				if (context.ShouldSerialize("createdBy")) if(_o.CreatedByKey != null)
-					context.JsonContext.WritePropertyUtil(w, "createdBy", _o.CreatedByKey, context, false);
-				if (context.ShouldSerialize("obsoletedBy")) if(_o.ObsoletedByKey != null)
-					context.JsonContext.WritePropertyUtil(w, "obsoletedBy", _o.ObsoletedByKey, context, false);
+				if (context.ShouldSerialize("createdBy")) if(instance.CreatedByKey != null)
+					context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, context, false);
+				if (context.ShouldSerialize("obsoletedBy")) if(instance.ObsoletedByKey != null)
+					context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, context, false);
 				// id is written from Key, the same value passed to ShouldForceLoad and
 				// RegisterMissTarget above.
-				if (context.ShouldSerialize("id")) if(_o.Key != null)
-					context.JsonContext.WritePropertyUtil(w, "id", _o.Key, context, false);
+				if (context.ShouldSerialize("id")) if(instance.Key != null)
+					context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
 				// BatchOperation is an enum and is written whenever requested.
 				if (context.ShouldSerialize("operation"))
-					context.JsonContext.WritePropertyUtil(w, "operation", _o.BatchOperation, context, false);
+					context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
 				}
 				
 		
