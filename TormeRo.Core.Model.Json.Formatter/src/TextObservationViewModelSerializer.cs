@@ -52,7 +52,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.InterpretationConcept == null)
 					{
-						if(instance.InterpretationConceptKey != null && context.ShouldForceLoad("interpretationConceptModel", (instance as IdentifiedData)?.Key))
+						if(instance.InterpretationConceptKey != null && context.ShouldForceLoad("interpretationConceptModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("InterpretationConcept");
 							// A null load result is registered as a miss under the property name
@@ -82,7 +82,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 					if (instance.Template == null)
 					{
 						// TemplateKey gates this load in the same way as the concept keys.
-						if(instance.TemplateKey != null && context.ShouldForceLoad("templateModel", (instance as IdentifiedData)?.Key))
+						if(instance.TemplateKey != null && context.ShouldForceLoad("templateModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>("Template");
 							if(data != null)
@@ -123,7 +123,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.ClassConcept == null)
 					{
-						if(instance.ClassConceptKey != null && context.ShouldForceLoad("classConceptModel", (instance as IdentifiedData)?.Key))
+						if(instance.ClassConceptKey != null && context.ShouldForceLoad("classConceptModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ClassConcept");
 							if(data != null)
@@ -143,7 +143,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.MoodConcept == null)
 					{
-						if(instance.MoodConceptKey != null && context.ShouldForceLoad("moodConceptModel", (instance as IdentifiedData)?.Key))
+						if(instance.MoodConceptKey != null && context.ShouldForceLoad("moodConceptModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("MoodConcept");
 							if(data != null)
@@ -163,7 +163,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.ReasonConcept == null)
 					{
-						if(instance.ReasonConceptKey != null && context.ShouldForceLoad("reasonConceptModel", (instance as IdentifiedData)?.Key))
+						if(instance.ReasonConceptKey != null && context.ShouldForceLoad("reasonConceptModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ReasonConcept");
 							if(data != null)
@@ -183,7 +183,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.ObsoletionReasonConcept == null)
 					{
-						if(instance.ObsoletionReasonKey != null && context.ShouldForceLoad("obsoletionReasonModel", (instance as IdentifiedData)?.Key))
+						if(instance.ObsoletionReasonKey != null && context.ShouldForceLoad("obsoletionReasonModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ObsoletionReasonConcept");
 							if(data != null)
@@ -203,7 +203,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.StatusConcept == null)
 					{
-						if(instance.StatusConceptKey != null && context.ShouldForceLoad("statusConceptModel", (instance as IdentifiedData)?.Key))
+						if(instance.StatusConceptKey != null && context.ShouldForceLoad("statusConceptModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("StatusConcept");
 							if(data != null)
@@ -223,7 +223,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.TypeConcept == null)
 					{
-						if(instance.TypeConceptKey != null && context.ShouldForceLoad("typeConceptModel", (instance as IdentifiedData)?.Key))
+						if(instance.TypeConceptKey != null && context.ShouldForceLoad("typeConceptModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TypeConcept");
 							if(data != null)
@@ -246,7 +246,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.Identifiers == null || instance.Identifiers.Count() == 0)
 					{
-						if(instance.Key != null && context.ShouldForceLoad("identifier", (instance as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("identifier", instance.Key))
 						{
 							// ToList materialises the result once, so the count check and the
 							// write see the same items.
@@ -271,7 +271,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.Relationships == null || instance.Relationships.Count() == 0)
 					{
-						if(instance.Key != null && context.ShouldForceLoad("relationship", (instance as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("relationship", instance.Key))
 						{
 							var data = instance.LoadCollection<TormeRo.Core.Model.Acts.ActRelationship>("Relationships").ToList();
 							if(data.Count > 0)
@@ -290,7 +290,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.Policies == null || instance.Policies.Count() == 0)
 					{
-						if(instance.Key != null && context.ShouldForceLoad("policy", (instance as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("policy", instance.Key))
 						{
 							var data = instance.LoadCollection<TormeRo.Core.Model.Security.SecurityPolicyInstance>("Policies").ToList();
 							if(data.Count > 0)
@@ -309,7 +309,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.Extensions == null || instance.Extensions.Count() == 0)
 					{
-						if(instance.Key != null && context.ShouldForceLoad("extension", (instance as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("extension", instance.Key))
 						{
 							var data = instance.LoadCollection<TormeRo.Core.Model.DataTypes.ActExtension>("Extensions").ToList();
 							if(data.Count > 0)
@@ -328,7 +328,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.Notes == null || instance.Notes.Count() == 0)
 					{
-						if(instance.Key != null && context.ShouldForceLoad("note", (instance as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("note", instance.Key))
 						{
 							var data = instance.LoadCollection<TormeRo.Core.Model.DataTypes.ActNote>("Notes").ToList();
 							if(data.Count > 0)
@@ -347,7 +347,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.Tags == null || instance.Tags.Count() == 0)
 					{
-						if(instance.Key != null && context.ShouldForceLoad("tag", (instance as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("tag", instance.Key))
 						{
 							var data = instance.LoadCollection<TormeRo.Core.Model.DataTypes.ActTag>("Tags").ToList();
 							if(data.Count > 0)
@@ -366,7 +366,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.Protocols == null || instance.Protocols.Count() == 0)
 					{
-						if(instance.Key != null && context.ShouldForceLoad("protocol", (instance as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("protocol", instance.Key))
 						{
 							var data = instance.LoadCollection<TormeRo.Core.Model.Acts.ActProtocol>("Protocols").ToList();
 							if(data.Count > 0)
@@ -385,7 +385,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.Participations == null || instance.Participations.Count() == 0)
 					{
-						if(instance.Key != null && context.ShouldForceLoad("participation", (instance as IdentifiedData)?.Key))
+						if(instance.Key != null && context.ShouldForceLoad("participation", instance.Key))
 						{
 							var data = instance.LoadCollection<TormeRo.Core.Model.Acts.ActParticipation>("Participations").ToList();
 							if(data.Count > 0)
@@ -426,7 +426,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.CreatedBy == null)
 					{
-						if(instance.CreatedByKey != null && context.ShouldForceLoad("createdByModel", (instance as IdentifiedData)?.Key))
+						if(instance.CreatedByKey != null && context.ShouldForceLoad("createdByModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
 							if(data != null)
@@ -446,7 +446,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				{
 					if (instance.ObsoletedBy == null)
 					{
-						if(instance.ObsoletedByKey != null && context.ShouldForceLoad("obsoletedByModel", (instance as IdentifiedData)?.Key))
+						if(instance.ObsoletedByKey != null && context.ShouldForceLoad("obsoletedByModel", instance.Key))
 						{
 							var data = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
 							if(data != null)
