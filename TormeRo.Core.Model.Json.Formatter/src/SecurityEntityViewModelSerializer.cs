@@ -42,12 +42,12 @@ namespace TormeRo.Core.Model.Json.Formatter
 		{
 			if (o == null)
 				throw new ArgumentNullException(nameof(o));
-			SecurityEntity el = null;
+			SecurityEntity instance = null;
 			// A wrong type surfaces as ArgumentException carrying the cast failure, not as
 			// InvalidCastException.
 			try
 			{
-				el = (SecurityEntity)o;
+				instance = (SecurityEntity)o;
 			}
 			catch (Exception e)
 			{
@@ -57,161 +57,161 @@ namespace TormeRo.Core.Model.Json.Formatter
 			{
 				// Unset values are left out of the output instead of being written as null; the
 				// other optional fields follow the same rule.
-				if(el.UpdatedTimeXml == default(string))
+				if(instance.UpdatedTimeXml == default(string))
 				{
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "updatedTime", el.UpdatedTimeXml, context, false);
+					context.JsonContext.WritePropertyUtil(w, "updatedTime", instance.UpdatedTimeXml, context, false);
 				}
 			}
 			if(context.ShouldSerialize("updatedByModel"))
 			{
-				if(el.UpdatedBy == default(SecurityProvenance))
+				if(instance.UpdatedBy == default(SecurityProvenance))
 				{
 					// Load the provenance only when there is a key to load by and the context
 					// allows a forced load for this entity; otherwise nothing is written.
-					if (el.UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", el.Key))
+					if (instance.UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", instance.Key))
 					{
-						var val = ((SecurityEntity)el).LoadProperty<SecurityProvenance>("UpdatedBy");
+						var val = ((SecurityEntity)instance).LoadProperty<SecurityProvenance>("UpdatedBy");
 
 						if (null != val)
 						{
 							// The loaded provenance is cached on the entity, so serializing
 							// changes the object passed in.
-							el.UpdatedBy = val;
-							context.JsonContext.WritePropertyUtil(w, "updatedByModel", el.UpdatedBy, context, false);
+							instance.UpdatedBy = val;
+							context.JsonContext.WritePropertyUtil(w, "updatedByModel", instance.UpdatedBy, context, false);
 						}
 						else
-							context.RegisterMissTarget("updatedByModel", el.Key.GetValueOrDefault());
+							context.RegisterMissTarget("updatedByModel", instance.Key.GetValueOrDefault());
 					}
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "updatedByModel", el.UpdatedBy, context, false);
+					context.JsonContext.WritePropertyUtil(w, "updatedByModel", instance.UpdatedBy, context, false);
 				}
 			}
 			if(context.ShouldSerialize("updatedBy"))
 			{
-				if(!el.UpdatedByKey.HasValue)
+				if(!instance.UpdatedByKey.HasValue)
 				{
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "updatedBy", el.UpdatedByKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "updatedBy", instance.UpdatedByKey, context, false);
 				}
 			}
 			if(context.ShouldSerialize("creationTimeModel"))
 			{
 				// CreationTime is not nullable, so this field is always written when requested,
 				// even when it holds the default value.
-				context.JsonContext.WritePropertyUtil(w, "creationTimeModel", el.CreationTime, context, false);
+				context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, context, false);
 			}
 			if(context.ShouldSerialize("creationTime"))
 			{
-				if(el.CreationTimeXml == default(string))
+				if(instance.CreationTimeXml == default(string))
 				{
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "creationTime", el.CreationTimeXml, context, false);
+					context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, context, false);
 				}
 			}
 			if(context.ShouldSerialize("obsoletionTimeModel"))
 			{
-				if(!el.ObsoletionTime.HasValue)
+				if(!instance.ObsoletionTime.HasValue)
 				{
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", el.ObsoletionTime, context, false);
+					context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, context, false);
 				}
 			}
 			if(context.ShouldSerialize("obsoletionTime"))
 			{
-				if(el.ObsoletionTimeXml == default(string))
+				if(instance.ObsoletionTimeXml == default(string))
 				{
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "obsoletionTime", el.ObsoletionTimeXml, context, false);
+					context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, context, false);
 				}
 			}
 			if(context.ShouldSerialize("createdByModel"))
 			{
-				if(el.CreatedBy == default(SecurityProvenance))
+				if(instance.CreatedBy == default(SecurityProvenance))
 				{
-					if (el.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", el.Key))
-					{                        var val = ((SecurityEntity)el).LoadProperty<SecurityProvenance>("CreatedBy");
+					if (instance.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", instance.Key))
+					{                        var val = ((SecurityEntity)instance).LoadProperty<SecurityProvenance>("CreatedBy");
 
 						if (null != val)
 						{
-							el.CreatedBy = val;
-							context.JsonContext.WritePropertyUtil(w, "createdByModel", el.CreatedBy, context, false);
+							instance.CreatedBy = val;
+							context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
 						}
 						else
-							context.RegisterMissTarget("createdByModel", el.Key.GetValueOrDefault());
+							context.RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault());
 					}
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "createdByModel", el.CreatedBy, context, false);
+					context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
 				}
 			}
 			if(context.ShouldSerialize("obsoletedByModel"))
 			{
-				if(el.ObsoletedBy == default(SecurityProvenance))
+				if(instance.ObsoletedBy == default(SecurityProvenance))
 				{
-					if (el.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", el.Key))
-					{                        var val = ((SecurityEntity)el).LoadProperty<SecurityProvenance>("ObsoletedBy");
+					if (instance.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", instance.Key))
+					{                        var val = ((SecurityEntity)instance).LoadProperty<SecurityProvenance>("ObsoletedBy");
 
 						if (null != val)
 						{
-							el.ObsoletedBy = val;
-							context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", el.ObsoletedBy, context, false);
+							instance.ObsoletedBy = val;
+							context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
 						}
 						else
-							context.RegisterMissTarget("obsoletedByModel", el.Key.GetValueOrDefault());
+							context.RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault());
 					}
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", el.ObsoletedBy, context, false);
+					context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
 				}
 			}
 			if(context.ShouldSerialize("createdBy"))
 			{
-				if(!el.CreatedByKey.HasValue)
+				if(!instance.CreatedByKey.HasValue)
 				{
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "createdBy", el.CreatedByKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, context, false);
 				}
 			}
 			if(context.ShouldSerialize("obsoletedBy"))
 			{
-				if(!el.ObsoletedByKey.HasValue)
+				if(!instance.ObsoletedByKey.HasValue)
 				{
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "obsoletedBy", el.ObsoletedByKey, context, false);
+					context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, context, false);
 				}
 			}
 			if(context.ShouldSerialize("id"))
 			{
-				if(!el.Key.HasValue)
+				if(!instance.Key.HasValue)
 				{
 				}
 				else
 				{
-					context.JsonContext.WritePropertyUtil(w, "id", el.Key, context, false);
+					context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
 				}
 			}
 			if(context.ShouldSerialize("operation"))
 			{
-				context.JsonContext.WritePropertyUtil(w, "operation", el.BatchOperation, context, false);
+				context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
 			}
 		}
 
