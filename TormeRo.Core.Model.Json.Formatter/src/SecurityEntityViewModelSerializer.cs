@@ -73,7 +73,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 					// allows a forced load for this entity; otherwise nothing is written.
 					if (instance.UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", instance.Key))
 					{
-						var val = ((SecurityEntity)instance).LoadProperty<SecurityProvenance>("UpdatedBy");
+						var val = instance.LoadProperty<SecurityProvenance>("UpdatedBy");
 
 						if (null != val)
 						{
@@ -142,7 +142,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				if(instance.CreatedBy == default(SecurityProvenance))
 				{
 					if (instance.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", instance.Key))
-					{                        var val = ((SecurityEntity)instance).LoadProperty<SecurityProvenance>("CreatedBy");
+					{                        var val = instance.LoadProperty<SecurityProvenance>("CreatedBy");
 
 						if (null != val)
 						{
@@ -163,7 +163,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				if(instance.ObsoletedBy == default(SecurityProvenance))
 				{
 					if (instance.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", instance.Key))
-					{                        var val = ((SecurityEntity)instance).LoadProperty<SecurityProvenance>("ObsoletedBy");
+					{                        var val = instance.LoadProperty<SecurityProvenance>("ObsoletedBy");
 
 						if (null != val)
 						{
