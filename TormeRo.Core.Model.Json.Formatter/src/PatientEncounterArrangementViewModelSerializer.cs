@@ -155,10 +155,10 @@ namespace TormeRo.Core.Model.Json.Formatter
                         case "$type":
                             // The type name is resolved against the model assembly name given
                             // here.
-                            var data = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if (data != typeof(PatientEncounterArrangement))
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if (type != typeof(PatientEncounterArrangement))
                             {
-                                return (PatientEncounterArrangement)context.JsonContext.GetFormatter(data).Deserialize(r, data, context);
+                                return (PatientEncounterArrangement)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             }
                             else
                                 continue;

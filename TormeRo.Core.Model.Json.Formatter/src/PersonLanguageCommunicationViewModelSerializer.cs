@@ -163,16 +163,16 @@ namespace TormeRo.Core.Model.Json.Formatter
                 	switch(r.Value as String)
                 	{
                     	case "$type":
-                       	   var asTypeName = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                       	   var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
                        	   // Only a $type naming a different type hands off. Naming this type
                        	   // itself just continues filling retVal.
-                       	   if(asTypeName != typeof(PersonLanguageCommunication))
+                       	   if(type != typeof(PersonLanguageCommunication))
                        	   {
                        	   	  // Properties already read into retVal are discarded here, so $type
                        	   	  // must come first for earlier fields to survive. The derived
                        	   	  // formatter's result must also be castable to
                        	   	  // PersonLanguageCommunication, or the cast throws.
-                       	   	  return (PersonLanguageCommunication)context.JsonContext.GetFormatter(asTypeName).Deserialize(r, asTypeName, context);
+                       	   	  return (PersonLanguageCommunication)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                        	   }
                        	   break;
                        	

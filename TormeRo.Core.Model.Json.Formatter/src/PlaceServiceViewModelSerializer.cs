@@ -113,9 +113,9 @@ namespace TormeRo.Core.Model.Json.Formatter
                         // back, so the bound type must derive from PlaceService or the cast
                         // throws.
                         case "$type":
-                            var tt = this.m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if (tt != typeof(Core.Model.Entities.PlaceService))
-                                return (Core.Model.Entities.PlaceService)context.JsonContext.GetFormatter(tt).Deserialize(r, tt, context);
+                            var type = this.m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if (type != typeof(Core.Model.Entities.PlaceService))
+                                return (Core.Model.Entities.PlaceService)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             break;
                         case "serviceConceptModel":
                             // Move from the property name onto its value before reading the

@@ -626,7 +626,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						// name against the model assembly given here.
 						case "$type": // Allow for polymorphic serialization
 							// Temporarily load the $type and deserialzie
-							var typeStr = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+							var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
 							// For any bound type other than Place itself, the rest of the object
 							// is read by that type's formatter from the current reader position,
 							// and its result is returned instead of data. Values already read into
@@ -634,8 +634,8 @@ namespace TormeRo.Core.Model.Json.Formatter
 							// requires that formatter to return a Place or a subclass of it,
 							// otherwise InvalidCastException is thrown. When the type is Place,
 							// reading simply continues here.
-							if (typeStr != typeof(TormeRo.Core.Model.Entities.Place))
-								return (TormeRo.Core.Model.Entities.Place)context.JsonContext.GetFormatter(typeStr).Deserialize(r, typeStr, context);
+							if (type != typeof(TormeRo.Core.Model.Entities.Place))
+								return (TormeRo.Core.Model.Entities.Place)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
 							break;
 						// For each known property, the reader is first moved from the name onto
 						// its value. ReadElementUtil then reads it in a child context named after

@@ -177,9 +177,9 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // different type, the rest of the object is handed to that type's
                             // formatter and its result is returned. That result is cast to
                             // Protocol, so the bound type must be Protocol or derive from it.
-                            var tname = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if (tname != typeof(TormeRo.Core.Model.Acts.Protocol))
-                                return (TormeRo.Core.Model.Acts.Protocol)context.JsonContext.GetFormatter(tname).Deserialize(r, tname, context);
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if (type != typeof(TormeRo.Core.Model.Acts.Protocol))
+                                return (TormeRo.Core.Model.Acts.Protocol)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             // When $type names Protocol itself, reading continues into this
                             // instance.
                             break;

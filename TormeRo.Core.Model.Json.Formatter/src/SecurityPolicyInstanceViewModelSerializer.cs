@@ -169,9 +169,9 @@ namespace TormeRo.Core.Model.Json.Formatter
                         case "$type":
                             // A type hint naming another type passes the rest of the object to
                             // that type's formatter. Fields read before the hint are not kept.
-                            var obTypeXml = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if(obTypeXml != typeof(SecurityPolicyInstance))
-                                return (SecurityPolicyInstance)context.JsonContext.GetFormatter(obTypeXml).Deserialize(r, obTypeXml, context);
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if(type != typeof(SecurityPolicyInstance))
+                                return (SecurityPolicyInstance)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             break;
 						case "policy":
 							// Moves from the property name to its value before the value is read.

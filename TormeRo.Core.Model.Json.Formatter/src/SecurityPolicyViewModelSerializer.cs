@@ -272,9 +272,9 @@ namespace TormeRo.Core.Model.Json.Formatter
                         // which builds its own instance. Properties already read into obj are not
                         // carried over.
                         case "$type":
-                            var obTypeXml = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if(obTypeXml != typeof(SecurityPolicy))
-                                return (SecurityPolicy)context.JsonContext.GetFormatter(obTypeXml).Deserialize(r, obTypeXml, context);
+                            var type = m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if(type != typeof(SecurityPolicy))
+                                return (SecurityPolicy)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             break;
 						case "handler":
 							// Moves from the property name to its value before the value is read.

@@ -281,13 +281,13 @@ context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, (
                             // assembly name passed here. When it names a type other than
                             // SecurityRole, the rest of the object is read by that type's
                             // formatter.
-                            var tdr = this.m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
-                            if (tdr != typeof(TormeRo.Core.Model.Security.SecurityRole))
+                            var type = this.m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
+                            if (type != typeof(TormeRo.Core.Model.Security.SecurityRole))
                             {
                                 // The reader is handed over mid-object, so any properties already
                                 // read into retVal are discarded. The result must still be a
                                 // SecurityRole, or this cast throws.
-                                return ((TormeRo.Core.Model.Security.SecurityRole)context.JsonContext.GetFormatter(tdr).Deserialize(r, tdr, context));
+                                return ((TormeRo.Core.Model.Security.SecurityRole)context.JsonContext.GetFormatter(type).Deserialize(r, type, context));
                             }
                             break;
                         case "name":
