@@ -829,8 +829,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				// at a different depth.
 				if (r.TokenType == JsonToken.PropertyName)
 				{
-					object v = r.Value;
-					switch ((v as string))
+					switch (r.Value as string)
 					{
                     // "$type" can switch the whole read to another formatter. Anything already
                     // read into retVal is dropped when that happens, so values only survive if

@@ -618,8 +618,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				// level.
 				if (r.TokenType == JsonToken.PropertyName) 
 				{
-					var value = r.Value;
-					switch (value) 
+					switch (r.Value) 
 					{
 						// ReadAsString consumes the "$type" value itself, so after the break the
 						// next Read lands on the following property name. The binder resolves the

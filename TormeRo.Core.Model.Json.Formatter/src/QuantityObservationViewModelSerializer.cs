@@ -703,8 +703,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         // step, and the read is aborted with an exception.
                         if (r.TokenType == JsonToken.PropertyName)
                         {
-                            var val = r.Value;
-                            switch (val as String)
+                            switch (r.Value as String)
                             {
                                 case "$type":
                                     // ReadAsString moves onto the "$type" value and consumes it,

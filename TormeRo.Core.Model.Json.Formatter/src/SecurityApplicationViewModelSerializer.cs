@@ -258,10 +258,9 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (r.TokenType == JsonToken.PropertyName)
                 {
-                    object obj1 = r.Value;
                     // Constant string patterns on an object: a name that is not a string matches
                     // no case and is skipped by default.
-                    switch (obj1)
+                    switch (r.Value)
                     {
                         case "$type":
                             // A "$type" naming another type hands the rest of the object to that

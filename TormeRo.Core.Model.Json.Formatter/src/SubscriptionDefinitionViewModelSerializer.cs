@@ -104,10 +104,9 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (r.TokenType == JsonToken.PropertyName)
                 {
-                    object obj1 = r.Value;
                     // A property name that is not a string matches no case and is skipped by
                     // default.
-                    switch (obj1 as string)
+                    switch (r.Value as string)
                     {
                         case "$type":
                             // When "$type" names another type, that type's formatter reads the
