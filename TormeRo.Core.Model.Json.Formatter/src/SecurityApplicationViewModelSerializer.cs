@@ -247,12 +247,12 @@ namespace TormeRo.Core.Model.Json.Formatter
             // Reads one JSON object into a new SecurityApplication. Properties that are absent or
             // read as null keep the values a new instance has.
             SecurityApplication securityApplication = new SecurityApplication();
-            // num1 is the depth of the EndObject that closes this object. On StartObject that is
+            // depth is the depth of the EndObject that closes this object. On StartObject that is
             // the current depth; otherwise it is one less, since the reader is taken to be inside
             // the object.
-            int num1 = r.Depth;
+            int depth = r.Depth;
             if (r.TokenType != JsonToken.StartObject)
-                --num1;
+                --depth;
             object obj = null;
             while (r.Read())
             {
@@ -472,7 +472,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 {
                     // Only the EndObject at the recorded depth ends the object; any other token
                     // between properties throws.
-                    if (r.TokenType == JsonToken.EndObject && r.Depth == num1)
+                    if (r.TokenType == JsonToken.EndObject && r.Depth == depth)
                         return (object)securityApplication;
                     throw new JsonSerializationException("JSON in invalid state");
                 }

@@ -93,12 +93,12 @@ namespace TormeRo.Core.Model.Json.Formatter
             // Reads one JSON object into a new SubscriptionDefinition. Properties that are absent
             // or read as null keep the values a new instance has.
             SubscriptionDefinition subscriptionDefinition = new SubscriptionDefinition();
-            // num1 is the depth of the EndObject that closes this object. On StartObject that is
+            // depth is the depth of the EndObject that closes this object. On StartObject that is
             // the current depth. Otherwise the reader is taken to be one level inside, so depth 2
             // gives 1.
-            int num1 = r.Depth;
+            int depth = r.Depth;
             if (r.TokenType != JsonToken.StartObject)
-                --num1;
+                --depth;
             object obj = null;
             while (r.Read())
             {
@@ -184,7 +184,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 {
                     // Between properties only the matching EndObject is accepted; any other token
                     // at this level throws.
-                    if (r.TokenType == JsonToken.EndObject && r.Depth == num1)
+                    if (r.TokenType == JsonToken.EndObject && r.Depth == depth)
                         return (object)subscriptionDefinition;
                     throw new JsonSerializationException("JSON in invalid state");
                 }
