@@ -51,13 +51,13 @@ namespace TormeRo.Core.Model.Json.Formatter
             if (context.ShouldSerialize("applicationSecret"))
             {
                 if (obj.ApplicationSecret != null)
-                    context.JsonContext.WritePropertyUtil(w, "applicationSecret", (object)obj.ApplicationSecret, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "applicationSecret", obj.ApplicationSecret, context, false);
             }
 
             if (context.ShouldSerialize("name"))
             {
                 if (obj.Name != null)
-                    context.JsonContext.WritePropertyUtil(w, "name", (object)obj.Name, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "name", obj.Name, context, false);
             }
 
             if (context.ShouldSerialize("lockout"))
@@ -68,7 +68,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 // pairing applies to lastAuthenticationTime, updatedTime, creationTime and
                 // obsoletionTime.
                 if (obj.LockoutXml != null)
-                    context.JsonContext.WritePropertyUtil(w, "lockout", (object)obj.LockoutXml, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "lockout", obj.LockoutXml, context, false);
             }
 
             if (context.ShouldSerialize("lockoutModel"))
@@ -76,32 +76,32 @@ namespace TormeRo.Core.Model.Json.Formatter
                 // lockoutModel is left out when Lockout has no value; it is never written as JSON
                 // null.
                 if (obj.Lockout.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "lockoutModel", (object)obj.Lockout, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "lockoutModel", obj.Lockout, context, false);
             }
 
             if (context.ShouldSerialize("invalidAuth"))
             {
                 // Only a null count is left out, so a count of zero is still written.
                 if (obj.InvalidAuthAttempts.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "invalidAuth", (object)obj.InvalidAuthAttempts, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "invalidAuth", obj.InvalidAuthAttempts, context, false);
             }
 
             if (context.ShouldSerialize("lastAuthenticationTime"))
             {
                 if (obj.LastAuthenticationXml != null)
-                    context.JsonContext.WritePropertyUtil(w, "lastAuthenticationTime", (object)obj.LastAuthenticationXml, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "lastAuthenticationTime", obj.LastAuthenticationXml, context, false);
             }
 
             if (context.ShouldSerialize("lastAuthenticationTimeModel"))
             {
                 if (obj.LastAuthentication.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "lastAuthenticationTimeModel", (object)obj.LastAuthentication, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "lastAuthenticationTimeModel", obj.LastAuthentication, context, false);
             }
 
             if (context.ShouldSerialize("updatedTime"))
             {
                 if (obj.UpdatedTimeXml != null)
-                    context.JsonContext.WritePropertyUtil(w, "updatedTime", (object)obj.UpdatedTimeXml, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "updatedTime", obj.UpdatedTimeXml, context, false);
             }
 
             // The linked provenance record is written from memory when present. Otherwise it is
@@ -117,21 +117,21 @@ namespace TormeRo.Core.Model.Json.Formatter
                         // The loaded record is stored back on the passed object. Serializing
                         // therefore changes it, and later writes reuse the record without loading
                         // again.
-                        updatedBy = ((obj as IAnnotatedResource)).LoadProperty<SecurityProvenance>("UpdatedBy", false, (System.Collections.Generic.IEnumerable<IdentifiedData>)null);
+                        updatedBy = obj.LoadProperty<SecurityProvenance>("UpdatedBy", false, null);
                         // If the load returns nothing, updatedByModel is omitted and the miss is
                         // registered with the context under this property name and the object's
                         // key.
                         if (updatedBy != null)
                         {
                             obj.UpdatedBy = updatedBy;
-                            context.JsonContext.WritePropertyUtil(w, "updatedByModel", (object)obj.UpdatedBy, (SerializationContext)context, false);
+                            context.JsonContext.WritePropertyUtil(w, "updatedByModel", obj.UpdatedBy, context, false);
                         }
                         else
                             context.RegisterMissTarget("updatedByModel", obj.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "updatedByModel", (object)obj.UpdatedBy, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "updatedByModel", obj.UpdatedBy, context, false);
             }
 
             // The key is written independently of the model above. A client still gets updatedBy
@@ -139,100 +139,100 @@ namespace TormeRo.Core.Model.Json.Formatter
             if (context.ShouldSerialize("updatedBy"))
             {
                 if (obj.UpdatedByKey.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "updatedBy", (object)obj.UpdatedByKey, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "updatedBy", obj.UpdatedByKey, context, false);
             }
 
             // CreationTime is not nullable and is written whenever requested; the other model
             // timestamps are left out when unset.
             if (context.ShouldSerialize("creationTimeModel"))
-                context.JsonContext.WritePropertyUtil(w, "creationTimeModel", (object)((BaseEntityData)obj).CreationTime, (SerializationContext)context, false);
+                context.JsonContext.WritePropertyUtil(w, "creationTimeModel", obj.CreationTime, context, false);
 
             if (context.ShouldSerialize("creationTime"))
             {
-                if (((BaseEntityData)obj).CreationTimeXml != null)
-                    context.JsonContext.WritePropertyUtil(w, "creationTime", (object)((BaseEntityData)obj).CreationTimeXml, (SerializationContext)context, false);
+                if (obj.CreationTimeXml != null)
+                    context.JsonContext.WritePropertyUtil(w, "creationTime", obj.CreationTimeXml, context, false);
             }
 
             if (context.ShouldSerialize("obsoletionTimeModel"))
             {
-                if (((BaseEntityData)obj).ObsoletionTime.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", (object)((BaseEntityData)obj).ObsoletionTime, (SerializationContext)context, false);
+                if (obj.ObsoletionTime.HasValue)
+                    context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", obj.ObsoletionTime, context, false);
             }
 
             if (context.ShouldSerialize("obsoletionTime"))
             {
-                if (((BaseEntityData)obj).ObsoletionTimeXml != null)
-                    context.JsonContext.WritePropertyUtil(w, "obsoletionTime", (object)((BaseEntityData)obj).ObsoletionTimeXml, (SerializationContext)context, false);
+                if (obj.ObsoletionTimeXml != null)
+                    context.JsonContext.WritePropertyUtil(w, "obsoletionTime", obj.ObsoletionTimeXml, context, false);
             }
 
             if (context.ShouldSerialize("createdByModel"))
             {
-                if (((BaseEntityData)obj).CreatedBy == null)
+                if (obj.CreatedBy == null)
                 {
                     // Same load-on-demand rule as updatedByModel, keyed on CreatedByKey and
                     // loading the "CreatedBy" property.
-                    if (((BaseEntityData)obj).CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", obj.Key))
+                    if (obj.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", obj.Key))
                     {
                         SecurityProvenance createdBy = null;
-                        createdBy = ((obj as IAnnotatedResource)).LoadProperty<SecurityProvenance>("CreatedBy", false, (System.Collections.Generic.IEnumerable<IdentifiedData>)null);
+                        createdBy = obj.LoadProperty<SecurityProvenance>("CreatedBy", false, null);
                         if (createdBy != null)
                         {
-                            ((BaseEntityData)obj).CreatedBy = createdBy;
-                            context.JsonContext.WritePropertyUtil(w, "createdByModel", (object)((BaseEntityData)obj).CreatedBy, (SerializationContext)context, false);
+                            obj.CreatedBy = createdBy;
+                            context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, false);
                         }
                         else
                             context.RegisterMissTarget("createdByModel", obj.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "createdByModel", (object)((BaseEntityData)obj).CreatedBy, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, false);
             }
 
             if (context.ShouldSerialize("obsoletedByModel"))
             {
-                if (((BaseEntityData)obj).ObsoletedBy == null)
+                if (obj.ObsoletedBy == null)
                 {
                     // Same rule for the obsoleting provenance. An object without an ObsoletedByKey
                     // writes nothing here.
-                    if (((BaseEntityData)obj).ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", obj.Key))
+                    if (obj.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", obj.Key))
                     {
                         SecurityProvenance obsoletedBy = null;
-                        obsoletedBy = ((obj as IAnnotatedResource)).LoadProperty<SecurityProvenance>("ObsoletedBy", false, (System.Collections.Generic.IEnumerable<IdentifiedData>)null);
+                        obsoletedBy = obj.LoadProperty<SecurityProvenance>("ObsoletedBy", false, null);
                         if (obsoletedBy != null)
                         {
-                            ((BaseEntityData)obj).ObsoletedBy = obsoletedBy;
-                            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", (object)((BaseEntityData)obj).ObsoletedBy, (SerializationContext)context, false);
+                            obj.ObsoletedBy = obsoletedBy;
+                            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, false);
                         }
                         else
                             context.RegisterMissTarget("obsoletedByModel", obj.Key.GetValueOrDefault());
                     }
                 }
                 else
-                    context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", (object)((BaseEntityData)obj).ObsoletedBy, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, false);
             }
 
             if (context.ShouldSerialize("createdBy"))
             {
-                if (((BaseEntityData)obj).CreatedByKey.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "createdBy", (object)((BaseEntityData)obj).CreatedByKey, (SerializationContext)context, false);
+                if (obj.CreatedByKey.HasValue)
+                    context.JsonContext.WritePropertyUtil(w, "createdBy", obj.CreatedByKey, context, false);
             }
 
             if (context.ShouldSerialize("obsoletedBy"))
             {
-                if (((BaseEntityData)obj).ObsoletedByKey.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "obsoletedBy", (object)((BaseEntityData)obj).ObsoletedByKey, (SerializationContext)context, false);
+                if (obj.ObsoletedByKey.HasValue)
+                    context.JsonContext.WritePropertyUtil(w, "obsoletedBy", obj.ObsoletedByKey, context, false);
             }
 
             if (context.ShouldSerialize("id"))
             {
                 // id appears only when a key is assigned. operation is a value type and is written
                 // whenever requested.
-                if (((IdentifiedData)obj).Key.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "id", (object)((IdentifiedData)obj).Key, (SerializationContext)context, false);
+                if (obj.Key.HasValue)
+                    context.JsonContext.WritePropertyUtil(w, "id", obj.Key, context, false);
             }
 
             if (context.ShouldSerialize("operation"))
-                context.JsonContext.WritePropertyUtil(w, "operation", (object)((IdentifiedData)obj).BatchOperation, (SerializationContext)context, false);
+                context.JsonContext.WritePropertyUtil(w, "operation", obj.BatchOperation, context, false);
         }
 
         /// <summary>
@@ -269,13 +269,13 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // SecurityApplication.
                             Type type = this.m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
                             if (type != typeof(SecurityApplication))
-                                return (object)(SecurityApplication)context.JsonContext.GetFormatter(type).Deserialize(r, type, (JsonSerializationContext)context);
+                                return (SecurityApplication)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             continue;
                         case "applicationSecret":
                             // Step from the property name onto its value, where ReadElementUtil
                             // starts reading.
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("applicationSecret", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("applicationSecret", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
                                 securityApplication.ApplicationSecret = (string)obj;
@@ -284,7 +284,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "name":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("name", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("name", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
                                 securityApplication.Name = (string)obj;
@@ -296,7 +296,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // The string and model forms of the same time are read into separate
                             // members and not reconciled here. If both arrive, each keeps what was
                             // read for it.
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("lockout", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("lockout", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
                                 securityApplication.LockoutXml = (string)obj;
@@ -305,7 +305,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "lockoutModel":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("lockoutModel", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("lockoutModel", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
                                 securityApplication.Lockout = (DateTimeOffset?)obj;
@@ -314,7 +314,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "invalidAuth":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(int?), new JsonSerializationContext("invalidAuth", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(int?), new JsonSerializationContext("invalidAuth", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
                                 securityApplication.InvalidAuthAttempts = (int?)obj;
@@ -323,7 +323,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "lastAuthenticationTime":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("lastAuthenticationTime", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("lastAuthenticationTime", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
                                 securityApplication.LastAuthenticationXml = (string)obj;
@@ -332,7 +332,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "lastAuthenticationTimeModel":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("lastAuthenticationTimeModel", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("lastAuthenticationTimeModel", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
                                 securityApplication.LastAuthentication = (DateTimeOffset?)obj;
@@ -341,10 +341,10 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "updatedTime":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("updatedTime", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("updatedTime", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((NonVersionedEntityData)securityApplication).UpdatedTimeXml = (string)obj;
+                                securityApplication.UpdatedTimeXml = (string)obj;
                                 continue;
                             }
                             continue;
@@ -353,19 +353,19 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // The nested provenance object is read whole through a child context
                             // named after the property. The matching key, if present, is read
                             // separately into UpdatedByKey.
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("updatedByModel", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("updatedByModel", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((NonVersionedEntityData)securityApplication).UpdatedBy = (SecurityProvenance)obj;
+                                securityApplication.UpdatedBy = (SecurityProvenance)obj;
                                 continue;
                             }
                             continue;
                         case "updatedBy":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("updatedBy", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("updatedBy", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((NonVersionedEntityData)securityApplication).UpdatedByKey = (Guid?)obj;
+                                securityApplication.UpdatedByKey = (Guid?)obj;
                                 continue;
                             }
                             continue;
@@ -373,91 +373,91 @@ namespace TormeRo.Core.Model.Json.Formatter
                             r.Read();
                             // Read as a non-nullable DateTimeOffset, matching CreationTime; the
                             // other model times are read as nullable.
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((BaseEntityData)securityApplication).CreationTime = (DateTimeOffset)obj;
+                                securityApplication.CreationTime = (DateTimeOffset)obj;
                                 continue;
                             }
                             continue;
                         case "creationTime":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("creationTime", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("creationTime", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((BaseEntityData)securityApplication).CreationTimeXml = (string)obj;
+                                securityApplication.CreationTimeXml = (string)obj;
                                 continue;
                             }
                             continue;
                         case "obsoletionTimeModel":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((BaseEntityData)securityApplication).ObsoletionTime = (DateTimeOffset?)obj;
+                                securityApplication.ObsoletionTime = (DateTimeOffset?)obj;
                                 continue;
                             }
                             continue;
                         case "obsoletionTime":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("obsoletionTime", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("obsoletionTime", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((BaseEntityData)securityApplication).ObsoletionTimeXml = (string)obj;
+                                securityApplication.ObsoletionTimeXml = (string)obj;
                                 continue;
                             }
                             continue;
                         case "createdByModel":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((BaseEntityData)securityApplication).CreatedBy = (SecurityProvenance)obj;
+                                securityApplication.CreatedBy = (SecurityProvenance)obj;
                                 continue;
                             }
                             continue;
                         case "obsoletedByModel":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((BaseEntityData)securityApplication).ObsoletedBy = (SecurityProvenance)obj;
+                                securityApplication.ObsoletedBy = (SecurityProvenance)obj;
                                 continue;
                             }
                             continue;
                         case "createdBy":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((BaseEntityData)securityApplication).CreatedByKey = (Guid?)obj;
+                                securityApplication.CreatedByKey = (Guid?)obj;
                                 continue;
                             }
                             continue;
                         case "obsoletedBy":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((BaseEntityData)securityApplication).ObsoletedByKey = (Guid?)obj;
+                                securityApplication.ObsoletedByKey = (Guid?)obj;
                                 continue;
                             }
                             continue;
                         case "id":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((IdentifiedData)securityApplication).Key = (Guid?)obj;
+                                securityApplication.Key = (Guid?)obj;
                                 continue;
                             }
                             continue;
                         case "operation":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, (object)securityApplication, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, securityApplication, context));
                             if (obj != null)
                             {
-                                ((IdentifiedData)securityApplication).BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)obj;
+                                securityApplication.BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)obj;
                                 continue;
                             }
                             continue;
@@ -473,25 +473,25 @@ namespace TormeRo.Core.Model.Json.Formatter
                     // Only the EndObject at the recorded depth ends the object; any other token
                     // between properties throws.
                     if (r.TokenType == JsonToken.EndObject && r.Depth == depth)
-                        return (object)securityApplication;
+                        return securityApplication;
                     throw new JsonSerializationException("JSON in invalid state");
                 }
             }
             // If the input ends before the closing brace, the partly filled object is returned
             // rather than an error.
-            return (object)securityApplication;
+            return securityApplication;
         }
         /// <summary>
         /// Always returns null: no simple-value form is produced or accepted for this type.
         /// </summary>
         public object FromSimpleValue(object o)
         {
-            return (object)null;
+            return null;
         }
 
         public object GetSimpleValue(object o)
         {
-            return (object)null;
+            return null;
         }
     }
 }
