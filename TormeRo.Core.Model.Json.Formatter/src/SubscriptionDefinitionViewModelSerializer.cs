@@ -46,39 +46,39 @@ namespace TormeRo.Core.Model.Json.Formatter
 
 
             if (context.ShouldSerialize("uuid"))
-                context.JsonContext.WritePropertyUtil(w, "uuid", (object)obj.Uuid, (SerializationContext)context, false);
+                context.JsonContext.WritePropertyUtil(w, "uuid", obj.Uuid, context, false);
 
             if (context.ShouldSerialize("modifiedOn"))
-                context.JsonContext.WritePropertyUtil(w, "modifiedOn", (object)((IdentifiedData)obj).ModifiedOn, (SerializationContext)context, false);
+                context.JsonContext.WritePropertyUtil(w, "modifiedOn", obj.ModifiedOn, context, false);
 
             if (context.ShouldSerialize("name"))
             {
                 // A null name is left out rather than written as a JSON null.
                 if (obj.Name != null)
-                    context.JsonContext.WritePropertyUtil(w, "name", (object)obj.Name, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "name", obj.Name, context, false);
             }
 
             if (context.ShouldSerialize("order"))
-                context.JsonContext.WritePropertyUtil(w, "order", (object)obj.Order, (SerializationContext)context, false);
+                context.JsonContext.WritePropertyUtil(w, "order", obj.Order, context, false);
 
             if (context.ShouldSerialize("definitions"))
             {
                 // Null and empty lists are both left out. After a round trip an empty list
                 // therefore comes back as whatever ClientDefinitions holds on a new instance.
                 if (obj.ClientDefinitions != null && obj.ClientDefinitions.Count != 0)
-                    context.JsonContext.WritePropertyUtil(w, "definitions", (object)obj.ClientDefinitions, (SerializationContext)context, false);
+                    context.JsonContext.WritePropertyUtil(w, "definitions", obj.ClientDefinitions, context, false);
             }
 
             if (context.ShouldSerialize("id"))
             {
                 // id appears only when a key is assigned. modifiedOn, order and operation are
                 // value types and are written whenever requested, zero included.
-                if (((IdentifiedData)obj).Key.HasValue)
-                    context.JsonContext.WritePropertyUtil(w, "id", (object)((IdentifiedData)obj).Key, (SerializationContext)context, false);
+                if (obj.Key.HasValue)
+                    context.JsonContext.WritePropertyUtil(w, "id", obj.Key, context, false);
             }
 
             if (context.ShouldSerialize("operation"))
-                context.JsonContext.WritePropertyUtil(w, "operation", (object)((IdentifiedData)obj).BatchOperation, (SerializationContext)context, false);
+                context.JsonContext.WritePropertyUtil(w, "operation", obj.BatchOperation, context, false);
         }
 
         /// <summary>
@@ -115,13 +115,13 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // a SubscriptionDefinition.
                             Type type = this.m_binder.BindToType("TormeRo.Core.Model, Version=3.0.2110.0, Culture=neutral, PublicKeyToken=null", r.ReadAsString());
                             if (type != typeof(SubscriptionDefinition))
-                                return (object)(SubscriptionDefinition)context.JsonContext.GetFormatter(type).Deserialize(r, type, (JsonSerializationContext)context);
+                                return (SubscriptionDefinition)context.JsonContext.GetFormatter(type).Deserialize(r, type, context);
                             continue;
                         case "uuid":
                             // Step from the property name onto its value, where ReadElementUtil
                             // starts reading.
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid), new JsonSerializationContext("uuid", context.JsonContext, (object)subscriptionDefinition, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid), new JsonSerializationContext("uuid", context.JsonContext, subscriptionDefinition, context));
                             if (obj != null)
                             {
                                 subscriptionDefinition.Uuid = (Guid)obj;
@@ -130,7 +130,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "name":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("name", context.JsonContext, (object)subscriptionDefinition, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(string), new JsonSerializationContext("name", context.JsonContext, subscriptionDefinition, context));
                             if (obj != null)
                             {
                                 subscriptionDefinition.Name = (string)obj;
@@ -139,7 +139,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "order":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(int), new JsonSerializationContext("order", context.JsonContext, (object)subscriptionDefinition, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(int), new JsonSerializationContext("order", context.JsonContext, subscriptionDefinition, context));
                             if (obj != null)
                             {
                                 subscriptionDefinition.Order = (int)obj;
@@ -148,7 +148,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "definitions":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(List<SubscriptionClientDefinition>), new JsonSerializationContext("definitions", context.JsonContext, (object)subscriptionDefinition, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(List<SubscriptionClientDefinition>), new JsonSerializationContext("definitions", context.JsonContext, subscriptionDefinition, context));
                             if (obj != null)
                             {
                                 subscriptionDefinition.ClientDefinitions = (List<SubscriptionClientDefinition>)obj;
@@ -157,19 +157,19 @@ namespace TormeRo.Core.Model.Json.Formatter
                             continue;
                         case "id":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, (object)subscriptionDefinition, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, subscriptionDefinition, context));
                             if (obj != null)
                             {
-                                ((IdentifiedData)subscriptionDefinition).Key = (Guid?)obj;
+                                subscriptionDefinition.Key = (Guid?)obj;
                                 continue;
                             }
                             continue;
                         case "operation":
                             r.Read();
-                            obj = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, (object)subscriptionDefinition, (SerializationContext)context));
+                            obj = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, subscriptionDefinition, context));
                             if (obj != null)
                             {
-                                ((IdentifiedData)subscriptionDefinition).BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)obj;
+                                subscriptionDefinition.BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)obj;
                                 continue;
                             }
                             continue;
@@ -185,25 +185,25 @@ namespace TormeRo.Core.Model.Json.Formatter
                     // Between properties only the matching EndObject is accepted; any other token
                     // at this level throws.
                     if (r.TokenType == JsonToken.EndObject && r.Depth == depth)
-                        return (object)subscriptionDefinition;
+                        return subscriptionDefinition;
                     throw new JsonSerializationException("JSON in invalid state");
                 }
             }
             // If the input ends before the closing brace, the partly filled object is returned
             // rather than an error.
-            return (object)subscriptionDefinition;
+            return subscriptionDefinition;
         }
         /// <summary>
         /// Always returns null: no simple-value form is produced or accepted for this type.
         /// </summary>
         public object FromSimpleValue(object o)
         {
-            return (object)null;
+            return null;
         }
 
         public object GetSimpleValue(object o)
         {
-            return (object)null;
+            return null;
         }
     }
 }
