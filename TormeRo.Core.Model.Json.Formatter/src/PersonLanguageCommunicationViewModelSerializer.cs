@@ -104,7 +104,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                     {
                         // Privacy policies are applied before the loaded entity is stored on obj
                         // and written. The stored copy is therefore the filtered one.
-                        var existing = obj.LoadProperty<Entity>("SourceEntity", false, (IEnumerable<IdentifiedData>)null).ApplyPrivacyPolicies();
+                        var existing = obj.LoadProperty<Entity>("SourceEntity", false, null).ApplyPrivacyPolicies();
                         // A failed load is recorded as a miss for this record's key, and nothing
                         // is written. A record with no key is registered under the empty Guid.
                         if (existing != null) {
