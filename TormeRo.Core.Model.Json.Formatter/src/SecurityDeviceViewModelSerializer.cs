@@ -90,21 +90,19 @@ namespace TormeRo.Core.Model.Json.Formatter
                 if(!obj.LastAuthentication.HasValue ) {} else {
             context.JsonContext.WritePropertyUtil(w, "lastAuthenticationTimeModel", obj.LastAuthentication, context, false);
           }}
-            // The entity is cast to the base data types here to reach the audit members declared
-            // there.
             if(context.ShouldSerialize("updatedTime")){
 
-                if(((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedTimeXml == null ) {} else {
-            context.JsonContext.WritePropertyUtil(w, "updatedTime", ((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedTimeXml, context, false);
+                if(obj.UpdatedTimeXml == null ) {} else {
+            context.JsonContext.WritePropertyUtil(w, "updatedTime", obj.UpdatedTimeXml, context, false);
           }}
             if(context.ShouldSerialize("updatedByModel")){
 
                 // The provenance object is only written when it is already present or can be
                 // loaded. When it is absent, a load is attempted only if the key is set and the
                 // context asks for it for this property and object.
-                if(((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedBy == null ) { 
+                if(obj.UpdatedBy == null ) { 
 
-                if(((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", obj.Key)) {
+                if(obj.UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", obj.Key)) {
                 // The property is loaded by its string name, so the name must match the model
                 // property exactly.
                 var tDataupdatedByModel = obj.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("UpdatedBy");
@@ -112,91 +110,91 @@ namespace TormeRo.Core.Model.Json.Formatter
                 // changes the argument. Later reads of UpdatedBy then see the loaded value.
                 if(tDataupdatedByModel != null)
                 {
-            ((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedBy = tDataupdatedByModel;
+            obj.UpdatedBy = tDataupdatedByModel;
             // The loaded value is written under the same name as the already-present case, so
             // readers see one shape either way.
-            context.JsonContext.WritePropertyUtil(w, "updatedByModel", ((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedBy, context, false);
+            context.JsonContext.WritePropertyUtil(w, "updatedByModel", obj.UpdatedBy, context, false);
                 }
                 else context.RegisterMissTarget("updatedByModel", obj.Key.GetValueOrDefault());
             }
 
 
-          }else context.JsonContext.WritePropertyUtil(w, "updatedByModel", ((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedBy, context, false);
+          }else context.JsonContext.WritePropertyUtil(w, "updatedByModel", obj.UpdatedBy, context, false);
           }
             // The bare key is written separately from "updatedByModel", so a reader gets the
             // reference even when the full object is left out.
             if(context.ShouldSerialize("updatedBy")){
 
-                if(!((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedByKey.HasValue ) {} else {
-            context.JsonContext.WritePropertyUtil(w, "updatedBy", ((global::TormeRo.Core.Model.NonVersionedEntityData)obj).UpdatedByKey, context, false);
+                if(!obj.UpdatedByKey.HasValue ) {} else {
+            context.JsonContext.WritePropertyUtil(w, "updatedBy", obj.UpdatedByKey, context, false);
           }}
             // Creation time is non-nullable, so it is written whenever it is selected, even when
             // it was never set.
             if(context.ShouldSerialize("creationTimeModel")){
 
-            context.JsonContext.WritePropertyUtil(w, "creationTimeModel", ((global::TormeRo.Core.Model.BaseEntityData)obj).CreationTime, context, false);
+            context.JsonContext.WritePropertyUtil(w, "creationTimeModel", obj.CreationTime, context, false);
           }
             if(context.ShouldSerialize("creationTime")){
 
-                if(((global::TormeRo.Core.Model.BaseEntityData)obj).CreationTimeXml == null ) {} else {
-            context.JsonContext.WritePropertyUtil(w, "creationTime", ((global::TormeRo.Core.Model.BaseEntityData)obj).CreationTimeXml, context, false);
+                if(obj.CreationTimeXml == null ) {} else {
+            context.JsonContext.WritePropertyUtil(w, "creationTime", obj.CreationTimeXml, context, false);
           }}
             if(context.ShouldSerialize("obsoletionTimeModel")){
 
-                if(!((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletionTime.HasValue ) {} else {
-            context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", ((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletionTime, context, false);
+                if(!obj.ObsoletionTime.HasValue ) {} else {
+            context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", obj.ObsoletionTime, context, false);
           }}
             if(context.ShouldSerialize("obsoletionTime")){
 
-                if(((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletionTimeXml == null ) {} else {
-            context.JsonContext.WritePropertyUtil(w, "obsoletionTime", ((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletionTimeXml, context, false);
+                if(obj.ObsoletionTimeXml == null ) {} else {
+            context.JsonContext.WritePropertyUtil(w, "obsoletionTime", obj.ObsoletionTimeXml, context, false);
           }}
             if(context.ShouldSerialize("createdByModel")){
 
                 // Same load-on-demand rule as "updatedByModel", applied to the creating
                 // provenance.
-                if(((global::TormeRo.Core.Model.BaseEntityData)obj).CreatedBy == null ) { 
+                if(obj.CreatedBy == null ) { 
 
-                if(((global::TormeRo.Core.Model.BaseEntityData)obj).CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", obj.Key)) {
+                if(obj.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", obj.Key)) {
                 var tDatacreatedByModel = obj.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
                 if(tDatacreatedByModel != null)
                 {
-            ((global::TormeRo.Core.Model.BaseEntityData)obj).CreatedBy = tDatacreatedByModel;
-            context.JsonContext.WritePropertyUtil(w, "createdByModel", ((global::TormeRo.Core.Model.BaseEntityData)obj).CreatedBy, context, false);
+            obj.CreatedBy = tDatacreatedByModel;
+            context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, false);
                 }
                 else context.RegisterMissTarget("createdByModel", obj.Key.GetValueOrDefault());
             }
 
 
-          }else context.JsonContext.WritePropertyUtil(w, "createdByModel", ((global::TormeRo.Core.Model.BaseEntityData)obj).CreatedBy, context, false);
+          }else context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, false);
           }
             if(context.ShouldSerialize("obsoletedByModel")){
 
                 // Same load-on-demand rule, applied to the obsoleting provenance.
-                if(((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletedBy == null ) { 
+                if(obj.ObsoletedBy == null ) { 
 
-                if(((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", obj.Key)) {
+                if(obj.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", obj.Key)) {
                 var tDataobsoletedByModel = obj.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
                 if(tDataobsoletedByModel != null)
                 {
-            ((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletedBy = tDataobsoletedByModel;
-            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", ((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletedBy, context, false);
+            obj.ObsoletedBy = tDataobsoletedByModel;
+            context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, false);
                 }
                 else context.RegisterMissTarget("obsoletedByModel", obj.Key.GetValueOrDefault());
             }
 
 
-          }else context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", ((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletedBy, context, false);
+          }else context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, false);
           }
             if(context.ShouldSerialize("createdBy")){
 
-                if(!((global::TormeRo.Core.Model.BaseEntityData)obj).CreatedByKey.HasValue ) {} else {
-            context.JsonContext.WritePropertyUtil(w, "createdBy", ((global::TormeRo.Core.Model.BaseEntityData)obj).CreatedByKey, context, false);
+                if(!obj.CreatedByKey.HasValue ) {} else {
+            context.JsonContext.WritePropertyUtil(w, "createdBy", obj.CreatedByKey, context, false);
           }}
             if(context.ShouldSerialize("obsoletedBy")){
 
-                if(!((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletedByKey.HasValue ) {} else {
-            context.JsonContext.WritePropertyUtil(w, "obsoletedBy", ((global::TormeRo.Core.Model.BaseEntityData)obj).ObsoletedByKey, context, false);
+                if(!obj.ObsoletedByKey.HasValue ) {} else {
+            context.JsonContext.WritePropertyUtil(w, "obsoletedBy", obj.ObsoletedByKey, context, false);
           }}
             if(context.ShouldSerialize("id")){
 
