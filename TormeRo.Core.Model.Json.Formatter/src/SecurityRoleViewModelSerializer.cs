@@ -53,199 +53,199 @@ namespace TormeRo.Core.Model.Json.Formatter
 
             // Only fields selected by the context are written. Output order follows the order of
             // these blocks, while reading back does not depend on property order.
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("name"))
+            if (context.ShouldSerialize("name"))
             {
                 // Null values are left out entirely rather than written as JSON null. The same
                 // holds for every guarded property below.
                 if (instance.Name == null) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "name", instance.Name, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "name", instance.Name, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("description"))
+            if (context.ShouldSerialize("description"))
             {
                 if (instance.Description == null) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "description", instance.Description, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "description", instance.Description, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("updatedTime"))
+            if (context.ShouldSerialize("updatedTime"))
             {
                 if (instance.UpdatedTimeXml == null) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "updatedTime", instance.UpdatedTimeXml, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "updatedTime", instance.UpdatedTimeXml, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("updatedByModel"))
+            if (context.ShouldSerialize("updatedByModel"))
             {
                 if (instance.UpdatedBy == null) {
                     // The creator/updater model is fetched only when it is missing, a key exists
                     // to load it by, and the context asks for a forced load of this property for
                     // this instance.
-                    if (instance.UpdatedByKey.HasValue  && ((TormeRo.Core.ViewModel.SerializationContext)context).ShouldForceLoad("updatedByModel", instance.Key))
+                    if (instance.UpdatedByKey.HasValue  && context.ShouldForceLoad("updatedByModel", instance.Key))
                     {
                         TormeRo.Core.Model.Security.SecurityProvenance fload = default(TormeRo.Core.Model.Security.SecurityProvenance);
                         fload = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("UpdatedBy");
                         if (fload != null) {
                             // The loaded value is stored back on the instance being serialized, so
                             // the object is changed by writing it out.
-                            instance.UpdatedBy = (TormeRo.Core.Model.Security.SecurityProvenance)fload;
-context.JsonContext.WritePropertyUtil(w, "updatedByModel", instance.UpdatedBy, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+                            instance.UpdatedBy = fload;
+context.JsonContext.WritePropertyUtil(w, "updatedByModel", instance.UpdatedBy, context, false);
                         } else
                         {
-                            ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("updatedByModel", instance.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("updatedByModel", instance.Key.GetValueOrDefault());
                         }
 
                     }
 
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "updatedByModel", instance.UpdatedBy, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "updatedByModel", instance.UpdatedBy, context, false);
                 }
 
             }
 
             // The key is written as well as the model, so a reader gets the key even when the
             // model could not be loaded.
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("updatedBy"))
+            if (context.ShouldSerialize("updatedBy"))
             {
                 if (instance.UpdatedByKey.HasValue == false) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "updatedBy", instance.UpdatedByKey, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "updatedBy", instance.UpdatedByKey, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("creationTimeModel"))
+            if (context.ShouldSerialize("creationTimeModel"))
             {
 // CreationTime has no null check, so it is always written when requested.
-context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "creationTimeModel", instance.CreationTime, context, false);
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("creationTime"))
+            if (context.ShouldSerialize("creationTime"))
             {
                 if (instance.CreationTimeXml == null) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "creationTime", instance.CreationTimeXml, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("obsoletionTimeModel"))
+            if (context.ShouldSerialize("obsoletionTimeModel"))
             {
                 if (instance.ObsoletionTime.HasValue == false) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", instance.ObsoletionTime, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("obsoletionTime"))
+            if (context.ShouldSerialize("obsoletionTime"))
             {
                 if (instance.ObsoletionTimeXml == null) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "obsoletionTime", instance.ObsoletionTimeXml, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("createdByModel"))
+            if (context.ShouldSerialize("createdByModel"))
             {
                 if (instance.CreatedBy == null) {
                     // Same on-demand load as for updatedByModel, keyed on CreatedByKey.
-                    if (instance.CreatedByKey.HasValue  && ((TormeRo.Core.ViewModel.SerializationContext)context).ShouldForceLoad("createdByModel", instance.Key))
+                    if (instance.CreatedByKey.HasValue  && context.ShouldForceLoad("createdByModel", instance.Key))
                     {
                         TormeRo.Core.Model.Security.SecurityProvenance fload = default(TormeRo.Core.Model.Security.SecurityProvenance);
                         fload = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
                         if (fload != null) {
-                            instance.CreatedBy = (TormeRo.Core.Model.Security.SecurityProvenance)fload;
-context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+                            instance.CreatedBy = fload;
+context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
                         } else
                         {
-                            ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("createdByModel", instance.Key.GetValueOrDefault());
                         }
 
                     }
 
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "createdByModel", instance.CreatedBy, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("obsoletedByModel"))
+            if (context.ShouldSerialize("obsoletedByModel"))
             {
                 if (instance.ObsoletedBy == null) {
                     // Same on-demand load as for updatedByModel, keyed on ObsoletedByKey.
-                    if (instance.ObsoletedByKey.HasValue  && ((TormeRo.Core.ViewModel.SerializationContext)context).ShouldForceLoad("obsoletedByModel", instance.Key))
+                    if (instance.ObsoletedByKey.HasValue  && context.ShouldForceLoad("obsoletedByModel", instance.Key))
                     {
                         TormeRo.Core.Model.Security.SecurityProvenance fload = default(TormeRo.Core.Model.Security.SecurityProvenance);
                         fload = instance.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
                         if (fload != null) {
-                            instance.ObsoletedBy = (TormeRo.Core.Model.Security.SecurityProvenance)fload;
-context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+                            instance.ObsoletedBy = fload;
+context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
                         } else
                         {
-                            ((TormeRo.Core.ViewModel.SerializationContext)context).RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault());
+                            context.RegisterMissTarget("obsoletedByModel", instance.Key.GetValueOrDefault());
                         }
 
                     }
 
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", instance.ObsoletedBy, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("createdBy"))
+            if (context.ShouldSerialize("createdBy"))
             {
                 if (instance.CreatedByKey.HasValue == false) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "createdBy", instance.CreatedByKey, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("obsoletedBy"))
+            if (context.ShouldSerialize("obsoletedBy"))
             {
                 if (instance.ObsoletedByKey.HasValue == false) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "obsoletedBy", instance.ObsoletedByKey, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("id"))
+            if (context.ShouldSerialize("id"))
             {
                 if (instance.Key.HasValue == false) {
                 } else
                 {
-context.JsonContext.WritePropertyUtil(w, "id", instance.Key, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "id", instance.Key, context, false);
                 }
 
             }
 
-            if (((TormeRo.Core.ViewModel.SerializationContext)context).ShouldSerialize("operation"))
+            if (context.ShouldSerialize("operation"))
             {
 // BatchOperation is always written when requested, with no null check.
-context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, (TormeRo.Core.ViewModel.SerializationContext)context, false);
+context.JsonContext.WritePropertyUtil(w, "operation", instance.BatchOperation, context, false);
             }
 
         }
