@@ -45,7 +45,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.PolicyKey.HasValue)
                     context.JsonContext.WritePropertyUtil(w, "policy",
-					    (object)model.PolicyKey,
+					    model.PolicyKey,
 					    context,
 					    false);
             }
@@ -65,7 +65,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // later writes.
                             model.Policy = loaded;
                             context.JsonContext.WritePropertyUtil(w, "policyModel",
-                                (object)model.Policy,
+                                model.Policy,
                                 context,
                                 false);
                         }
@@ -75,7 +75,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 }
                 else
                     context.JsonContext.WritePropertyUtil(w, "policyModel",
-                        (object)model.Policy,
+                        model.Policy,
                         context,
                         false);
             }
@@ -84,14 +84,14 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if (context.ShouldSerialize("grant"))
             {
                 context.JsonContext.WritePropertyUtil(w, "grant",
-					(object)model.GrantType,
+					model.GrantType,
 					context,
 					false);
             }
 			if (context.ShouldSerialize("modifiedOn"))
             {
                 context.JsonContext.WritePropertyUtil(w, "modifiedOn",
-					(object)model.ModifiedOn,
+					model.ModifiedOn,
 					context,
 					false);
             }
@@ -99,7 +99,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.SourceEntityKey.HasValue)
                     context.JsonContext.WritePropertyUtil(w, "source",
-					    (object)model.SourceEntityKey,
+					    model.SourceEntityKey,
 					    context,
 					    false);
             }
@@ -115,7 +115,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         {
                             model.SourceEntity = loaded;
                             context.JsonContext.WritePropertyUtil(w, "sourceModel",
-                                (object)model.SourceEntity,
+                                model.SourceEntity,
                                 context,
                                 false);
                         }
@@ -125,7 +125,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 }
                 else
                     context.JsonContext.WritePropertyUtil(w, "sourceModel",
-                        (object)model.SourceEntity,
+                        model.SourceEntity,
                         context,
                         false);
             }
@@ -133,14 +133,14 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.Key.HasValue)
                     context.JsonContext.WritePropertyUtil(w, "id",
-					    (object)model.Key,
+					    model.Key,
 					    context,
 					    false);
             }
 			if (context.ShouldSerialize("operation"))
             {
                 context.JsonContext.WritePropertyUtil(w, "operation",
-					(object)model.BatchOperation,
+					model.BatchOperation,
 					context,
 					false);
             }

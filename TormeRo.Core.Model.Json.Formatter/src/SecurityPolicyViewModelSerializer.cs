@@ -47,7 +47,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.Handler != default(String))
                     context.JsonContext.WritePropertyUtil(w, "handler",
-					    (object)model.Handler,
+					    model.Handler,
 					    context,
 					    false);
             }
@@ -55,7 +55,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.Name != default(String))
                     context.JsonContext.WritePropertyUtil(w, "name",
-					    (object)model.Name,
+					    model.Name,
 					    context,
 					    false);
             }
@@ -63,7 +63,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.Oid != default(String))
                     context.JsonContext.WritePropertyUtil(w, "oid",
-					    (object)model.Oid,
+					    model.Oid,
 					    context,
 					    false);
             }
@@ -72,14 +72,14 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if (context.ShouldSerialize("isPublic"))
             {
                 context.JsonContext.WritePropertyUtil(w, "isPublic",
-					(object)model.IsPublic,
+					model.IsPublic,
 					context,
 					false);
             }
 			if (context.ShouldSerialize("canOverride"))
             {
                 context.JsonContext.WritePropertyUtil(w, "canOverride",
-					(object)model.CanOverride,
+					model.CanOverride,
 					context,
 					false);
             }
@@ -87,7 +87,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.ClassConceptKey.HasValue)
                     context.JsonContext.WritePropertyUtil(w, "classConcept",
-					    (object)model.ClassConceptKey,
+					    model.ClassConceptKey,
 					    context,
 					    false);
             }
@@ -109,7 +109,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                             // of the same object writes it without loading again.
                             model.ClassConcept = loaded;
                             context.JsonContext.WritePropertyUtil(w, "classConceptModel",
-                                (object)model.ClassConcept,
+                                model.ClassConcept,
                                 context,
                                 false);
                         }
@@ -119,7 +119,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 }
                 else
                     context.JsonContext.WritePropertyUtil(w, "classConceptModel",
-                        (object)model.ClassConcept,
+                        model.ClassConcept,
                         context,
                         false);
             }
@@ -128,7 +128,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if (context.ShouldSerialize("creationTimeModel"))
             {
                 context.JsonContext.WritePropertyUtil(w, "creationTimeModel",
-					(object)model.CreationTime,
+					model.CreationTime,
 					context,
 					false);
             }
@@ -136,7 +136,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.CreationTimeXml != default(String))
                     context.JsonContext.WritePropertyUtil(w, "creationTime",
-					    (object)model.CreationTimeXml,
+					    model.CreationTimeXml,
 					    context,
 					    false);
             }
@@ -144,7 +144,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.ObsoletionTime.HasValue)
                     context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel",
-					    (object)model.ObsoletionTime,
+					    model.ObsoletionTime,
 					    context,
 					    false);
             }
@@ -152,7 +152,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.ObsoletionTimeXml != default(String))
                     context.JsonContext.WritePropertyUtil(w, "obsoletionTime",
-					    (object)model.ObsoletionTimeXml,
+					    model.ObsoletionTimeXml,
 					    context,
 					    false);
             }
@@ -170,7 +170,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         {
                             model.CreatedBy = loaded;
                             context.JsonContext.WritePropertyUtil(w, "createdByModel",
-                                (object)model.CreatedBy,
+                                model.CreatedBy,
                                 context,
                                 false);
                         }
@@ -180,7 +180,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 }
                 else
                     context.JsonContext.WritePropertyUtil(w, "createdByModel",
-                        (object)model.CreatedBy,
+                        model.CreatedBy,
                         context,
                         false);
             }
@@ -195,7 +195,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                         {
                             model.ObsoletedBy = loaded;
                             context.JsonContext.WritePropertyUtil(w, "obsoletedByModel",
-                                (object)model.ObsoletedBy,
+                                model.ObsoletedBy,
                                 context,
                                 false);
                         }
@@ -205,7 +205,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                 }
                 else
                     context.JsonContext.WritePropertyUtil(w, "obsoletedByModel",
-                        (object)model.ObsoletedBy,
+                        model.ObsoletedBy,
                         context,
                         false);
             }
@@ -213,7 +213,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.CreatedByKey.HasValue)
                     context.JsonContext.WritePropertyUtil(w, "createdBy",
-					    (object)model.CreatedByKey,
+					    model.CreatedByKey,
 					    context,
 					    false);
             }
@@ -221,7 +221,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.ObsoletedByKey.HasValue)
                     context.JsonContext.WritePropertyUtil(w, "obsoletedBy",
-					    (object)model.ObsoletedByKey,
+					    model.ObsoletedByKey,
 					    context,
 					    false);
             }
@@ -229,7 +229,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 if (model.Key.HasValue)
                     context.JsonContext.WritePropertyUtil(w, "id",
-					    (object)model.Key,
+					    model.Key,
 					    context,
 					    false);
             }
@@ -237,7 +237,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if (context.ShouldSerialize("operation"))
             {
                 context.JsonContext.WritePropertyUtil(w, "operation",
-					(object)model.BatchOperation,
+					model.BatchOperation,
 					context,
 					false);
             }
