@@ -56,7 +56,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ValueType == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "valueType", obj.ValueType, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "valueType", obj.ValueType, context);
 					}
 
 			}
@@ -67,7 +67,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ContentClassKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "contentClass", obj.ContentClassKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "contentClass", obj.ContentClassKey, context);
 					}
 
 			}
@@ -76,7 +76,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.MimeType == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "mimeType", obj.MimeType, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "mimeType", obj.MimeType, context);
 					}
 
 			}
@@ -85,7 +85,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.Hash == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "hash", obj.Hash, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "hash", obj.Hash, context);
 					}
 
 			}
@@ -107,7 +107,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							// object is changed by this call. Later reads of ContentClass and
 							// later serializations see the loaded value without loading again.
 							obj.ContentClass = value;
-							context.JsonContext.WritePropertyUtil(w, "contentClassModel", obj.ContentClass, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "contentClassModel", obj.ContentClass, context);
 						}
 						else {
                             // The load found nothing for a set key. The property is left out of
@@ -119,7 +119,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "contentClassModel", obj.ContentClass, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "contentClassModel", obj.ContentClass, context);
 					}
 
 			}
@@ -128,7 +128,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.Value == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "value", obj.Value, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "value", obj.Value, context);
 					}
 
 			}
@@ -137,7 +137,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.AvailabilityStartTimeXml == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "availabilityStart", obj.AvailabilityStartTimeXml, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "availabilityStart", obj.AvailabilityStartTimeXml, context);
 					}
 
 			}
@@ -146,7 +146,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.AvailabilityStopTimeXml == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "availabilityStop", obj.AvailabilityStopTimeXml, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "availabilityStop", obj.AvailabilityStopTimeXml, context);
 					}
 
 			}
@@ -155,7 +155,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.InterpretationConceptKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "interpretationConcept", obj.InterpretationConceptKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "interpretationConcept", obj.InterpretationConceptKey, context);
 					}
 
 			}
@@ -171,7 +171,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("InterpretationConcept");
 						if (value != null) {
 							obj.InterpretationConcept = value;
-							context.JsonContext.WritePropertyUtil(w, "interpretationConceptModel", obj.InterpretationConcept, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "interpretationConceptModel", obj.InterpretationConcept, context);
 						}
 						else {
                             context.RegisterMissTarget("interpretationConceptModel", obj.Key.GetValueOrDefault());
@@ -180,7 +180,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "interpretationConceptModel", obj.InterpretationConcept, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "interpretationConceptModel", obj.InterpretationConcept, context);
 					}
 
 			}
@@ -189,14 +189,14 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 // IsNegated is a plain bool, so it is written whenever requested, false included;
                 // there is no null case to skip.
-                context.JsonContext.WritePropertyUtil(w, "isNegated", obj.IsNegated, (SerializationContext)context);
+                context.JsonContext.WritePropertyUtil(w, "isNegated", obj.IsNegated, context);
 			}
 
 			if(context.ShouldSerialize("template"))
             {
 				if (obj.TemplateKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "template", obj.TemplateKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "template", obj.TemplateKey, context);
 					}
 
 			}
@@ -211,7 +211,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>("Template");
 						if (value != null) {
 							obj.Template = value;
-							context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, context);
 						}
 						else {
                             context.RegisterMissTarget("templateModel", obj.Key.GetValueOrDefault());
@@ -220,7 +220,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, context);
 					}
 
 			}
@@ -229,7 +229,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ActTimeXml == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "actTime", obj.ActTimeXml, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "actTime", obj.ActTimeXml, context);
 					}
 
 			}
@@ -238,7 +238,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.StartTimeXml == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "startTime", obj.StartTimeXml, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "startTime", obj.StartTimeXml, context);
 					}
 
 			}
@@ -247,7 +247,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.StopTimeXml == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "stopTime", obj.StopTimeXml, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "stopTime", obj.StopTimeXml, context);
 					}
 
 			}
@@ -256,7 +256,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ClassConceptKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "classConcept", obj.ClassConceptKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "classConcept", obj.ClassConceptKey, context);
 					}
 
 			}
@@ -265,7 +265,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.MoodConceptKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "moodConcept", obj.MoodConceptKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "moodConcept", obj.MoodConceptKey, context);
 					}
 
 			}
@@ -274,7 +274,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ReasonConceptKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "reasonConcept", obj.ReasonConceptKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "reasonConcept", obj.ReasonConceptKey, context);
 					}
 
 			}
@@ -283,7 +283,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ObsoletionReasonKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletionReason", obj.ObsoletionReasonKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletionReason", obj.ObsoletionReasonKey, context);
 					}
 
 			}
@@ -292,7 +292,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.StatusConceptKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "statusConcept", obj.StatusConceptKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "statusConcept", obj.StatusConceptKey, context);
 					}
 
 			}
@@ -301,7 +301,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.TypeConceptKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "typeConcept", obj.TypeConceptKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "typeConcept", obj.TypeConceptKey, context);
 					}
 
 			}
@@ -315,7 +315,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ClassConcept");
 						if (value != null) {
 							obj.ClassConcept = value;
-							context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, context);
 						}
 						else {
                             context.RegisterMissTarget("classConceptModel", obj.Key.GetValueOrDefault());
@@ -324,7 +324,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, context);
 					}
 
 			}
@@ -338,7 +338,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("MoodConcept");
 						if (value != null) {
 							obj.MoodConcept = value;
-							context.JsonContext.WritePropertyUtil(w, "moodConceptModel", obj.MoodConcept, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "moodConceptModel", obj.MoodConcept, context);
 						}
 						else {
                             context.RegisterMissTarget("moodConceptModel", obj.Key.GetValueOrDefault());
@@ -347,7 +347,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "moodConceptModel", obj.MoodConcept, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "moodConceptModel", obj.MoodConcept, context);
 					}
 
 			}
@@ -361,7 +361,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ReasonConcept");
 						if (value != null) {
 							obj.ReasonConcept = value;
-							context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", obj.ReasonConcept, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", obj.ReasonConcept, context);
 						}
 						else {
                             context.RegisterMissTarget("reasonConceptModel", obj.Key.GetValueOrDefault());
@@ -370,7 +370,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", obj.ReasonConcept, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "reasonConceptModel", obj.ReasonConcept, context);
 					}
 
 			}
@@ -387,7 +387,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ObsoletionReasonConcept");
 						if (value != null) {
 							obj.ObsoletionReasonConcept = value;
-							context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", obj.ObsoletionReasonConcept, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", obj.ObsoletionReasonConcept, context);
 						}
 						else {
                             context.RegisterMissTarget("obsoletionReasonModel", obj.Key.GetValueOrDefault());
@@ -396,7 +396,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", obj.ObsoletionReasonConcept, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletionReasonModel", obj.ObsoletionReasonConcept, context);
 					}
 
 			}
@@ -410,7 +410,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("StatusConcept");
 						if (value != null) {
 							obj.StatusConcept = value;
-							context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, context);
 						}
 						else {
                             context.RegisterMissTarget("statusConceptModel", obj.Key.GetValueOrDefault());
@@ -419,7 +419,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, context);
 					}
 
 			}
@@ -433,7 +433,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TypeConcept");
 						if (value != null) {
 							obj.TypeConcept = value;
-							context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, context);
 						}
 						else {
                             context.RegisterMissTarget("typeConceptModel", obj.Key.GetValueOrDefault());
@@ -442,7 +442,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, context);
 					}
 
 			}
@@ -471,7 +471,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							// The loaded list replaces the object's collection, so the object
 							// being serialized is changed by this call.
 							obj.Identifiers = value;
-							context.JsonContext.WritePropertyUtil(w, "identifier", obj.Identifiers, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "identifier", obj.Identifiers, context);
 						}
 						else 
 						{
@@ -481,7 +481,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "identifier", obj.Identifiers, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "identifier", obj.Identifiers, context);
 					}
 
 			}
@@ -497,7 +497,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						if (value.Count > 0) 
 						{
 							obj.Relationships = value;
-							context.JsonContext.WritePropertyUtil(w, "relationship", obj.Relationships, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "relationship", obj.Relationships, context);
 						}
 						else 
 						{
@@ -507,7 +507,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "relationship", obj.Relationships, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "relationship", obj.Relationships, context);
 					}
 
 			}
@@ -523,7 +523,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						if (value.Count > 0) 
 						{
 							obj.Policies = value;
-							context.JsonContext.WritePropertyUtil(w, "policy", obj.Policies, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "policy", obj.Policies, context);
 						}
 						else 
 						{
@@ -533,7 +533,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "policy", obj.Policies, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "policy", obj.Policies, context);
 					}
 
 			}
@@ -549,7 +549,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						if (value.Count > 0) 
 						{
 							obj.Extensions = value;
-							context.JsonContext.WritePropertyUtil(w, "extension", obj.Extensions, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "extension", obj.Extensions, context);
 						}
 						else 
 						{
@@ -559,7 +559,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "extension", obj.Extensions, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "extension", obj.Extensions, context);
 					}
 
 			}
@@ -575,7 +575,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						if (value.Count > 0) 
 						{
 							obj.Notes = value;
-							context.JsonContext.WritePropertyUtil(w, "note", obj.Notes, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "note", obj.Notes, context);
 						}
 						else 
 						{
@@ -585,7 +585,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "note", obj.Notes, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "note", obj.Notes, context);
 					}
 
 			}
@@ -601,7 +601,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						if (value.Count > 0) 
 						{
 							obj.Tags = value;
-							context.JsonContext.WritePropertyUtil(w, "tag", obj.Tags, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "tag", obj.Tags, context);
 						}
 						else 
 						{
@@ -611,7 +611,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "tag", obj.Tags, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "tag", obj.Tags, context);
 					}
 
 			}
@@ -627,7 +627,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						if (value.Count > 0) 
 						{
 							obj.Protocols = value;
-							context.JsonContext.WritePropertyUtil(w, "protocol", obj.Protocols, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "protocol", obj.Protocols, context);
 						}
 						else 
 						{
@@ -637,7 +637,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "protocol", obj.Protocols, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "protocol", obj.Protocols, context);
 					}
 
 			}
@@ -653,7 +653,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						if (value.Count > 0) 
 						{
 							obj.Participations = value;
-							context.JsonContext.WritePropertyUtil(w, "participation", obj.Participations, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "participation", obj.Participations, context);
 						}
 						else 
 						{
@@ -663,7 +663,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "participation", obj.Participations, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "participation", obj.Participations, context);
 					}
 
 			}
@@ -672,7 +672,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.GeoTag == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "geo", obj.GeoTag, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "geo", obj.GeoTag, context);
 					}
 
 			}
@@ -681,7 +681,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.PreviousVersionKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "previousVersion", obj.PreviousVersionKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "previousVersion", obj.PreviousVersionKey, context);
 					}
 
 			}
@@ -690,7 +690,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.VersionKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "version", obj.VersionKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "version", obj.VersionKey, context);
 					}
 
 			}
@@ -699,7 +699,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.VersionSequence == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "sequence", obj.VersionSequence, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "sequence", obj.VersionSequence, context);
 					}
 
 			}
@@ -710,14 +710,14 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
                 // CreationTime is written whenever requested, with no null check, unlike the
                 // nullable obsoletion time below.
-                context.JsonContext.WritePropertyUtil(w, "creationTimeModel", obj.CreationTime, (SerializationContext)context);
+                context.JsonContext.WritePropertyUtil(w, "creationTimeModel", obj.CreationTime, context);
 			}
 
 			if(context.ShouldSerialize("creationTime"))
             {
 				if (obj.CreationTimeXml == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "creationTime", obj.CreationTimeXml, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "creationTime", obj.CreationTimeXml, context);
 					}
 
 			}
@@ -726,7 +726,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ObsoletionTime == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", obj.ObsoletionTime, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletionTimeModel", obj.ObsoletionTime, context);
 					}
 
 			}
@@ -735,7 +735,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ObsoletionTimeXml == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletionTime", obj.ObsoletionTimeXml, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletionTime", obj.ObsoletionTimeXml, context);
 					}
 
 			}
@@ -751,7 +751,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy");
 						if (value != null) {
 							obj.CreatedBy = value;
-							context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context);
 						}
 						else {
                             context.RegisterMissTarget("createdByModel", obj.Key.GetValueOrDefault());
@@ -760,7 +760,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context);
 					}
 
 			}
@@ -776,7 +776,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 						var value = obj.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy");
 						if (value != null) {
 							obj.ObsoletedBy = value;
-							context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, (SerializationContext)context);
+							context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context);
 						}
 						else {
                             context.RegisterMissTarget("obsoletedByModel", obj.Key.GetValueOrDefault());
@@ -785,7 +785,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 				}
 				}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context);
 					}
 
 			}
@@ -794,7 +794,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.CreatedByKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "createdBy", obj.CreatedByKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "createdBy", obj.CreatedByKey, context);
 					}
 
 			}
@@ -803,7 +803,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.ObsoletedByKey == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "obsoletedBy", obj.ObsoletedByKey, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "obsoletedBy", obj.ObsoletedByKey, context);
 					}
 
 			}
@@ -812,7 +812,7 @@ namespace TormeRo.Core.Model.Json.Formatter
             {
 				if (obj.Key == null) {}
 				else {
-                    context.JsonContext.WritePropertyUtil(w, "id", obj.Key, (SerializationContext)context);
+                    context.JsonContext.WritePropertyUtil(w, "id", obj.Key, context);
 					}
 
 			}
@@ -820,7 +820,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			if(context.ShouldSerialize("operation"))
             {
                 // BatchOperation is written whenever requested, whatever its value.
-                context.JsonContext.WritePropertyUtil(w, "operation", obj.BatchOperation, (SerializationContext)context);
+                context.JsonContext.WritePropertyUtil(w, "operation", obj.BatchOperation, context);
 			}
 
 		}
