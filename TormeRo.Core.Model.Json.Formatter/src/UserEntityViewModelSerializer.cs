@@ -71,7 +71,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			                // The loaded object is stored back on the entity, so serializing
 			                // changes the record. Later fields and later readers see the link as
 			                // attached.
-			                obj.SecurityUser = (TormeRo.Core.Model.Security.SecurityUser)loaded;
+			                obj.SecurityUser = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "securityUserModel", obj.SecurityUser, context, false);
 			            }
 			            else
@@ -118,7 +118,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("GenderConcept", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.GenderConcept = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.GenderConcept = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "genderConceptModel", obj.GenderConcept, context, false);
 			            }
 			            else
@@ -184,7 +184,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("Occupation", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.Occupation = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.Occupation = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "occupationModel", obj.Occupation, context, false);
 			            }
 			            else
@@ -205,7 +205,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("MaritalStatus", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.MaritalStatus = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.MaritalStatus = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "maritalStatusModel", obj.MaritalStatus, context, false);
 			            }
 			            else
@@ -254,7 +254,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("VipStatus", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.VipStatus = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.VipStatus = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "vipStatusModel", obj.VipStatus, context, false);
 			            }
 			            else
@@ -282,7 +282,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("Nationality", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.Nationality = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.Nationality = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "nationalityModel", obj.Nationality, context, false);
 			            }
 			            else
@@ -324,7 +324,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("ClassConcept", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.ClassConcept = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.ClassConcept = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "classConceptModel", obj.ClassConcept, context, false);
 			            }
 			            else
@@ -357,7 +357,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            {
 			                // What is stored back is the act after the policy step, so later reads
 			                // of CreationAct on this entity see that form.
-			                obj.CreationAct = (TormeRo.Core.Model.Acts.Act)loaded;
+			                obj.CreationAct = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "creationActModel", obj.CreationAct, context, false);
 			            }
 			            else
@@ -385,7 +385,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("DeterminerConcept", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.DeterminerConcept = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.DeterminerConcept = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "determinerConceptModel", obj.DeterminerConcept, context, false);
 			            }
 			            else
@@ -539,7 +539,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("StatusConcept", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.StatusConcept = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.StatusConcept = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "statusConceptModel", obj.StatusConcept, context, false);
 			            }
 			            else
@@ -616,7 +616,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.TemplateDefinition>("Template", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.Template = (TormeRo.Core.Model.DataTypes.TemplateDefinition)loaded;
+			                obj.Template = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "templateModel", obj.Template, context, false);
 			            }
 			            else
@@ -637,7 +637,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.DataTypes.Concept>("TypeConcept", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.TypeConcept = (TormeRo.Core.Model.DataTypes.Concept)loaded;
+			                obj.TypeConcept = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "typeConceptModel", obj.TypeConcept, context, false);
 			            }
 			            else
@@ -751,7 +751,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("CreatedBy", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.CreatedBy = (TormeRo.Core.Model.Security.SecurityProvenance)loaded;
+			                obj.CreatedBy = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, false);
 			            }
 			            else
@@ -772,7 +772,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 			            var loaded = obj.LoadProperty<TormeRo.Core.Model.Security.SecurityProvenance>("ObsoletedBy", false, null); // If fold up doesn't contain the key then we need a lookup
 			            if(loaded != null)
 			            {
-			                obj.ObsoletedBy = (TormeRo.Core.Model.Security.SecurityProvenance)loaded;
+			                obj.ObsoletedBy = loaded;
 			                context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, false);
 			            }
 			            else
@@ -885,25 +885,25 @@ namespace TormeRo.Core.Model.Json.Formatter
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.DatePrecision?), new JsonSerializationContext("dateOfBirthPrecision", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).DateOfBirthPrecision = (TormeRo.Core.Model.DataTypes.DatePrecision?)tUnkResult;
+									retVal.DateOfBirthPrecision = (TormeRo.Core.Model.DataTypes.DatePrecision?)tUnkResult;
 								break;
 							case "genderConcept":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("genderConcept", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).GenderConceptKey = (Guid?)tUnkResult;
+									retVal.GenderConceptKey = (Guid?)tUnkResult;
 								break;
 							case "genderConceptModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("genderConceptModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).GenderConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.GenderConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "dateOfBirth":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("dateOfBirth", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).DateOfBirthXml = (String)tUnkResult;
+									retVal.DateOfBirthXml = (String)tUnkResult;
 								break;
 							case "language":
 								r.Read();
@@ -911,223 +911,223 @@ namespace TormeRo.Core.Model.Json.Formatter
 								// from repeated properties are not merged.
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.Entities.PersonLanguageCommunication>), new JsonSerializationContext("language", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).LanguageCommunication = (List<TormeRo.Core.Model.Entities.PersonLanguageCommunication>)tUnkResult;
+									retVal.LanguageCommunication = (List<TormeRo.Core.Model.Entities.PersonLanguageCommunication>)tUnkResult;
 								break;
 							case "occupation":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("occupation", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).OccupationKey = (Guid?)tUnkResult;
+									retVal.OccupationKey = (Guid?)tUnkResult;
 								break;
 							case "occupationModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("occupationModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).Occupation = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.Occupation = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "maritalStatusModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("maritalStatusModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).MaritalStatus = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.MaritalStatus = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "maritalStatus":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("maritalStatus", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).MaritalStatusKey = (Guid?)tUnkResult;
+									retVal.MaritalStatusKey = (Guid?)tUnkResult;
 								break;
 							case "deceasedDate":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("deceasedDate", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).DeceasedDateXml = (String)tUnkResult;
+									retVal.DeceasedDateXml = (String)tUnkResult;
 								break;
 							case "deceasedDatePrecision":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.DatePrecision?), new JsonSerializationContext("deceasedDatePrecision", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).DeceasedDatePrecision = (TormeRo.Core.Model.DataTypes.DatePrecision?)tUnkResult;
+									retVal.DeceasedDatePrecision = (TormeRo.Core.Model.DataTypes.DatePrecision?)tUnkResult;
 								break;
 							case "vipStatus":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("vipStatus", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).VipStatusKey = (Guid?)tUnkResult;
+									retVal.VipStatusKey = (Guid?)tUnkResult;
 								break;
 							case "vipStatusModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("vipStatusModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).VipStatus = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.VipStatus = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "nationality":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("nationality", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).NationalityKey = (Guid?)tUnkResult;
+									retVal.NationalityKey = (Guid?)tUnkResult;
 								break;
 							case "nationalityModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("nationalityModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Person)retVal).Nationality = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.Nationality = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "address":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.Entities.EntityAddress>), new JsonSerializationContext("address", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Addresses = (List<TormeRo.Core.Model.Entities.EntityAddress>)tUnkResult;
+									retVal.Addresses = (List<TormeRo.Core.Model.Entities.EntityAddress>)tUnkResult;
 								break;
 							case "classConceptModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).ClassConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.ClassConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "classConcept":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("classConcept", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).ClassConceptKey = (Guid?)tUnkResult;
+									retVal.ClassConceptKey = (Guid?)tUnkResult;
 								break;
 							case "creationActModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Acts.Act), new JsonSerializationContext("creationActModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).CreationAct = (TormeRo.Core.Model.Acts.Act)tUnkResult;
+									retVal.CreationAct = (TormeRo.Core.Model.Acts.Act)tUnkResult;
 								break;
 							case "creationAct":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("creationAct", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).CreationActKey = (Guid?)tUnkResult;
+									retVal.CreationActKey = (Guid?)tUnkResult;
 								break;
 							case "determinerConceptModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("determinerConceptModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).DeterminerConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.DeterminerConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "determinerConcept":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("determinerConcept", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).DeterminerConceptKey = (Guid?)tUnkResult;
+									retVal.DeterminerConceptKey = (Guid?)tUnkResult;
 								break;
 							case "extension":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.DataTypes.EntityExtension>), new JsonSerializationContext("extension", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Extensions = (List<TormeRo.Core.Model.DataTypes.EntityExtension>)tUnkResult;
+									retVal.Extensions = (List<TormeRo.Core.Model.DataTypes.EntityExtension>)tUnkResult;
 								break;
 							case "identifier":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.DataTypes.EntityIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Identifiers = (List<TormeRo.Core.Model.DataTypes.EntityIdentifier>)tUnkResult;
+									retVal.Identifiers = (List<TormeRo.Core.Model.DataTypes.EntityIdentifier>)tUnkResult;
 								break;
 							case "name":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.Entities.EntityName>), new JsonSerializationContext("name", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Names = (List<TormeRo.Core.Model.Entities.EntityName>)tUnkResult;
+									retVal.Names = (List<TormeRo.Core.Model.Entities.EntityName>)tUnkResult;
 								break;
 							case "note":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.DataTypes.EntityNote>), new JsonSerializationContext("note", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Notes = (List<TormeRo.Core.Model.DataTypes.EntityNote>)tUnkResult;
+									retVal.Notes = (List<TormeRo.Core.Model.DataTypes.EntityNote>)tUnkResult;
 								break;
 							case "participation":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.Acts.ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Participations = (List<TormeRo.Core.Model.Acts.ActParticipation>)tUnkResult;
+									retVal.Participations = (List<TormeRo.Core.Model.Acts.ActParticipation>)tUnkResult;
 								break;
 							case "relationship":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.Entities.EntityRelationship>), new JsonSerializationContext("relationship", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Relationships = (List<TormeRo.Core.Model.Entities.EntityRelationship>)tUnkResult;
+									retVal.Relationships = (List<TormeRo.Core.Model.Entities.EntityRelationship>)tUnkResult;
 								break;
 							case "statusConceptModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).StatusConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.StatusConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "statusConcept":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("statusConcept", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).StatusConceptKey = (Guid?)tUnkResult;
+									retVal.StatusConceptKey = (Guid?)tUnkResult;
 								break;
 							case "tag":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.DataTypes.EntityTag>), new JsonSerializationContext("tag", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Tags = (List<TormeRo.Core.Model.DataTypes.EntityTag>)tUnkResult;
+									retVal.Tags = (List<TormeRo.Core.Model.DataTypes.EntityTag>)tUnkResult;
 								break;
 							case "telecom":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.Entities.EntityTelecomAddress>), new JsonSerializationContext("telecom", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Telecoms = (List<TormeRo.Core.Model.Entities.EntityTelecomAddress>)tUnkResult;
+									retVal.Telecoms = (List<TormeRo.Core.Model.Entities.EntityTelecomAddress>)tUnkResult;
 								break;
 							case "template":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("template", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).TemplateKey = (Guid?)tUnkResult;
+									retVal.TemplateKey = (Guid?)tUnkResult;
 								break;
 							case "templateModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Template = (TormeRo.Core.Model.DataTypes.TemplateDefinition)tUnkResult;
+									retVal.Template = (TormeRo.Core.Model.DataTypes.TemplateDefinition)tUnkResult;
 								break;
 							case "typeConceptModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).TypeConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
+									retVal.TypeConcept = (TormeRo.Core.Model.DataTypes.Concept)tUnkResult;
 								break;
 							case "typeConcept":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("typeConcept", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).TypeConceptKey = (Guid?)tUnkResult;
+									retVal.TypeConceptKey = (Guid?)tUnkResult;
 								break;
 							case "policy":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(List<TormeRo.Core.Model.Security.SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).Policies = (List<TormeRo.Core.Model.Security.SecurityPolicyInstance>)tUnkResult;
+									retVal.Policies = (List<TormeRo.Core.Model.Security.SecurityPolicyInstance>)tUnkResult;
 								break;
 							case "geo":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.GeoTag), new JsonSerializationContext("geo", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((TormeRo.Core.Model.Entities.Entity)retVal).GeoTag = (TormeRo.Core.Model.DataTypes.GeoTag)tUnkResult;
+									retVal.GeoTag = (TormeRo.Core.Model.DataTypes.GeoTag)tUnkResult;
 								break;
 							case "previousVersion":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("previousVersion", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((VersionedEntityData<TormeRo.Core.Model.Entities.Entity>)retVal).PreviousVersionKey = (Guid?)tUnkResult;
+									retVal.PreviousVersionKey = (Guid?)tUnkResult;
 								break;
 							case "version":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("version", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((VersionedEntityData<TormeRo.Core.Model.Entities.Entity>)retVal).VersionKey = (Guid?)tUnkResult;
+									retVal.VersionKey = (Guid?)tUnkResult;
 								break;
 							case "sequence":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(long?), new JsonSerializationContext("sequence", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((VersionedEntityData<TormeRo.Core.Model.Entities.Entity>)retVal).VersionSequence = (long?)tUnkResult;
+									retVal.VersionSequence = (long?)tUnkResult;
 								break;
 							case "creationTimeModel":
 								r.Read();
@@ -1136,55 +1136,55 @@ namespace TormeRo.Core.Model.Json.Formatter
 								// order they appear in the JSON.
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((BaseEntityData)retVal).CreationTime = (DateTimeOffset)tUnkResult;
+									retVal.CreationTime = (DateTimeOffset)tUnkResult;
 								break;
 							case "creationTime":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((BaseEntityData)retVal).CreationTimeXml = (String)tUnkResult;
+									retVal.CreationTimeXml = (String)tUnkResult;
 								break;
 							case "obsoletionTimeModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((BaseEntityData)retVal).ObsoletionTime = (DateTimeOffset?)tUnkResult;
+									retVal.ObsoletionTime = (DateTimeOffset?)tUnkResult;
 								break;
 							case "obsoletionTime":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((BaseEntityData)retVal).ObsoletionTimeXml = (String)tUnkResult;
+									retVal.ObsoletionTimeXml = (String)tUnkResult;
 								break;
 							case "createdByModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Security.SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((BaseEntityData)retVal).CreatedBy = (TormeRo.Core.Model.Security.SecurityProvenance)tUnkResult;
+									retVal.CreatedBy = (TormeRo.Core.Model.Security.SecurityProvenance)tUnkResult;
 								break;
 							case "obsoletedByModel":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.Security.SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((BaseEntityData)retVal).ObsoletedBy = (TormeRo.Core.Model.Security.SecurityProvenance)tUnkResult;
+									retVal.ObsoletedBy = (TormeRo.Core.Model.Security.SecurityProvenance)tUnkResult;
 								break;
 							case "createdBy":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((BaseEntityData)retVal).CreatedByKey = (Guid?)tUnkResult;
+									retVal.CreatedByKey = (Guid?)tUnkResult;
 								break;
 							case "obsoletedBy":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((BaseEntityData)retVal).ObsoletedByKey = (Guid?)tUnkResult;
+									retVal.ObsoletedByKey = (Guid?)tUnkResult;
 								break;
 							case "id":
 								r.Read();
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((IdentifiedData)retVal).Key = (Guid?)tUnkResult;
+									retVal.Key = (Guid?)tUnkResult;
 								break;
 							case "operation":
 								r.Read();
@@ -1192,7 +1192,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 								// set whenever the JSON carries it.
 								tUnkResult = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
 								if(tUnkResult != null)
-									((IdentifiedData)retVal).BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)tUnkResult;
+									retVal.BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)tUnkResult;
 								break;
 							default:
 								// Unknown properties are skipped together with their whole value,
