@@ -609,7 +609,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 
 			// This holds each value from ReadElementUtil only until it is assigned, and it is
 			// reused for every property.
-			object lazyLoad = null;
+			object tValue = null;
 			while (r.Read()) 
 			{
 				// Each pass must see either a property name or the EndObject at objectDepth. Every
@@ -641,33 +641,33 @@ namespace TormeRo.Core.Model.Json.Formatter
 						// the property, with data as the parent.
 						case "isMobile":
                             r.Read();
-							lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Boolean), new JsonSerializationContext("isMobile", context.JsonContext, data, context));
+							tValue = context.JsonContext.ReadElementUtil(r, typeof(Boolean), new JsonSerializationContext("isMobile", context.JsonContext, data, context));
 							// A null result leaves the member as it was. For the non-nullable
 							// IsMobile this also avoids unboxing null, which would throw.
-							if (lazyLoad != null)
-							    data.IsMobile = (Boolean)lazyLoad;
+							if (tValue != null)
+							    data.IsMobile = (Boolean)tValue;
 							break;
                         case "service":
                             r.Read();
                             // A list replaces the whole collection; entries are never appended to
                             // an existing one.
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.PlaceService>), new JsonSerializationContext("service", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Services = (List<Entities.PlaceService>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.PlaceService>), new JsonSerializationContext("service", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Services = (List<Entities.PlaceService>)tValue;
                             break;
 
                         case "address":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.EntityAddress>), new JsonSerializationContext("address", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Addresses = (List<Entities.EntityAddress>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.EntityAddress>), new JsonSerializationContext("address", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Addresses = (List<Entities.EntityAddress>)tValue;
                             break;
 
                         case "classConceptModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.ClassConcept = (Core.Model.DataTypes.Concept)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.Concept), new JsonSerializationContext("classConceptModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.ClassConcept = (Core.Model.DataTypes.Concept)tValue;
                             break;
 
                         // The key and the "classConceptModel" object are read into separate
@@ -675,178 +675,178 @@ namespace TormeRo.Core.Model.Json.Formatter
                         // other key and model pairs behave the same way.
                         case "classConcept":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("classConcept", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.ClassConceptKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("classConcept", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.ClassConceptKey = (Guid?)tValue;
                             break;
 
                         case "creationActModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.Acts.Act), new JsonSerializationContext("creationActModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.CreationAct = (Core.Model.Acts.Act)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.Acts.Act), new JsonSerializationContext("creationActModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.CreationAct = (Core.Model.Acts.Act)tValue;
                             break;
 
                         case "creationAct":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("creationAct", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.CreationActKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("creationAct", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.CreationActKey = (Guid?)tValue;
                             break;
 
                         case "determinerConceptModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.Concept), new JsonSerializationContext("determinerConceptModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.DeterminerConcept = (Core.Model.DataTypes.Concept)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.Concept), new JsonSerializationContext("determinerConceptModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.DeterminerConcept = (Core.Model.DataTypes.Concept)tValue;
                             break;
 
                         case "determinerConcept":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("determinerConcept", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.DeterminerConceptKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("determinerConcept", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.DeterminerConceptKey = (Guid?)tValue;
                             break;
 
                         case "extension":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.DataTypes.EntityExtension>), new JsonSerializationContext("extension", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Extensions = (List<Core.Model.DataTypes.EntityExtension>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.DataTypes.EntityExtension>), new JsonSerializationContext("extension", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Extensions = (List<Core.Model.DataTypes.EntityExtension>)tValue;
                             break;
 
                         case "identifier":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.DataTypes.EntityIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Identifiers = (List<Core.Model.DataTypes.EntityIdentifier>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.DataTypes.EntityIdentifier>), new JsonSerializationContext("identifier", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Identifiers = (List<Core.Model.DataTypes.EntityIdentifier>)tValue;
                             break;
 
                         case "name":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.EntityName>), new JsonSerializationContext("name", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Names = (List<Entities.EntityName>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.EntityName>), new JsonSerializationContext("name", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Names = (List<Entities.EntityName>)tValue;
                             break;
 
                         case "note":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.DataTypes.EntityNote>), new JsonSerializationContext("note", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Notes = (List<Core.Model.DataTypes.EntityNote>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.DataTypes.EntityNote>), new JsonSerializationContext("note", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Notes = (List<Core.Model.DataTypes.EntityNote>)tValue;
                             break;
 
                         case "participation":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.Acts.ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Participations = (List<Core.Model.Acts.ActParticipation>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.Acts.ActParticipation>), new JsonSerializationContext("participation", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Participations = (List<Core.Model.Acts.ActParticipation>)tValue;
                             break;
 
                         case "relationship":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.EntityRelationship>), new JsonSerializationContext("relationship", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Relationships = (List<Entities.EntityRelationship>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.EntityRelationship>), new JsonSerializationContext("relationship", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Relationships = (List<Entities.EntityRelationship>)tValue;
                             break;
 
                         case "statusConceptModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.StatusConcept = (Core.Model.DataTypes.Concept)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.Concept), new JsonSerializationContext("statusConceptModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.StatusConcept = (Core.Model.DataTypes.Concept)tValue;
                             break;
 
                         case "statusConcept":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("statusConcept", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.StatusConceptKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("statusConcept", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.StatusConceptKey = (Guid?)tValue;
                             break;
 
                         case "tag":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.DataTypes.EntityTag>), new JsonSerializationContext("tag", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Tags = (List<Core.Model.DataTypes.EntityTag>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.DataTypes.EntityTag>), new JsonSerializationContext("tag", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Tags = (List<Core.Model.DataTypes.EntityTag>)tValue;
                             break;
 
                         case "telecom":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.EntityTelecomAddress>), new JsonSerializationContext("telecom", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Telecoms = (List<Entities.EntityTelecomAddress>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Entities.EntityTelecomAddress>), new JsonSerializationContext("telecom", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Telecoms = (List<Entities.EntityTelecomAddress>)tValue;
                             break;
 
                         case "template":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("template", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.TemplateKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("template", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.TemplateKey = (Guid?)tValue;
                             break;
 
                         case "templateModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Template = (Core.Model.DataTypes.TemplateDefinition)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.TemplateDefinition), new JsonSerializationContext("templateModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Template = (Core.Model.DataTypes.TemplateDefinition)tValue;
                             break;
 
                         case "typeConceptModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.TypeConcept = (Core.Model.DataTypes.Concept)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.Concept), new JsonSerializationContext("typeConceptModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.TypeConcept = (Core.Model.DataTypes.Concept)tValue;
                             break;
 
                         case "typeConcept":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("typeConcept", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.TypeConceptKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("typeConcept", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.TypeConceptKey = (Guid?)tValue;
                             break;
 
                         case "policy":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.Security.SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Policies = (List<Core.Model.Security.SecurityPolicyInstance>)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(List<Core.Model.Security.SecurityPolicyInstance>), new JsonSerializationContext("policy", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Policies = (List<Core.Model.Security.SecurityPolicyInstance>)tValue;
                             break;
 
                         case "geo":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.GeoTag), new JsonSerializationContext("geo", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.GeoTag = (Core.Model.DataTypes.GeoTag)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.GeoTag), new JsonSerializationContext("geo", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.GeoTag = (Core.Model.DataTypes.GeoTag)tValue;
                             break;
 
                         case "previousVersion":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("previousVersion", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.PreviousVersionKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("previousVersion", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.PreviousVersionKey = (Guid?)tValue;
                             break;
 
                         case "version":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("version", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.VersionKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("version", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.VersionKey = (Guid?)tValue;
                             break;
 
                         // The sequence is read as Int64?, which is the type it is stored as.
                         case "sequence":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Int64?), new JsonSerializationContext("sequence", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.VersionSequence = (Int64?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Int64?), new JsonSerializationContext("sequence", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.VersionSequence = (Int64?)tValue;
                             break;
 
                         case "creationTimeModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.CreationTime = (DateTimeOffset)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.CreationTime = (DateTimeOffset)tValue;
                             break;
 
                         // The "creationTime" string and "creationTimeModel" set different members,
@@ -854,67 +854,67 @@ namespace TormeRo.Core.Model.Json.Formatter
                         // assigned.
                         case "creationTime":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.CreationTimeXml = (String)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("creationTime", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.CreationTimeXml = (String)tValue;
                             break;
 
                         case "obsoletionTimeModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.ObsoletionTime = (DateTimeOffset?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset?), new JsonSerializationContext("obsoletionTimeModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.ObsoletionTime = (DateTimeOffset?)tValue;
                             break;
 
                         case "obsoletionTime":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.ObsoletionTimeXml = (String)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(String), new JsonSerializationContext("obsoletionTime", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.ObsoletionTimeXml = (String)tValue;
                             break;
 
                         case "createdByModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.Security.SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.CreatedBy = (Core.Model.Security.SecurityProvenance)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.Security.SecurityProvenance), new JsonSerializationContext("createdByModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.CreatedBy = (Core.Model.Security.SecurityProvenance)tValue;
                             break;
 
                         case "obsoletedByModel":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.Security.SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.ObsoletedBy = (Core.Model.Security.SecurityProvenance)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.Security.SecurityProvenance), new JsonSerializationContext("obsoletedByModel", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.ObsoletedBy = (Core.Model.Security.SecurityProvenance)tValue;
                             break;
 
                         case "createdBy":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.CreatedByKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("createdBy", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.CreatedByKey = (Guid?)tValue;
                             break;
 
                         case "obsoletedBy":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.ObsoletedByKey = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("obsoletedBy", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.ObsoletedByKey = (Guid?)tValue;
                             break;
 
                         case "id":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.Key = (Guid?)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Guid?), new JsonSerializationContext("id", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.Key = (Guid?)tValue;
                             break;
 
                         // The operation is read as a BatchOperationType and is assigned only when
                         // the result is not null.
                         case "operation":
                             r.Read();
-                            lazyLoad = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, data, context));
-                            if (lazyLoad != null)
-                                data.BatchOperation = (Core.Model.DataTypes.BatchOperationType)lazyLoad;
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, data, context));
+                            if (tValue != null)
+                                data.BatchOperation = (Core.Model.DataTypes.BatchOperationType)tValue;
                             break;
 
 						// Skip consumes the whole value of an unknown property, including a nested
