@@ -81,10 +81,10 @@ namespace TormeRo.Core.Model.Json.Formatter
                     if(input.UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", input.Key)) {
                     // When nothing loads, the miss is recorded against this challenge's own key.
                     // If the challenge has no key, Guid.Empty is used.
-                    var forceLoad = input.LoadProperty<SecurityProvenance>("UpdatedBy");
-                    if(forceLoad != null)
+                    var loaded = input.LoadProperty<SecurityProvenance>("UpdatedBy");
+                    if(loaded != null)
                     {
-                        input.UpdatedBy = forceLoad;
+                        input.UpdatedBy = loaded;
                         context.JsonContext.WritePropertyUtil(w, "updatedByModel", input.UpdatedBy, context, false);
                     }
                     else
@@ -139,10 +139,10 @@ namespace TormeRo.Core.Model.Json.Formatter
             if(context.ShouldSerialize("createdByModel")) {
                 if(input.CreatedBy == null) {
                     if(input.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", input.Key)) {
-                    var forceLoad = input.LoadProperty<SecurityProvenance>("CreatedBy");
-                    if(forceLoad != null)
+                    var loaded = input.LoadProperty<SecurityProvenance>("CreatedBy");
+                    if(loaded != null)
                     {
-                        input.CreatedBy = forceLoad;
+                        input.CreatedBy = loaded;
                         context.JsonContext.WritePropertyUtil(w, "createdByModel", input.CreatedBy, context, false);
                     }
                     else
@@ -157,10 +157,10 @@ namespace TormeRo.Core.Model.Json.Formatter
             if(context.ShouldSerialize("obsoletedByModel")) {
                 if(input.ObsoletedBy == null) {
                     if(input.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", input.Key)) {
-                    var forceLoad = input.LoadProperty<SecurityProvenance>("ObsoletedBy");
-                    if(forceLoad != null)
+                    var loaded = input.LoadProperty<SecurityProvenance>("ObsoletedBy");
+                    if(loaded != null)
                     {
-                        input.ObsoletedBy = forceLoad;
+                        input.ObsoletedBy = loaded;
                         context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", input.ObsoletedBy, context, false);
                     }
                     else

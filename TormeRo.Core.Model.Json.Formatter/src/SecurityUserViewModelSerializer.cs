@@ -208,16 +208,16 @@ namespace TormeRo.Core.Model.Json.Formatter
                     // for updatedByModel, though updatedBy below may still carry the key.
                     if (obj.UpdatedByKey.HasValue && context.ShouldForceLoad("updatedByModel", obj.Key))
                     {
-                        var ov = obj.LoadProperty<SecurityProvenance>("UpdatedBy");
+                        var loaded = obj.LoadProperty<SecurityProvenance>("UpdatedBy");
 
                         // When the load returns null, no property is written, and the miss is
                         // registered under updatedByModel against the record's key.
-                        if (ov != null)
+                        if (loaded != null)
                         {
                             // The loaded object is stored on the record being serialized. This
                             // changes the input object, and any later pass over it finds the
                             // object already loaded.
-                            obj.UpdatedBy = ov;
+                            obj.UpdatedBy = loaded;
                             context.JsonContext.WritePropertyUtil(w, "updatedByModel", obj.UpdatedBy, context, false);
                         }
                         else
@@ -278,11 +278,11 @@ namespace TormeRo.Core.Model.Json.Formatter
                     // and a forced-load grant, and the result is stored on the record.
                     if (obj.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", obj.Key))
                     {
-                        var ov = obj.LoadProperty<SecurityProvenance>("CreatedBy");
+                        var loaded = obj.LoadProperty<SecurityProvenance>("CreatedBy");
 
-                        if (ov != null)
+                        if (loaded != null)
                         {
-                            obj.CreatedBy = ov;
+                            obj.CreatedBy = loaded;
                             context.JsonContext.WritePropertyUtil(w, "createdByModel", obj.CreatedBy, context, false);
                         }
                         else
@@ -304,11 +304,11 @@ namespace TormeRo.Core.Model.Json.Formatter
                     // record.
                     if (obj.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", obj.Key))
                     {
-                        var ov = obj.LoadProperty<SecurityProvenance>("ObsoletedBy");
+                        var loaded = obj.LoadProperty<SecurityProvenance>("ObsoletedBy");
 
-                        if (ov != null)
+                        if (loaded != null)
                         {
-                            obj.ObsoletedBy = ov;
+                            obj.ObsoletedBy = loaded;
                             context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", obj.ObsoletedBy, context, false);
                         }
                         else
