@@ -718,11 +718,11 @@ namespace TormeRo.Core.Model.Json.Formatter
 				  {
 				if (graphObject.CreatedByKey.HasValue && context.ShouldForceLoad("createdByModel", graphObject.Key))
 				  {
-					  SecurityProvenance tcreatedByShipModel = null;
-					  tcreatedByShipModel = graphObject.LoadProperty<SecurityProvenance>("CreatedBy");
-					  if (tcreatedByShipModel != null)
+					  SecurityProvenance tcreatedBymodel = null;
+					  tcreatedBymodel = graphObject.LoadProperty<SecurityProvenance>("CreatedBy");
+					  if (tcreatedBymodel != null)
 					  {
-						   graphObject.CreatedBy = tcreatedByShipModel;
+						   graphObject.CreatedBy = tcreatedBymodel;
 						   context.JsonContext.WritePropertyUtil(w, "createdByModel", graphObject.CreatedBy, context, false);
 
 					  }
@@ -743,11 +743,11 @@ namespace TormeRo.Core.Model.Json.Formatter
 				  {
 				if (graphObject.ObsoletedByKey.HasValue && context.ShouldForceLoad("obsoletedByModel", graphObject.Key))
 				  {
-					  SecurityProvenance tobsoletedByShipModel = null;
-					  tobsoletedByShipModel = graphObject.LoadProperty<SecurityProvenance>("ObsoletedBy");
-					  if (tobsoletedByShipModel != null)
+					  SecurityProvenance tobsoletedBymodel = null;
+					  tobsoletedBymodel = graphObject.LoadProperty<SecurityProvenance>("ObsoletedBy");
+					  if (tobsoletedBymodel != null)
 					  {
-						   graphObject.ObsoletedBy = tobsoletedByShipModel;
+						   graphObject.ObsoletedBy = tobsoletedBymodel;
 						   context.JsonContext.WritePropertyUtil(w, "obsoletedByModel", graphObject.ObsoletedBy, context, false);
 
 					  }
