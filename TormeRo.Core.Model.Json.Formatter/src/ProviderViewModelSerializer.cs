@@ -891,7 +891,6 @@ namespace TormeRo.Core.Model.Json.Formatter
 
             if (context.ShouldSerialize("creationTimeModel"))
             {
-                var creationTimeModel = instance.CreationTime;
                 // CreationTime is a non-nullable DateTimeOffset. When requested it is always
                 // written, with no null test and no load path.
                 context.JsonContext.WritePropertyUtil(writer, "creationTimeModel", instance.CreationTime, context, false);
