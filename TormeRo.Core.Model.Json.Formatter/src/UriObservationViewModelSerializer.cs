@@ -960,7 +960,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							break;
 						case "isNegated":
 							r.Read();
-                            tValue = (Boolean)context.JsonContext.ReadElementUtil(r, typeof(Boolean), new JsonSerializationContext("isNegated", context.JsonContext, retVal, context));
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(Boolean), new JsonSerializationContext("isNegated", context.JsonContext, retVal, context));
 							if(tValue != null)
 							{
 								retVal.IsNegated = (Boolean)tValue;
@@ -1202,7 +1202,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							break;
 						case "creationTimeModel":
 							r.Read();
-                            tValue = (DateTimeOffset)context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(DateTimeOffset), new JsonSerializationContext("creationTimeModel", context.JsonContext, retVal, context));
 							if(tValue != null)
 							{
 								retVal.CreationTime = (DateTimeOffset)tValue;
@@ -1276,7 +1276,7 @@ namespace TormeRo.Core.Model.Json.Formatter
 							break;
 						case "operation":
 							r.Read();
-                            tValue = (TormeRo.Core.Model.DataTypes.BatchOperationType)context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
+                            tValue = context.JsonContext.ReadElementUtil(r, typeof(TormeRo.Core.Model.DataTypes.BatchOperationType), new JsonSerializationContext("operation", context.JsonContext, retVal, context));
 							if(tValue != null)
 							{
 								retVal.BatchOperation = (TormeRo.Core.Model.DataTypes.BatchOperationType)tValue;

@@ -88,6 +88,15 @@ namespace TormeRo.Tests
             Assert.Equal("VitalSign", conceptClass.Mnemonic);
         }
 
+        [Fact]
+        public void NullValueOfAValueTypePropertyIsSkipped()
+        {
+            var observation = NewSerializer().DeSerialize<UriObservation>("{\"$type\":\"UriObservation\",\"isNegated\":null,\"value\":\"http://example.org/x\"}");
+
+            Assert.False(observation.IsNegated);
+            Assert.Equal("http://example.org/x", observation.Value);
+        }
+
         [Theory]
         [InlineData("{\"$type\":\"Concept\",\"mnemonic\":\"BodyWeight\"")]
         [InlineData("{\"$type\":\"Concept\",\"name\":[{\"$type\":\"ConceptName\",\"value\":\"Body weight\"}")]
