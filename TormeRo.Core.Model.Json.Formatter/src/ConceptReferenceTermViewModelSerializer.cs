@@ -28,7 +28,7 @@ namespace TormeRo.Core.Model.Json.Formatter
         /// </summary>
         public Type HandlesType
         {
-            // Only ConceptRelationship itself is reported here. Subtypes named by "$type" are
+            // Only ConceptReferenceTerm itself is reported here. Subtypes named by "$type" are
             // passed to their own formatter in Deserialize.
             get
             {

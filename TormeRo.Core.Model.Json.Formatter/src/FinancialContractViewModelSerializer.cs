@@ -70,7 +70,7 @@ namespace TormeRo.Core.Model.Json.Formatter
                                 // The "$type" value is bound against a fixed model assembly name.
                                 // When it names another type, the rest of the object goes to that
                                 // type's formatter, with the reader left on the "$type" value.
-                                // This is why line 47 must handle a reader that is not on
+                                // This is why the depth check above must handle a reader that is not on
                                 // StartObject. Anything already read into retVal is dropped, and
                                 // the result is cast to FinancialContract, so the bound type must
                                 // be FinancialContract or derive from it, or the cast throws.
